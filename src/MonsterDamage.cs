@@ -78,7 +78,7 @@ public class MonsterDamage : MonoBehaviour
     /// HP is not clamped, so the bar fill can go below zero. A critical hit needs a non-null
     /// player, because its _cri flag is reset. _monsterDie makes sure death is reported only once.
     /// </summary>
-    public void Damaged(bool cri, double damage, int attackKind, PlayerState player)
+    public void Damaged(bool cri, double damage, int attackKind = 0, PlayerState player = null)
     {
         _curHp -= damage;
         _hpProgressBar.fillAmount = (float)(_curHp / _maxHp);

@@ -1,4 +1,3 @@
-using Purchasing;
 using UnityEngine;
 using UnityEngine.Purchasing;
 using UnityEngine.UI;

@@ -1,0 +1,138 @@
+// The start: builds the game's scene and runs it under typed commands, one a line (see README.md).
+using System;
+using System.Globalization;
+using System.Linq;
+using System.Reflection;
+using System.Text;
+using UnityEngine;
+using UnityEngine.UI;
+
+public static class Program
+{
+    public static int Main()
+    {
+        Engine.Reset();
+        Scene.Build();
+        Engine.Step(Engine.FrameTime);
+        string line;
+        while ((line = Console.ReadLine()) != null)
+        {
+            line = line.Trim();
+            if (line.Length == 0 || line.StartsWith("#")) continue;
+            if (line == "quit") break;
+            try
+            {
+                Console.Write(Run(line));
+            }
+            catch (Exception e)
+            {
+                Console.WriteLine("error: " + (e.InnerException ?? e).Message);
+            }
+        }
+        Engine.Quit();
+        return 0;
+    }
+
+    /// <summary>Runs one command and returns what it prints.</summary>
+    public static string Run(string line)
+    {
+        var p = line.Split(' ', StringSplitOptions.RemoveEmptyEntries);
+        switch (p[0])
+        {
+            case "click":
+                Click(p[1], p.Length > 2 ? string.Join(" ", p.Skip(2)) : null);
+                Engine.Step(Engine.FrameTime);
+                return "";
+            case "tap":
+                Engine.SetPointer(F(p[1]), F(p[2]), true);
+                Engine.Step(Engine.FrameTime);
+                Engine.SetPointer(F(p[1]), F(p[2]), false);
+                Engine.Step(Engine.FrameTime);
+                return "";
+            case "drag":
+                float x1 = F(p[1]), y1 = F(p[2]), x2 = F(p[3]), y2 = F(p[4]);
+                Engine.SetPointer(x1, y1, true);
+                Engine.Step(Engine.FrameTime);
+                for (int i = 1; i <= 5; i++)
+                {
+                    Engine.SetPointer(x1 + (x2 - x1) * i / 5, y1 + (y2 - y1) * i / 5, true);
+                    Engine.Step(Engine.FrameTime);
+                }
+                Engine.SetPointer(x2, y2, false);
+                Engine.Step(Engine.FrameTime);
+                return "";
+            case "wait":
+                Engine.Run(F(p[1]));
+                return "";
+            case "key":
+                Engine.PressKey((KeyCode)Enum.Parse(typeof(KeyCode), p[1]));
+                Engine.Step(Engine.FrameTime);
+                return "";
+            case "pause":
+                Engine.Pause(true);
+                return "";
+            case "resume":
+                Engine.Pause(false);
+                Engine.Step(Engine.FrameTime);
+                return "";
+            case "show":
+                return Show();
+            default:
+                return "unknown command: " + p[0] + "\n";
+        }
+    }
+
+    static float F(string s) => float.Parse(s, CultureInfo.InvariantCulture);
+
+    /// <summary>Calls a public handler as a Button's OnClick would: Component[#n].Method [arg].</summary>
+    public static void Click(string target, string arg)
+    {
+        int dot = target.LastIndexOf('.');
+        string typeName = target.Substring(0, dot), method = target.Substring(dot + 1);
+        int n = 0;
+        int hash = typeName.IndexOf('#');
+        if (hash >= 0)
+        {
+            n = int.Parse(typeName.Substring(hash + 1));
+            typeName = typeName.Substring(0, hash);
+        }
+        var type = typeof(GameManager).Assembly.GetType(typeName) ?? throw new ArgumentException("no component " + typeName);
+        var targets = Engine.Objects.SelectMany(o => o.GetComponents<Component>()).Where(c => c.GetType() == type).ToList();
+        if (n >= targets.Count) throw new ArgumentException($"no {typeName}#{n}");
+        var m = type.GetMethods(BindingFlags.Public | BindingFlags.Instance).First(x => x.Name == method && x.GetParameters().Length == (arg == null ? 0 : 1));
+        object[] args = arg == null ? new object[0] : new[] { Convert.ChangeType(arg, m.GetParameters()[0].ParameterType, CultureInfo.InvariantCulture) };
+        m.Invoke(targets[n], args);
+    }
+
+    static string Path(Transform t) => t.parent == null ? t.name : Path(t.parent) + "/" + t.name;
+
+    /// <summary>What is on screen: active texts, open popups and the items on each board.</summary>
+    public static string Show()
+    {
+        var sb = new StringBuilder();
+        foreach (var o in Engine.Objects.Where(o => o.activeInHierarchy))
+        {
+            var text = o.GetComponent<Text>();
+            if (text != null && text.enabled && !string.IsNullOrEmpty(text.text))
+                sb.Append(Path(o.transform)).Append(": ").AppendLine(text.text);
+        }
+        var popUp = UnityEngine.Object.FindObjectOfType<PopUpManager>();
+        if (popUp != null)
+            foreach (var a in popUp._popUpTotal.Where(a => a.gameObject.activeInHierarchy))
+                sb.Append("popup: ").Append(a.name).AppendLine(string.Concat(a.GetComponentsInChildren<Transform>()
+                    .Where(c => c.parent == a.transform && c.GetComponent<Text>() == null).Select(c => " [" + c.name + "]")));
+        var gm = UnityEngine.Object.FindObjectOfType<GameManager>();
+        if (gm != null)
+            for (int i = 0; i < gm._tapForder.Length; i++)
+                foreach (Transform c in gm._tapForder[i].transform)
+                {
+                    if (!c.gameObject.activeInHierarchy) continue;
+                    var m = c.GetComponent<MouseEventEquip>();
+                    var g = c.GetComponent<MouseEventGobline>();
+                    if (m == null && g == null) continue;
+                    sb.AppendFormat(CultureInfo.InvariantCulture, "board {0}: {1} tier {2} at {3:0.##} {4:0.##}{5}\n", i, c.name,
+                        m != null ? m._tearLevel : g._tearLevel, c.position.x, c.position.y, g != null ? " (goblin bag)" : "");
+                }
+        return sb.ToString();
+    }
+}

@@ -1,0 +1,812 @@
+// The game's one scene, built in code: Unity's part that no stand-in plays (the scene and prefab
+// files are not in the project). Art is a blank placeholder sprite.
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.Linq;
+using System.Reflection;
+using UnityEngine;
+using UnityEngine.UI;
+
+public static class Scene
+{
+    public const int Tiers = 50, Warriors = 7, Chapters = 8;
+
+    static Sprite _blank;
+    static Transform _prefabs;
+    static readonly List<Component> _sceneComponents = new List<Component>();
+
+    // Array lengths the code indexes by meaning (warriors, chapters, tiers, popup kinds, ...);
+    // any other array gets its highest constant index plus one, at least DefaultLength.
+    const int DefaultLength = 4;
+    static readonly Dictionary<string, int> Lengths = new Dictionary<string, int>
+    {
+        ["PlayerState._playerAnimator"] = Warriors, ["PlayerState._normalBody"] = Warriors,
+        ["PlayerState._crazyBody"] = Warriors, ["PlayerState._warriorBox"] = Warriors,
+        ["PlayerState._warriorBuy"] = Warriors, ["PlayerState._warriorUpgradeBox"] = Warriors,
+        ["PlayerState._priceBox"] = 3, ["SoundManager._shouting"] = Warriors,
+        ["EquipWeapon._objectSprite"] = Warriors, ["RankingManager._idImage"] = Warriors,
+        ["StageManager._chapterNameText"] = Chapters, ["StageManager._unlockWarriorLv"] = Chapters,
+        ["StageManager._unlockWpLv"] = Chapters, ["StageManager._unlockWpImage"] = Chapters,
+        ["StageManager._unlockSdImage"] = Chapters, ["StageManager._unlockHmImage"] = Chapters,
+        ["StageManager._chapterImage"] = Chapters, ["StageManager._chapMark"] = Chapters,
+        ["StageManager._bgFront"] = 2, ["StageManager._fires"] = 2,
+        ["RankingManager._chapLang"] = Chapters, ["RankingManager._rankInfo"] = 50,
+        ["RankingManager._wpRect"] = Warriors, ["RankingManager._sdRect"] = Warriors,
+        ["RankingManager._hmManRect"] = Warriors, ["RankingManager._hmGirlRect"] = Warriors,
+        ["RankInfo._petImage"] = 5, ["EquipPet._petGroundPos"] = 5, ["EquipPet._petSkyPos"] = 5,
+        ["PopUpManager._cautionText"] = 9, ["PopUpManager._failKind"] = 6,
+        ["PopUpManager._rewardKindNom"] = 8, ["PopUpManager._rewardKindAd"] = 8,
+        ["PopUpManager._specialBox"] = 3, ["PopUpManager._buffPopUp"] = 3,
+        ["PopUpManager._buffTimerText"] = 3, ["PopUpManager._goblineSet"] = 4,
+        ["PopUpManager._goblineCautionText"] = 2, ["PopUpManager._stageLockBoxText"] = 4,
+        ["PopUpManager._stageUnLockBoxImage"] = 3,
+        ["OptionManager._languageBtnColor"] = 15, ["OptionManager._firstVisit"] = 4,
+        ["OptionManager._visitReward"] = 4, ["OptionManager._music"] = 2,
+        ["ShopManager._priceText"] = 15, ["ShopManager._popUpPriceText"] = 15,
+        ["ShopManager._currencyText"] = 15, ["ShopManager._vipTimerText"] = 2,
+        ["NaNooManager._newsTitleText"] = 3, ["NaNooManager._buffMail"] = 6,
+        ["NaNooManager._blockIcon"] = 2, ["SkillCheat._cheatBtns"] = 2, ["FxObjPool._fxAni"] = 5,
+        ["WeaponBook._hideBox"] = Tiers, ["WeaponBook._reward"] = Tiers,
+        ["WeaponBook._image"] = Tiers, ["WeaponBook._rewardState"] = Tiers,
+        ["EquipWeapon._objectsName"] = Tiers, ["EquipPet._petImages"] = Tiers,
+    };
+
+    // Arrays the scene sets after AutoWire.
+    static readonly HashSet<string> Explicit = new HashSet<string> { "PopUpManager._popUpTotal", "ClickPannel._gameManager" };
+
+    /// <summary>Builds the scene under an inactive root, wires it, then activates it as Unity loads a scene.</summary>
+    public static GameObject Build()
+    {
+        _sceneComponents.Clear();
+        _blank = Sprite.Create(new Texture2D(1, 1), new Rect(0, 0, 1, 1), Vector2.zero);
+        _prefabs = new GameObject("Prefabs").transform;
+        _prefabs.gameObject.SetActive(false);
+
+        var root = new GameObject("Game");
+        root.SetActive(false);
+        var t = root.transform;
+        var pc = root.AddComponent<ParentComponent>();
+        root.AddComponent<BigNumber>();
+        var cpc = root.AddComponent<CheckPriceColor>();
+        cpc._buyColor = Color.white;
+        cpc._notBuyColor = new Color(0.5f, 0.5f, 0.5f);
+        var equipChange = root.AddComponent<EquipChange>();
+        equipChange._box = Ui(t, "EquipBox");
+        Anim(equipChange._box).AddState("Exit", 0.3f);
+        equipChange._box.AddComponent<Image>();
+
+        Build(t, pc);
+
+        AutoWire(root.transform);
+        var popUp = root.GetComponentInChildren<PopUpManager>(true);
+        popUp._popUpTotal = typeof(PopUpManager).GetFields().Where(f => f.Name.Contains("PopUp") && !Explicit.Contains("PopUpManager." + f.Name))
+            .SelectMany(f => f.GetValue(popUp) is Animator a ? new[] { a } : f.GetValue(popUp) as Animator[] ?? new Animator[0]).ToArray();
+        root.SetActive(true);
+        return root;
+    }
+
+    static void Build(Transform t, ParentComponent pc)
+    {
+        // Managers and boards are direct children of the root: they read it as transform.parent.
+        var save = Add<SaveLoadData>(t, "SaveLoadData");
+        var gm = Add<GameManager>(t, "GameManager");
+        var gen = Add<Generator>(t, "Generator");
+        Add<EquipObjectPool>(t, "EquipObjectPool");
+        Add<CObjectPool>(t, "CObjectPool");
+        Add<MonObjectPool>(t, "MonObjectPool");
+        var player = Add<PlayerState>(t, "PlayerState");
+        var popUp = Add<PopUpManager>(t, "PopUpManager");
+        var shop = Add<ShopManager>(t, "ShopManager");
+        shop.gameObject.AddComponent<SpecialShopItem>();
+        var ad = Add<AdManager>(t, "AdManager");
+        ad.gameObject.AddComponent<AdColonyManager>();
+        var admob = Add<ADMob>(t, "ADMob");
+        admob.gameObject.AddComponent<ClickBtnCount>();
+        Add<TapjoyManager>(t, "TapjoyManager");
+        Add<MintigralManager>(t, "MintigralManager");
+        var nanoo = Add<NaNooManager>(t, "NaNooManager");
+        nanoo.gameObject.AddComponent<PlayNANOO.Plugin>();
+        nanoo.gameObject.AddComponent<PlayNANOO.EventHandler>();
+        nanoo.gameObject.AddComponent<NANOOGames.Plugin>();
+        var ranking = Add<RankingManager>(t, "RankingManager");
+        var option = Add<OptionManager>(t, "OptionManager");
+        var clickPannel = option.gameObject.AddComponent<ClickPannel>();
+        var sound = Add<SoundManager>(t, "SoundManager");
+        var stage = Add<StageManager>(t, "StageManager");
+        var artifacts = Add<ArtifactManager>(t, "ArtifactManager");
+        var bossTimer = Add<BossTimer>(t, "BossTimer", false);
+
+        // The four boards (0 weapon, 1 shield, 2 helmet, 3 pet) and the star board, each with its state part.
+        var boards = new EquipWeapon[4];
+        var states = new PlayerWpState[4];
+        string[] kinds = { "Weapon", "Shield", "Helmet", "Pet" };
+        for (int i = 0; i < 4; i++)
+        {
+            var go = Obj(t, kinds[i] + "Board");
+            boards[i] = i == 3 ? go.AddComponent<EquipPet>() : go.AddComponent<EquipWeapon>();
+            states[i] = i == 0 ? go.AddComponent<PlayerWpState>() : i == 1 ? go.AddComponent<PlayerSdState>()
+                : i == 2 ? go.AddComponent<PlayerHmState>() : (PlayerWpState)go.AddComponent<PlayerPtState>();
+            states[i]._type = i;
+            var b = boards[i];
+            b._type = i;
+            b._maxTearLevel = Tiers;
+            b._maxMakeTearLevel = 1;
+            b._defaultTearLevel = 1;
+            b._makeSaveRate = 0;
+            b._objects = new GameObject[Tiers];
+            b._objectsName = new Text[Tiers];
+            var names = Obj(go.transform, "Names", false).transform;
+            for (int n = 0; n < Tiers; n++)
+            {
+                b._objects[n] = ItemPrefab(kinds[i], n + 1);
+                b._objectsName[n] = Add<Text>(names, kinds[i] + (n + 1));
+                b._objectsName[n].text = kinds[i] + " " + (n + 1);
+            }
+        }
+        var star = Obj(t, "StarBoard").AddComponent<EquipStar>();
+        star._type = 0;
+        star._maxTearLevel = Tiers;
+        star._defaultTearLevel = 1;
+        star._objects = new[] { StarPrefab() };
+        star._bonusStar = new int[2];
+        pc._equips = boards;
+        pc._equipStar = star;
+
+        // Weapon books with their achievement parts.
+        var books = new WeaponBook[4];
+        for (int i = 0; i < 4; i++)
+        {
+            var go = Obj(t, kinds[i] + "Book");
+            books[i] = go.AddComponent<WeaponBook>();
+            if (i == 0) go.AddComponent<AchieveWeapon>();
+            else if (i == 1) go.AddComponent<AchieveShield>();
+            else if (i == 2) go.AddComponent<AchieveHelmet>();
+            else go.AddComponent<AchievePet>();
+            books[i]._equipWeapon = boards[i];
+            books[i]._countSaveName = "BookC" + i;
+            books[i]._saveName = "Book" + i + "_";
+            books[i]._image = new Image[Tiers];
+            for (int n = 0; n < Tiers; n++)
+            {
+                books[i]._image[n] = Add<Image>(go.transform, "_image" + n);
+                books[i]._image[n].gameObject.AddComponent<Button>();
+            }
+            boards[i]._weaponBook = books[i];
+        }
+        star._wBook = books;
+        pc._weaponBook = books;
+        option._weaponBook = books;
+        nanoo._achieveWeapon = books[0].GetComponent<AchieveWeapon>();
+        nanoo._achieveShield = books[1].GetComponent<AchieveShield>();
+        nanoo._achieveHelmet = books[2].GetComponent<AchieveHelmet>();
+        nanoo._achievePet = books[3].GetComponent<AchievePet>();
+
+        // The warrior: seven bodies, each with its animator; the attack clip calls PlayerState.
+        player._equipWeapon = boards;
+        player._playerAnimator = new Animator[Warriors];
+        player._normalBody = new GameObject[Warriors];
+        player._crazyBody = new GameObject[Warriors];
+        for (int w = 0; w < Warriors; w++)
+        {
+            var body = Obj(player.transform, "Warrior" + w, w == 0);
+            var a = Anim(body);
+            a.eventReceiver = player.gameObject;
+            a.AddState("Move", 0.6f);
+            a.AddState("Attack", 0.6f, null, false, (0.3f, "Attack"), (0.3f, "AttackEffect"), (0.35f, "LightningAttackAnimationEvent"), (0.6f, "AttackEndEvent"));
+            a.AddState("DoubleAttack", 0.8f, null, false, (0.25f, "Attack"), (0.5f, "Attack"), (0.5f, "AttackEffect"), (0.55f, "LightningAttackAnimationEvent"), (0.8f, "AttackEndEvent"));
+            player._playerAnimator[w] = a;
+            player._normalBody[w] = Obj(body.transform, "Normal");
+            player._crazyBody[w] = Obj(body.transform, "Crazy", false);
+            body.AddComponent<SpriteRenderer>().sprite = _blank;
+        }
+        player._moveSpeedRate = new float[2];
+        player._attackSpeedRate = new float[2];
+        player._criticalRate = new int[] { 30, 0 };
+        player._criticalDamage = 150;
+        player._crazyModeTime = 10;
+        player._crazyModeDmgRate = 100;
+        player._lightningRate = 5;
+        player._attackCountNum = 1;
+        player._warriorBuy = new bool[Warriors];
+        player._warriorBuy[0] = true;
+        var crazy = Add<CrazyMode>(player.transform, "CrazyModeTimer", false);
+        player._crazyModeTimer = crazy.gameObject;
+        player._playerScale = player.transform;
+
+        for (int i = 0; i < 4; i++)
+        {
+            states[i]._warriorBonus = new double[2];
+            states[i]._artifactBonus = new double[3];
+        }
+
+        // Upgrades (all read the root).
+        var up = Obj(t, "Upgrades").transform;
+        var level = UpgradeI<WarriorUpgrade_Level>(up, "Level", 0, 2000, 0, 1);
+        var lvFast = UpgradeI<WarriorUpgrade_LvFast>(up, "LvFast", 0, 2000, 0, 1);
+        level._playerWp = lvFast._playerWp = states;
+        foreach (var s in states) s._wUpgrade = new WarriorUpgrade_Level[] { level, lvFast };
+        lvFast._saveNum = 1;
+        level._saveName = lvFast._saveName = "WLv";
+        var makeTime = UpgradeF<WarriorUpgrade_MakeTime>(up, "MakeTime", 0, 30, 5f, -0.1f);
+        makeTime._makeTime = true;
+        UpgradeI<WarriorUpgrade_MakeMax>(up, "MakeMax", 0, 9, 1, 1);
+        var maxPut = UpgradeI<Upgrade_MaxPut>(up, "MaxPut", 0, 35, 15, 1);
+        maxPut._pocketCount = 1;
+        maxPut._pocketPutNum = 10;
+        UpgradeI<WarriorUpgrade_CriDmg>(up, "CriDmg", 0, 100, 150, 10);
+        UpgradeI<WarriorUpgrade_Magic>(up, "Magic", 0, 100, 0, 1);
+        UpgradeF<WarriorUpgrade_AttackSpeed>(up, "AttackSpeed", 0, 100, 0f, 2f);
+        UpgradeF<WarriorUpgrade_MoveSpeed>(up, "MoveSpeed", 0, 100, 0f, 2f);
+        UpgradeF<WarriorUpgrade_CriRate>(up, "CriRate", 0, 100, 3f, 0.5f);
+        UpgradeF<WarriorUpgrade_DoubleMake>(up, "DoubleMake", 0, 50, 0f, 1f);
+        UpgradeF<WarriorUpgrade_MakeStar>(up, "MakeStar", 0, 50, 0f, 1f);
+        UpgradeI<WarriorUpgrade_MakeBonus>(up, "MakeBonus", 0, 30, 0, 1);
+        UpgradeI<WarriorUpgrade_AddCoin>(up, "AddCoin", 0, 50, 0, 10);
+        UpgradeI<WarriorUpgrade_OffAddCoin>(up, "OffAddCoin", 0, 50, 0, 10);
+        UpgradeI<WarriorUpgrade_GameSpeed>(up, "GameSpeed", 0, 5, 0, 15);
+        UpgradeI<WarriorUpgrade_Pet>(up, "Pet", 1, 5, 1, 1);
+        for (int i = 0; i < 4; i++)
+        {
+            var init = UpgradeI<Upgrade_InitTearUp>(up, "InitTearUp" + i, 0, 10, 1, 1);
+            init._saveName = "InitTear";
+            init._saveNum = i;
+            init._typeNum = i;
+            init._equipWeapon = boards[i];
+        }
+        UpgradeF<WarriorUpgrade_MakeFastRate>(up, "MakeFastRate", 0, 50, 0f, 0.5f);
+        UpgradeF<WarriorUpgrade_BonusStar>(up, "BonusStar", 0, 50, 0f, 1f);
+        UpgradeF<WarriorUpgrade_CombineStar>(up, "CombineStar", 0, 50, 0f, 1f)._equips = boards;
+        UpgradeF<WarriorUpgrade_MakeSave>(up, "MakeSave", 0, 50, 0f, 1f)._equips = boards;
+        var speedStar = Upgrade<WarriorUpgrade_SpeedMakeStar>(up, "SpeedMakeStar", 0, 0);
+        speedStar._equipStar = star;
+
+        // Auto make and auto combine, with their timers.
+        var autos = new Upgrade_Auto[2];
+        for (int i = 0; i < 2; i++)
+        {
+            autos[i] = Upgrade<Upgrade_Auto>(up, "Auto", 0, 10);
+            autos[i]._saveNum = i;
+            autos[i]._maxLevel = 10;
+            autos[i]._initData = 60;
+            autos[i]._calculNum = -5;
+            var timer = i == 0 ? Add<AutoMakeOnOff>(autos[i].transform, "Timer", false)
+                : Add<AutoCombineOnOff>(autos[i].transform, "Timer", false);
+            autos[i]._autoMakeOnOff = timer;
+            autos[i]._timerBtn = timer.gameObject;
+        }
+
+        // The four skills (rage, lightning, anvil, magic), opened at warrior levels 25/50/75/100.
+        var modes = new WarriorUpgrade_CrazyMode[4];
+        var skills = new SkillOnOff[4];
+        for (int i = 0; i < 4; i++)
+        {
+            modes[i] = i % 2 == 0 ? Add<WarriorUpgrade_CrazyMode>(up, "Mode" + i) : Add<WarriorUpgrade_MagicMode>(up, "Mode" + i);
+            modes[i]._saveName = "Mode";
+            modes[i]._saveNum = i;
+            modes[i]._maxLevel = 10;
+            modes[i]._initDataFloat = 300;
+            modes[i]._calculNumFloat = -10;
+            modes[i]._priceFloat = 3;
+            skills[i] = Add<SkillOnOff>(modes[i].transform, "Skill", false);
+            skills[i]._skillNum = i;
+            skills[i]._crazyMode = modes[i];
+            modes[i]._autoMakeOnOff = skills[i];
+            modes[i]._timerBtn = skills[i].gameObject;
+        }
+        level._modes = lvFast._modes = modes;
+        player._skillOnOff = skills;
+        var cheat = Add<SkillCheat>(up, "SkillCheat");
+        cheat._modes = modes;
+
+        foreach (var u in All<WarriorUpgrade>(up))
+            if (u._playerWpState == null) u._playerWpState = states[0];
+
+        // Artifacts: the manager levels a random one of them.
+        var arts = new List<Artifact_03>();
+        foreach (var type in new[] { typeof(Artifact_00), typeof(Artifact_01), typeof(Artifact_02), typeof(Artifact_03),
+            typeof(Artifact_04), typeof(Artifact_05), typeof(Artifact_06), typeof(Artifact_09), typeof(Artifact_10),
+            typeof(Artifact_11), typeof(Artifact_12), typeof(Artifact_13), typeof(Artifact_14), typeof(Artifact_15),
+            typeof(Artifact_16), typeof(Artifact_17), typeof(Artifact_18), typeof(Artifact_19) })
+        {
+            var a = (Artifact_03)Obj(artifacts.transform, type.Name).AddComponent(type);
+            a._saveName = "Art";
+            a._saveNum = arts.Count;
+            a._maxLevel = 50;
+            a._calculNum = 1;
+            if (a is Artifact_00 a0) a0._calculNumFloat = 1f;
+            if (a is Artifact_01 a1) a1._playerWpState = states[0];
+            if (a is Artifact_04 a4) a4._playerWpState = states[arts.Count % 3];
+            arts.Add(a);
+        }
+        artifacts._artifacts = arts.ToArray();
+        artifacts._warriorUpgrade_Level = level;
+
+        // Buffs: ad x2 (0 make, 1 coin, 2 speed) and shop x3, each with its timer icon.
+        var buffs = Obj(t, "Buffs").transform;
+        ad._ad_MakeDouble = new Ad_MakeDouble[3];
+        ad._shop_MakeDouble = new Ad_MakeDouble[3];
+        ad._buffOnOff = new BuffOnOff[3];
+        var shopBuffs = new ShopBuff[3];
+        for (int i = 0; i < 3; i++)
+        {
+            ad._ad_MakeDouble[i] = Buff(buffs, i, "Ad", 2, 1800, false);
+            ad._buffOnOff[i] = ad._ad_MakeDouble[i]._buffIcon;
+            ad._shop_MakeDouble[i] = Buff(buffs, i, "Shop", 3, 1800, true);
+        }
+        for (int i = 0; i < 3; i++)
+        {
+            var sb = Add<ShopBuff>(shop.transform, "ShopBuff" + i);
+            sb._typeNum = i;
+            sb._price = 100;
+            sb._ad_MakeDouble = ad._ad_MakeDouble[i];
+            sb._shop_MakeDouble = ad._shop_MakeDouble[i];
+            sb._shopBuffIcon = ad._shop_MakeDouble[i]._buffIcon;
+            sb._adBuffIcon = ad._ad_MakeDouble[i]._buffIcon.gameObject;
+            ad._shop_MakeDouble[i]._shopBuff = sb;
+            var icon = (ShopBuffOnOff)ad._shop_MakeDouble[i]._buffIcon;
+            icon._shopBuff = sb;
+            icon._typeNum = i;
+            shopBuffs[i] = sb;
+        }
+        for (int i = 0; i < 3; i++) shopBuffs[i]._shopBuff = shopBuffs[i];
+        nanoo._shopBuff = shopBuffs;
+        nanoo._ad_MakeDouble = ad._ad_MakeDouble;
+
+        // Shop items: coins for diamonds, and the starter offer.
+        for (int i = 0; i < 4; i++)
+        {
+            var item = Add<ShopItem>(shop.transform, "CoinItem" + i);
+            item._calculNum = new[] { 1, 5, 12, 30 }[i];
+            item._price = new[] { 10, 45, 100, 240 }[i];
+            item._itemMove = i < 2 ? 3 : 5;
+        }
+        popUp._starterShopItem = shop.GetComponent<SpecialShopItem>();
+        shop._equipWeapons = new[] { boards[0], boards[1], boards[2] };
+
+        // Goblin shops (one per board), the couriers and the goblin bags' board link.
+        var goblins = new GoblineShop[4];
+        for (int i = 0; i < 4; i++) goblins[i] = Add<GoblineShop>(popUp.transform, "GoblineShop" + i);
+        ad._goblineItemNum = goblins;
+        shop._goblineShop = new[] { goblins[0], goblins[1] };
+        popUp._goblineShop = goblins[0];
+        ad._goblinSetBuy = new bool[4];
+        ad._goblinSetBuyRate = new bool[3];
+        ad._stork = new GameObject[2];
+        for (int i = 0; i < 2; i++)
+        {
+            var stork = Add<StorkMove>(t, i == 0 ? "Stork" : "GoblinStork", false);
+            stork._storkNum = i;
+            stork._oriMoveSpeed = 1.5f;
+            stork._goalPos = -6f;
+            Collider(stork.gameObject, 1f);
+            stork.gameObject.AddComponent<SpriteRenderer>().sprite = _blank;
+            ad._stork[i] = stork.gameObject;
+        }
+        ad._unityRate = 50;
+
+        // Bags (pockets) the items are dropped on.
+        for (int i = 0; i < 5; i++)
+        {
+            var bag = Add<Bag>(t, "Bag" + i, i == 0);
+            bag._bagNum = i;
+            bag.tag = "Pocket";
+            bag.transform.position = new Vector3(-4f + 2f * i, -6f, 0);
+            Collider(bag.gameObject, 0.8f);
+            bag._bagIcon = Ui(bag.transform, "Icon");
+            Anim(bag._bagIcon).AddState("Scale", 0.2f);
+        }
+
+        // Popups: every Animator field of PopUpManager (made by AutoWire) goes into _popUpTotal afterwards.
+        popUp._equipPopUp = Popup(Ui(popUp.transform, "_equipPopUp", false));
+        popUp._equipPopUp.gameObject.AddComponent<AniEvent>();
+
+        // Pets, monsters and bosses, mail rows, ranking rows.
+        var pet = (EquipPet)boards[3];
+        pet._pets = new GameObject[Tiers];
+        for (int n = 0; n < Tiers; n++) pet._pets[n] = PetPrefab(n + 1);
+        pet._maxPutPetNum = 1;
+        pet._petGroundNum = 0;
+        pet._petSkyNum = 0;
+        pet._petForder = Obj(t, "Pets").transform;
+        pc._targetPos = Obj(t, "TargetPos").transform;
+        pc._targetPos.position = new Vector3(1.5f, 0, 0);
+
+        // Effects and damage numbers, pooled by CObjectPool; each plays once and hides.
+        foreach (var f in typeof(GameManager).GetFields())
+        {
+            if (f.FieldType == typeof(GameObject) && f.Name.EndsWith("Prefab") && f.Name != "_goblineBagPrefab")
+                f.SetValue(gm, f.Name.Contains("mgPrefab") ? DamagePrefab(f.Name) : EffectPrefab(f.Name));
+        }
+        gm._makeFastPrefab = new[] { EffectPrefab("_makeFastPrefab0"), EffectPrefab("_makeFastPrefab1") };
+        gm._goblineBagPrefab = Prefab("GoblinBag");
+        gm._goblineBagPrefab.tag = "ObjPool";
+        gm._goblineBagPrefab.AddComponent<SpriteRenderer>().sprite = _blank;
+        Collider(gm._goblineBagPrefab, 0.4f);
+        gm._goblineBagPrefab.AddComponent<MouseEventGobline>();
+        gm._boxCoinPrefab = new[] { EffectPrefab("_boxCoinPrefab") };
+        gm._diamondPrefab = new[] { EffectPrefab("_diamondPrefab") };
+        gm._dieSmokePrefab.transform.position = gm._skullPrefab.transform.position = new Vector3(1.5f, 0, 0);
+
+        gen._monsters = new GameObject[Chapters];
+        gen._bosses = new GameObject[Chapters];
+        for (int c = 0; c < Chapters; c++)
+        {
+            gen._monsters[c] = MonsterPrefab("Monster" + (c + 1), false, c + 1);
+            gen._bosses[c] = MonsterPrefab("Boss" + (c + 1), true, c + 1);
+        }
+        gen._regenPos = Obj(t, "RegenPos").transform;
+        gen._regenPos.position = new Vector3(8f, 0, 0);
+
+        nanoo._mailTr = Ui(popUp.transform, "MailList").transform;
+        nanoo._buffMail = MailPrefabs("BuffMail", 6);
+        nanoo._packMail = MailPrefabs("PackMail", 4);
+        nanoo._goblinMail = MailPrefabs("GoblinMail", 4);
+        nanoo._achMail = MailPrefabs("AchMail", 4);
+        nanoo._coinMail = MailPrefabs("CoinMail", 1)[0];
+        nanoo._diaMail = MailPrefabs("DiaMail", 1)[0];
+        nanoo._storkMail = MailPrefabs("StorkMail", 1)[0];
+        nanoo._noAdsMail = MailPrefabs("NoAdsMail", 1)[0];
+        ranking._rankInfo = new RankInfo[50];
+        var rows = Ui(popUp.transform, "RankingList").transform;
+        for (int i = 0; i < 50; i++) ranking._rankInfo[i] = Add<RankInfo>(rows, "Rank" + i);
+
+        // Sounds: one PlayOneShot each.
+        var sounds = sound.transform;
+        foreach (var f in typeof(SoundManager).GetFields())
+        {
+            if (f.FieldType == typeof(PlayOneShot)) f.SetValue(sound, Add<PlayOneShot>(sounds, f.Name));
+        }
+        sound._shouting = new PlayOneShot[Warriors];
+        for (int w = 0; w < Warriors; w++) sound._shouting[w] = Add<PlayOneShot>(sounds, "_shouting" + w);
+        sound._fx = sounds.gameObject;
+
+        // The stage: change clips on the StageManager's own object, chapters' unlock marks.
+        stage._stageChangeAni = Anim(stage.gameObject);
+        stage._stageChangeAni.AddState("SuccessRegen", 1f, null, false, (0.5f, "ChangeStageBackground"));
+        stage._stageChangeAni.AddState("FailRegen", 1f, null, false, (0.5f, "ChangeStageBackground"));
+        stage._stageChangeAni.AddState("ChangeRegen", 1f, null, false, (0.5f, "ChangeStageBackground"));
+        stage._warriorUpgrade = level;
+        stage._unlockWarriorLv = new[] { 0, 25, 50, 100, 200, 400, 800, 1200 };
+        stage._unlockWpLv = new[] { 0, 10, 15, 20, 25, 30, 33, 40 };
+        stage._unlockPtLv = 5;
+        stage._specialTime = 120;
+        stage._dungenTimer = Add<DungenTimer>(stage.transform, "DungenTimer", false);
+        bossTimer._limitTime = 30;
+
+        // Scrolling background and decorations, the main screen's tap display, effects.
+        Add<BackgroundMove>(t, "Background")._oriMoveSpeed = 1f;
+        Add<ClickPlayer>(t, "ClickPlayer");
+        Add<FxObjPool>(t, "FxObjPool");
+        Add<RectOffset>(popUp.transform, "MailRect");
+
+        // The main screen's boards and panels: 0 main, 1 upgrades, 2 book, 3 artifacts, 4 shop, 5 warriors,
+        // 6 skills, 7 mailbox, 8 ranking; the tab bar switches the board.
+        gm._tapForder = new GameObject[4];
+        for (int i = 0; i < 4; i++) gm._tapForder[i] = Obj(t, "Board" + i);
+        gm._maxPutNum = 15;
+        gm._makeNum = 1;
+        gm._defaultMakeTime = 5;
+        gm._starRate = 20;
+        gm._makeHammerXpos = new[] { -3f, 3f };
+        gm._makeHammerYpos = new[] { -4.5f, 1.5f };
+        gm._makeTimeUpgrade = makeTime;
+        gm._autoMakeTimer = autos[0]._autoMakeOnOff;
+        gm._autoCombineTimer = autos[1]._autoMakeOnOff;
+        var panels = Obj(t, "Panels").transform;
+        gm._panel = new GameObject[9];
+        for (int i = 0; i < 9; i++) gm._panel[i] = Obj(panels, "Panel" + i, i == 0);
+        gm._panel[0].AddComponent<MoveMain>();
+        gm._panel[4].AddComponent<OnEnableCoin>();
+        var bookTap = gm._panel[2].AddComponent<BookCurTap>();
+        bookTap._clickPannel = Obj(gm._panel[2].transform, "BookPages").AddComponent<ClickPannel>();
+        bookTap._clickPannel._panels = Enumerable.Range(0, 4).Select(i => Obj(bookTap._clickPannel.transform, "Page" + i)).ToArray();
+        var tabs = Obj(t, "TabBar").AddComponent<ClickPannel>();
+        tabs._gameManager = gm;
+        tabs._panels = Enumerable.Range(0, 4).Select(i => Obj(tabs.transform, "Tab" + i)).ToArray();
+        gm._markObjects = Enumerable.Range(0, 3).Select(i => Obj(t, "Mark" + i, false)).ToArray();
+        clickPannel._panels = Enumerable.Range(0, 3).Select(i => Obj(option.transform, "OptionPage" + i, false)).ToArray();
+        popUp._options = new[] { clickPannel._panels[0], clickPannel._panels[1] };
+        var playFirst = Add<PlayFirst>(t, "PlayFirst");
+        foreach (var b in books) b._playFirst = playFirst;
+
+        // The shared references every manager reads from the root.
+        pc._gameManager = gm;
+        pc._generator = gen;
+        pc._playerState = player;
+        pc._popUpManager = popUp;
+        pc._stageManager = stage;
+        pc._adManager = ad;
+        pc._soundManager = sound;
+        pc._shopManager = shop;
+        pc._optionManager = option;
+        pc._bossTimer = bossTimer;
+        pc._textPos = new Transform[7];
+        for (int i = 0; i < 7; i++)
+        {
+            pc._textPos[i] = Obj(t, "TextPos" + i).transform;
+            pc._textPos[i].position = new Vector3(1.5f + 0.3f * i, 1.5f, 0);
+        }
+        pc._textColor = new[] { Color.white, new Color(1f, 0.8f, 0.2f) };
+    }
+
+    static T Upgrade<T>(Transform parent, string name, int level, int max) where T : WarriorUpgrade
+    {
+        var u = Add<T>(parent, name);
+        u._saveName = name;
+        u._curLevel = level;
+        return u;
+    }
+
+    static T UpgradeI<T>(Transform parent, string name, int level, int max, int init, int calcul) where T : WarriorUpgrade_Int
+    {
+        var u = Upgrade<T>(parent, name, level, max);
+        u._maxLevel = max;
+        u._initData = init;
+        u._calculNum = calcul;
+        return u;
+    }
+
+    static T UpgradeF<T>(Transform parent, string name, int level, int max, float init, float calcul) where T : WarriorUpgrade_MakeTime
+    {
+        var u = Upgrade<T>(parent, name, level, max);
+        u._maxLevel = max;
+        u._initDataFloat = init;
+        u._calculNumFloat = calcul;
+        return u;
+    }
+
+    static Ad_MakeDouble Buff(Transform parent, int kind, string from, int value, float time, bool shop)
+    {
+        var go = Obj(parent, from + "Buff" + kind);
+        Ad_MakeDouble buff = kind == 0 ? go.AddComponent<Ad_MakeDouble>() : kind == 1 ? go.AddComponent<Ad_CoinDouble>() : go.AddComponent<Ad_SpeedDouble>();
+        buff._rewardValue = value == 2 ? 100 : 200;
+        buff._saveName = from + "Buff";
+        buff._saveNum = kind.ToString();
+        var icon = shop ? Add<ShopBuffOnOff>(go.transform, "Icon", false) : Add<BuffOnOff>(go.transform, "Icon", false);
+        icon._delayTime = time;
+        icon._callBack = buff;
+        buff._buffIcon = icon;
+        return buff;
+    }
+
+    // ---- prefabs (inactive templates outside the scene, cloned by the pools) ----
+
+    static GameObject Prefab(string name)
+    {
+        var go = new GameObject(name);
+        go.transform.SetParent(_prefabs);
+        return go;
+    }
+
+    static GameObject ItemPrefab(string kind, int tier)
+    {
+        var go = Prefab(kind + tier);
+        go.tag = "Equip";
+        go.AddComponent<SpriteRenderer>().sprite = _blank;
+        Collider(go, 0.4f);
+        var m = go.AddComponent<MouseEventEquip>();
+        m._tearLevel = tier;
+        m._power = Math.Pow(2, tier - 1) * 10;
+        m._moveYPosUp = 2f;
+        m._moveYPosDown = -5f;
+        return go;
+    }
+
+    static GameObject StarPrefab()
+    {
+        var go = Prefab("Star");
+        go.tag = "Equip";
+        go.AddComponent<SpriteRenderer>().sprite = _blank;
+        Collider(go, 0.4f);
+        var m = go.AddComponent<MouseEventStar>();
+        m._tearLevel = 0;
+        m._moveYPosUp = 2f;
+        m._moveYPosDown = -5f;
+        return go;
+    }
+
+    static GameObject PetPrefab(int tier)
+    {
+        var go = Prefab("Pet" + tier);
+        go.tag = tier % 2 == 0 ? "PetGround" : "Pet";
+        var p = go.AddComponent<Pet>();
+        p._tearLevel = tier;
+        p._delayTime = 2.76f;
+        var attack = Obj(go.transform, "Attack", false);
+        var move = attack.AddComponent<PetAttackMove>();
+        move._pet = p;
+        move._moveSpeed = 10f;
+        move._oriPos = go.transform;
+        p._petAttack = attack;
+        p._petAniObject = new[] { Obj(go.transform, "Idle"), Obj(go.transform, "Attack", false) };
+        return go;
+    }
+
+    static GameObject EffectPrefab(string name)
+    {
+        var go = Prefab(name);
+        go.AddComponent<SpriteRenderer>().sprite = _blank;
+        var a = Anim(go);
+        foreach (var state in new[] { "Play", "Smoke", "Skull", "Start", "Move", "LastMove" })
+            a.AddState(state, 0.5f, null, true);
+        a.defaultState = "Play";
+        return go;
+    }
+
+    static GameObject DamagePrefab(string name)
+    {
+        var go = Prefab(name);
+        var e = go.AddComponent<AniEvent>();
+        e._dmgText = Add<Text>(go.transform, "Text");
+        e._poolTime = 0.6f;
+        go.AddComponent<TextMove>()._moveSpeed = 1f;
+        return go;
+    }
+
+    static GameObject MonsterPrefab(string name, bool boss, int chapter)
+    {
+        var go = Prefab(name);
+        if (boss) go.tag = "Boss";
+        go.AddComponent<SpriteRenderer>().sprite = _blank;
+        var a = Anim(go);
+        a.AddState("Damage", 0.2f, "Idle", false, (0f, "DamagedEffectStart"), (0.2f, "DamagedEffectEnd"));
+        a.AddState("Idle", 1f);
+        go.AddComponent<DamageEffect>();
+        var damage = go.AddComponent<MonsterDamage>();
+        damage._monsterAnimator = a;
+        damage._maxBoss = boss;
+        damage._maxBossNum = chapter;
+        go.AddComponent<MonsterMove>()._oriMoveSpeed = 2f;
+        return go;
+    }
+
+    static GameObject[] MailPrefabs(string name, int n)
+    {
+        var result = new GameObject[n];
+        for (int i = 0; i < n; i++)
+        {
+            var go = Prefab(name + i);
+            go.AddComponent<RectTransform>();
+            var mail = go.AddComponent<Mail>();
+            mail._kindNum = i;
+            result[i] = go;
+        }
+        return result;
+    }
+
+    // ---- small builders ----
+
+    static GameObject Obj(Transform parent, string name, bool active = true)
+    {
+        var go = new GameObject(name);
+        go.transform.SetParent(parent);
+        if (!active) go.SetActive(false);
+        return go;
+    }
+
+    static GameObject Ui(Transform parent, string name, bool active = true)
+    {
+        var go = Obj(parent, name, active);
+        go.AddComponent<RectTransform>();
+        return go;
+    }
+
+    static T Add<T>(Transform parent, string name, bool active = true) where T : Component
+    {
+        return Obj(parent, name, active).AddComponent<T>();
+    }
+
+    static Animator Anim(GameObject go)
+    {
+        var a = go.GetComponent<Animator>() ?? go.AddComponent<Animator>();
+        return a;
+    }
+
+    static Animator Popup(GameObject go)
+    {
+        var a = Anim(go);
+        a.AddState("Open", 0.3f);
+        a.AddState("Close", 0.3f, null, true);
+        return a;
+    }
+
+    static CircleCollider2D Collider(GameObject go, float radius)
+    {
+        var c = go.AddComponent<CircleCollider2D>();
+        c.radius = radius;
+        return c;
+    }
+
+    static T[] All<T>(Transform t) where T : Component
+    {
+        return t.GetComponentsInChildren<T>(true);
+    }
+
+    // ---- wiring what the inspector would hold ----
+
+    static bool IsLeaf(Type type)
+    {
+        return type == typeof(GameObject) || type == typeof(Transform) || type == typeof(RectTransform)
+            || type == typeof(Text) || type == typeof(Image) || type == typeof(Button) || type == typeof(InputField)
+            || type == typeof(Animator) || type == typeof(SpriteRenderer) || type == typeof(AudioSource);
+    }
+
+    static object MakeLeaf(Type type, Transform parent, string name)
+    {
+        bool popup = name.IndexOf("PopUp", StringComparison.OrdinalIgnoreCase) >= 0;
+        var go = Ui(parent, name, !popup);
+        if (type == typeof(GameObject)) return go;
+        if (type == typeof(Transform) || type == typeof(RectTransform)) return go.GetComponent(type);
+        if (type == typeof(Animator)) return Popup(go);
+        if (type == typeof(Button)) go.AddComponent<Image>();
+        var c = go.AddComponent(type);
+        if (c is Image image) image.sprite = _blank;
+        if (c is SpriteRenderer sr) sr.sprite = _blank;
+        return c;
+    }
+
+    static int LengthOf(Type owner, FieldInfo f)
+    {
+        for (var type = owner; type != null && type != typeof(MonoBehaviour); type = type.BaseType)
+            if (Lengths.TryGetValue(type.Name + "." + f.Name, out int n)) return n;
+        return DefaultLength;
+    }
+
+    /// <summary>
+    /// Fills every serialized reference the explicit wiring left empty: a component of a type the
+    /// scene holds once, a new child UI object for a leaf type, placeholder art, and arrays of the
+    /// lengths the code reads. [HideInInspector] fields are left to the game's code.
+    /// </summary>
+    static void AutoWire(Transform root)
+    {
+        var components = root.GetComponentsInChildren<Component>(true).Concat(_prefabs.GetComponentsInChildren<Component>(true)).ToList();
+        var scene = root.GetComponentsInChildren<MonoBehaviour>(true);
+        foreach (var c in components)
+        {
+            if (!(c is MonoBehaviour) || c.GetType().Namespace != null) continue;
+            for (var type = c.GetType(); type != typeof(MonoBehaviour); type = type.BaseType)
+            {
+                // A popup's texts and marks sit inside it, up to the next [Header], so they show only while it is open.
+                Transform container = c.transform;
+                foreach (var f in type.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.DeclaredOnly))
+                {
+                    if (f.IsDefined(typeof(HeaderAttribute))) container = c.transform;
+                    if (f.IsDefined(typeof(HideInInspector)) || f.IsInitOnly || Explicit.Contains(type.Name + "." + f.Name)) continue;
+                    var ft = f.FieldType;
+                    bool popup = f.Name.Contains("PopUp") && (ft == typeof(Animator) || ft == typeof(GameObject));
+                    if (popup && f.GetValue(c) is Animator open) container = open.transform;
+                    if (f.GetValue(c) != null && !(ft.IsArray && ((Array)f.GetValue(c)).Length == 0)) continue;
+                    if (ft.IsArray)
+                    {
+                        var et = ft.GetElementType();
+                        int n = LengthOf(c.GetType(), f);
+                        var arr = Array.CreateInstance(et, n);
+                        if (IsLeaf(et))
+                            for (int i = 0; i < n; i++) arr.SetValue(MakeLeaf(et, container, f.Name + i), i);
+                        else if (et == typeof(Sprite))
+                            for (int i = 0; i < n; i++) arr.SetValue(_blank, i);
+                        else if (!et.IsValueType && et != typeof(string))
+                            continue;
+                        f.SetValue(c, arr);
+                    }
+                    else if (IsLeaf(ft))
+                    {
+                        var leaf = MakeLeaf(ft, popup ? c.transform : container, f.Name);
+                        f.SetValue(c, leaf);
+                        if (popup) container = leaf is GameObject g ? g.transform : ((Component)leaf).transform;
+                    }
+                    else if (ft == typeof(Sprite))
+                        f.SetValue(c, _blank);
+                    else if (ft == typeof(Material))
+                        f.SetValue(c, new Material());
+                    else if (typeof(Component).IsAssignableFrom(ft))
+                    {
+                        var found = scene.Where(s => ft.IsInstanceOfType(s)).Distinct().ToList();
+                        if (found.Count == 1) f.SetValue(c, found[0]);
+                    }
+                }
+            }
+        }
+    }
+}

@@ -1,0 +1,203 @@
+// Part of the Unity engine stand-in: 2D colliders as circles and boxes in world space (no physics simulation).
+using System;
+using System.Collections.Generic;
+
+namespace UnityEngine
+{
+    public class Collider2D : Behaviour
+    {
+        public Vector2 offset;
+        public bool isTrigger;
+        public bool usedByEffector;
+
+        public Rigidbody2D attachedRigidbody
+        {
+            get { return GetComponent<Rigidbody2D>(); }
+        }
+
+        internal Vector2 Center
+        {
+            get
+            {
+                Vector3 p = transform.position;
+                return new Vector2(p.x + offset.x, p.y + offset.y);
+            }
+        }
+
+        internal virtual bool ContainsPoint(Vector2 p)
+        {
+            return false;
+        }
+
+        internal virtual bool OverlapsCircle(Vector2 c, float r)
+        {
+            return false;
+        }
+
+        public bool OverlapPoint(Vector2 point)
+        {
+            return ContainsPoint(point);
+        }
+
+        internal bool Live
+        {
+            get { return !_destroyed && _enabled && _gameObject != null && _gameObject.activeInHierarchy; }
+        }
+    }
+
+    public class CircleCollider2D : Collider2D
+    {
+        public float radius = 0.5f;
+
+        internal override bool ContainsPoint(Vector2 p)
+        {
+            return (p - Center).sqrMagnitude <= radius * radius;
+        }
+
+        internal override bool OverlapsCircle(Vector2 c, float r)
+        {
+            float d = radius + r;
+            return (c - Center).sqrMagnitude <= d * d;
+        }
+    }
+
+    public class BoxCollider2D : Collider2D
+    {
+        public Vector2 size = Vector2.one;
+        public float edgeRadius;
+
+        internal override bool ContainsPoint(Vector2 p)
+        {
+            Vector2 c = Center;
+            return Math.Abs(p.x - c.x) <= size.x / 2f && Math.Abs(p.y - c.y) <= size.y / 2f;
+        }
+
+        internal override bool OverlapsCircle(Vector2 c, float r)
+        {
+            Vector2 b = Center;
+            float nx = Mathf.Clamp(c.x, b.x - size.x / 2f, b.x + size.x / 2f);
+            float ny = Mathf.Clamp(c.y, b.y - size.y / 2f, b.y + size.y / 2f);
+            float dx = c.x - nx, dy = c.y - ny;
+            return dx * dx + dy * dy <= r * r;
+        }
+    }
+
+    public class PolygonCollider2D : BoxCollider2D
+    {
+    }
+
+    public enum RigidbodyType2D
+    {
+        Dynamic = 0,
+        Kinematic = 1,
+        Static = 2
+    }
+
+    public class Rigidbody2D : Component
+    {
+        public Vector2 velocity;
+        public float gravityScale = 1f;
+        public float angularVelocity;
+        public bool isKinematic;
+        public bool simulated = true;
+        public RigidbodyType2D bodyType;
+
+        public Vector2 position
+        {
+            get { return transform.position; }
+            set { transform.position = value; }
+        }
+
+        public void MovePosition(Vector2 p)
+        {
+            transform.position = p;
+        }
+
+        public void AddForce(Vector2 force)
+        {
+        }
+    }
+
+    public static class Physics2D
+    {
+        public const int DefaultRaycastLayers = -5;
+        public const int AllLayers = -1;
+
+        private static List<Collider2D> Live()
+        {
+            List<Collider2D> list = new List<Collider2D>();
+            foreach (GameObject go in Engine.Objects)
+            {
+                if (!go.activeInHierarchy) continue;
+                foreach (Component c in go._components)
+                {
+                    if (c is Collider2D col && col.Live) list.Add(col);
+                }
+            }
+            return list;
+        }
+
+        private static bool InMask(Collider2D c, int layerMask)
+        {
+            return layerMask == -1 || (layerMask & (1 << c._gameObject.layer)) != 0;
+        }
+
+        // Active, enabled colliders overlapping the circle, nearest (centre to centre) first.
+        public static Collider2D[] OverlapCircleAll(Vector2 point, float radius)
+        {
+            return OverlapCircleAll(point, radius, -1);
+        }
+
+        public static Collider2D[] OverlapCircleAll(Vector2 point, float radius, int layerMask)
+        {
+            List<Collider2D> hits = Live().FindAll(c => InMask(c, layerMask) && c.OverlapsCircle(point, radius));
+            List<float> dist = hits.ConvertAll(c => (c.Center - point).sqrMagnitude);
+            Collider2D[] arr = hits.ToArray();
+            Array.Sort(dist.ToArray(), arr);
+            return arr;
+        }
+
+        public static Collider2D OverlapCircle(Vector2 point, float radius)
+        {
+            Collider2D[] all = OverlapCircleAll(point, radius);
+            return all.Length > 0 ? all[0] : null;
+        }
+
+        public static Collider2D OverlapCircle(Vector2 point, float radius, int layerMask)
+        {
+            Collider2D[] all = OverlapCircleAll(point, radius, layerMask);
+            return all.Length > 0 ? all[0] : null;
+        }
+
+        public static Collider2D[] OverlapPointAll(Vector2 point)
+        {
+            return Live().FindAll(c => c.ContainsPoint(point)).ToArray();
+        }
+
+        public static Collider2D OverlapPoint(Vector2 point)
+        {
+            Collider2D[] all = OverlapPointAll(point);
+            return all.Length > 0 ? all[0] : null;
+        }
+
+        // The object the pointer lands on: highest SpriteRenderer.sortingOrder (0 without one), then the newest.
+        internal static GameObject HitTest(Vector2 point)
+        {
+            GameObject best = null;
+            int bestOrder = 0;
+            foreach (Collider2D c in Live())
+            {
+                if (!c.ContainsPoint(point)) continue;
+                GameObject go = c._gameObject;
+                SpriteRenderer sr = go.GetComponent<SpriteRenderer>();
+                int order = sr == null ? 0 : sr.sortingOrder;
+                if (best == null || order > bestOrder || (order == bestOrder && go._serial > best._serial))
+                {
+                    best = go;
+                    bestOrder = order;
+                }
+            }
+            return best;
+        }
+    }
+}

@@ -1,0 +1,44 @@
+using System;
+using System.IO;
+using UnityEngine;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+/// <summary>Each test plays the game from the start, as the program does, in a data folder of its own.</summary>
+public abstract class GameTest : IDisposable
+{
+    protected readonly string Data = Path.Combine(Path.GetTempPath(), "game-test-" + Guid.NewGuid().ToString("N"));
+
+    protected GameTest()
+    {
+        Environment.SetEnvironmentVariable("GAME_DATA", Data);
+        Environment.SetEnvironmentVariable("GAME_SERVER", null);
+        Environment.SetEnvironmentVariable("GAME_OFFLINE", null);
+        Start();
+    }
+
+    protected void Start()
+    {
+        Engine.Reset();
+        Scene.Build();
+        Engine.Step(Engine.FrameTime);
+    }
+
+    /// <summary>Quits (the game saves) and starts again in the same data folder.</summary>
+    protected void Restart()
+    {
+        Engine.Quit();
+        Start();
+    }
+
+    protected static string Run(string command) => Program.Run(command);
+
+    protected static T Find<T>() where T : UnityEngine.Object => UnityEngine.Object.FindObjectOfType<T>();
+
+    public void Dispose()
+    {
+        Engine.Reset();
+        try { Directory.Delete(Data, true); } catch (IOException) { }
+    }
+}
