@@ -64,6 +64,12 @@ public static class Program
             case "wait":
                 Engine.Run(F(p[1]));
                 return "";
+            case "type":
+                var field = Engine.Objects.Where(o => o.activeInHierarchy).Select(o => o.GetComponent<InputField>()).FirstOrDefault(f => f != null)
+                    ?? throw new ArgumentException("no input field");
+                field.text = line.Substring(line.IndexOf(' ') + 1);
+                Engine.Step(Engine.FrameTime);
+                return "";
             case "key":
                 Engine.PressKey((KeyCode)Enum.Parse(typeof(KeyCode), p[1]));
                 Engine.Step(Engine.FrameTime);
@@ -133,6 +139,15 @@ public static class Program
                     sb.AppendFormat(CultureInfo.InvariantCulture, "board {0}: {1} tier {2} at {3:0.##} {4:0.##}{5}\n", i, c.name,
                         m != null ? m._tearLevel : g._tearLevel, c.position.x, c.position.y, g != null ? " (goblin bag)" : "");
                 }
+        // The battle's sprites: the shown warrior (its clip, rage) and the pets beside it.
+        var player = UnityEngine.Object.FindObjectOfType<PlayerState>();
+        if (player != null)
+            foreach (var a in player._playerAnimator.Where(a => a.gameObject.activeInHierarchy))
+                sb.Append("warrior: ").Append(a.name).Append(' ').Append(a.GetBool("Move") ? "Move" : a.CurrentState).AppendLine(player._crazyMode ? " (rage)" : "");
+        var pets = UnityEngine.Object.FindObjectOfType<EquipPet>();
+        if (pets != null)
+            foreach (Transform c in pets._petForder)
+                if (c.gameObject.activeInHierarchy) sb.Append("pet: ").Append(c.name).Append(" tier ").Append(c.GetComponent<Pet>()._tearLevel).AppendLine();
         return sb.ToString();
     }
 }

@@ -32,17 +32,15 @@ public static class Scene
         ["StageManager._chapterImage"] = Chapters, ["StageManager._chapMark"] = Chapters,
         ["StageManager._bgFront"] = 2, ["StageManager._fires"] = 2,
         ["RankingManager._chapLang"] = Chapters, ["RankingManager._rankInfo"] = 50,
-        ["RankingManager._wpRect"] = Warriors, ["RankingManager._sdRect"] = Warriors,
-        ["RankingManager._hmManRect"] = Warriors, ["RankingManager._hmGirlRect"] = Warriors,
         ["RankInfo._petImage"] = 5, ["EquipPet._petGroundPos"] = 5, ["EquipPet._petSkyPos"] = 5,
         ["PopUpManager._cautionText"] = 9, ["PopUpManager._failKind"] = 6,
         ["PopUpManager._rewardKindNom"] = 8, ["PopUpManager._rewardKindAd"] = 8,
         ["PopUpManager._specialBox"] = 3, ["PopUpManager._buffPopUp"] = 3,
-        ["PopUpManager._buffTimerText"] = 3, ["PopUpManager._goblineSet"] = 4,
+        ["PopUpManager._buffTimerText"] = 3, ["PopUpManager._goblineSet"] = 5,
         ["PopUpManager._goblineCautionText"] = 2, ["PopUpManager._stageLockBoxText"] = 4,
         ["PopUpManager._stageUnLockBoxImage"] = 3,
         ["OptionManager._languageBtnColor"] = 15, ["OptionManager._firstVisit"] = 4,
-        ["OptionManager._visitReward"] = 4, ["OptionManager._music"] = 2,
+        ["OptionManager._visitReward"] = 4,
         ["ShopManager._priceText"] = 15, ["ShopManager._popUpPriceText"] = 15,
         ["ShopManager._currencyText"] = 15, ["ShopManager._vipTimerText"] = 2,
         ["NaNooManager._newsTitleText"] = 3, ["NaNooManager._buffMail"] = 6,
@@ -52,8 +50,8 @@ public static class Scene
         ["EquipWeapon._objectsName"] = Tiers, ["EquipPet._petImages"] = Tiers,
     };
 
-    // Arrays the scene sets after AutoWire.
-    static readonly HashSet<string> Explicit = new HashSet<string> { "PopUpManager._popUpTotal", "ClickPannel._gameManager" };
+    // Fields AutoWire leaves to the scene: set after it, or set on some objects only.
+    static readonly HashSet<string> Explicit = new HashSet<string> { "PopUpManager._popUpTotal", "ClickPannel._gameManager", "WeaponBook._playFirst" };
 
     /// <summary>Builds the scene under an inactive root, wires it, then activates it as Unity loads a scene.</summary>
     public static GameObject Build()
@@ -167,16 +165,24 @@ public static class Scene
             books[i]._countSaveName = "BookC" + i;
             books[i]._saveName = "Book" + i + "_";
             books[i]._image = new Image[Tiers];
+            books[i]._reward = new GameObject[Tiers];
             for (int n = 0; n < Tiers; n++)
             {
                 books[i]._image[n] = Add<Image>(go.transform, "_image" + n);
-                books[i]._image[n].gameObject.AddComponent<Button>();
+                books[i]._image[n].gameObject.AddComponent<Button>().enabled = false;
+                // The reward mark of an entry shows from its first make until it is claimed.
+                books[i]._reward[n] = Ui(books[i]._image[n].transform, "_reward", false);
+                Add<Text>(books[i]._reward[n].transform, "Diamonds").text = "10";
             }
+            books[i]._bookMark = Ui(go.transform, "_bookMark", false);
+            books[i]._btnMark = Ui(go.transform, "_btnMark", false);
             boards[i]._weaponBook = books[i];
         }
         star._wBook = books;
         pc._weaponBook = books;
         option._weaponBook = books;
+        // Visit slots whose 10-diamond reward is not claimed yet.
+        option._firstVisit = new[] { true, true, true, true };
         nanoo._achieveWeapon = books[0].GetComponent<AchieveWeapon>();
         nanoo._achieveShield = books[1].GetComponent<AchieveShield>();
         nanoo._achieveHelmet = books[2].GetComponent<AchieveHelmet>();
@@ -189,7 +195,8 @@ public static class Scene
         player._crazyBody = new GameObject[Warriors];
         for (int w = 0; w < Warriors; w++)
         {
-            var body = Obj(player.transform, "Warrior" + w, w == 0);
+            // All hidden: PlayerState.Load shows the saved warrior.
+            var body = Obj(player.transform, "Warrior" + w, false);
             var a = Anim(body);
             a.eventReceiver = player.gameObject;
             a.AddState("Move", 0.6f);
@@ -202,11 +209,12 @@ public static class Scene
         }
         player._moveSpeedRate = new float[2];
         player._attackSpeedRate = new float[2];
-        player._criticalRate = new int[] { 30, 0 };
-        player._criticalDamage = 150;
-        player._crazyModeTime = 10;
-        player._crazyModeDmgRate = 100;
-        player._lightningRate = 5;
+        // Level 0 of what the upgrades and artifacts set: CriRate, CriDmg, artifacts 02, 03, 17.
+        player._criticalRate = new int[] { 50, 0 };
+        player._criticalDamage = 50;
+        player._crazyModeTime = 15;
+        player._crazyModeDmgRate = 0;
+        player._lightningRate = 50;
         player._attackCountNum = 1;
         player._warriorBuy = new bool[Warriors];
         player._warriorBuy[0] = true;
@@ -228,38 +236,48 @@ public static class Scene
         foreach (var s in states) s._wUpgrade = new WarriorUpgrade_Level[] { level, lvFast };
         lvFast._saveNum = 1;
         level._saveName = lvFast._saveName = "WLv";
+        // The bonus buttons show once 25 levels have filled the bar.
+        level._bonusBtn = Ui(level.transform, "_bonusBtn", false);
+        lvFast._bonusBtn = Ui(lvFast.transform, "_bonusBtn", false);
         var makeTime = UpgradeF<WarriorUpgrade_MakeTime>(up, "MakeTime", 0, 30, 5f, -0.1f);
         makeTime._makeTime = true;
         UpgradeI<WarriorUpgrade_MakeMax>(up, "MakeMax", 0, 9, 1, 1);
         var maxPut = UpgradeI<Upgrade_MaxPut>(up, "MaxPut", 0, 35, 15, 1);
         maxPut._pocketCount = 1;
         maxPut._pocketPutNum = 10;
-        UpgradeI<WarriorUpgrade_CriDmg>(up, "CriDmg", 0, 100, 150, 10);
-        UpgradeI<WarriorUpgrade_Magic>(up, "Magic", 0, 100, 0, 1);
+        // Shown values are what each level sets: critical damage %, rates out of 1000 as %.
+        UpgradeI<WarriorUpgrade_CriDmg>(up, "CriDmg", 0, 100, 50, 1);
+        // Magic raises the helmet's lightning damage.
+        UpgradeI<WarriorUpgrade_Magic>(up, "Magic", 0, 100, 0, 1)._playerWpState = states[2];
         UpgradeF<WarriorUpgrade_AttackSpeed>(up, "AttackSpeed", 0, 100, 0f, 2f);
         UpgradeF<WarriorUpgrade_MoveSpeed>(up, "MoveSpeed", 0, 100, 0f, 2f);
-        UpgradeF<WarriorUpgrade_CriRate>(up, "CriRate", 0, 100, 3f, 0.5f);
-        UpgradeF<WarriorUpgrade_DoubleMake>(up, "DoubleMake", 0, 50, 0f, 1f);
-        UpgradeF<WarriorUpgrade_MakeStar>(up, "MakeStar", 0, 50, 0f, 1f);
+        UpgradeF<WarriorUpgrade_CriRate>(up, "CriRate", 0, 100, 5f, 0.1f);
+        UpgradeF<WarriorUpgrade_DoubleMake>(up, "DoubleMake", 0, 50, 0f, 0.1f);
+        UpgradeF<WarriorUpgrade_MakeStar>(up, "MakeStar", 0, 50, 2f, 0.1f);
         UpgradeI<WarriorUpgrade_MakeBonus>(up, "MakeBonus", 0, 30, 0, 1);
         UpgradeI<WarriorUpgrade_AddCoin>(up, "AddCoin", 0, 50, 0, 10);
         UpgradeI<WarriorUpgrade_OffAddCoin>(up, "OffAddCoin", 0, 50, 0, 10);
         UpgradeI<WarriorUpgrade_GameSpeed>(up, "GameSpeed", 0, 5, 0, 15);
-        UpgradeI<WarriorUpgrade_Pet>(up, "Pet", 1, 5, 1, 1);
+        UpgradeI<WarriorUpgrade_Pet>(up, "Pet", 1, 5, 0, 1)._playerWpState = states[3];
+        // Level = the board's default tier, 1 at the start.
         for (int i = 0; i < 4; i++)
         {
-            var init = UpgradeI<Upgrade_InitTearUp>(up, "InitTearUp" + i, 0, 10, 1, 1);
+            var init = UpgradeI<Upgrade_InitTearUp>(up, "InitTearUp" + i, 1, 10, 0, 1);
             init._saveName = "InitTear";
             init._saveNum = i;
             init._typeNum = i;
             init._equipWeapon = boards[i];
+            init._playerWpState = states[i];
         }
         UpgradeF<WarriorUpgrade_MakeFastRate>(up, "MakeFastRate", 0, 50, 0f, 0.5f);
         UpgradeF<WarriorUpgrade_BonusStar>(up, "BonusStar", 0, 50, 0f, 1f);
-        UpgradeF<WarriorUpgrade_CombineStar>(up, "CombineStar", 0, 50, 0f, 1f)._equips = boards;
-        UpgradeF<WarriorUpgrade_MakeSave>(up, "MakeSave", 0, 50, 0f, 1f)._equips = boards;
+        UpgradeF<WarriorUpgrade_CombineStar>(up, "CombineStar", 0, 50, 2f, 0.1f)._equips = boards;
+        UpgradeF<WarriorUpgrade_MakeSave>(up, "MakeSave", 0, 50, 0f, 0.5f)._equips = boards;
+        foreach (var b in boards) b._combineStarRate = 20;
         var speedStar = Upgrade<WarriorUpgrade_SpeedMakeStar>(up, "SpeedMakeStar", 0, 0);
         speedStar._equipStar = star;
+        // The cover over the buy button during the cooldown.
+        speedStar._lockBtn = Obj(speedStar.transform, "_lockBtn", false);
 
         // Auto make and auto combine, with their timers.
         var autos = new Upgrade_Auto[2];
@@ -270,8 +288,11 @@ public static class Scene
             autos[i]._maxLevel = 10;
             autos[i]._initData = 60;
             autos[i]._calculNum = -5;
-            var timer = i == 0 ? Add<AutoMakeOnOff>(autos[i].transform, "Timer", false)
-                : Add<AutoCombineOnOff>(autos[i].transform, "Timer", false);
+            // The timer runs inside the button block, which shows once a level is bought.
+            var total = Obj(autos[i].transform, "Total", false);
+            var timer = i == 0 ? Add<AutoMakeOnOff>(total.transform, "Timer")
+                : Add<AutoCombineOnOff>(total.transform, "Timer");
+            autos[i]._totalBtn = total;
             autos[i]._autoMakeOnOff = timer;
             autos[i]._timerBtn = timer.gameObject;
         }
@@ -288,7 +309,10 @@ public static class Scene
             modes[i]._initDataFloat = 300;
             modes[i]._calculNumFloat = -10;
             modes[i]._priceFloat = 3;
-            skills[i] = Add<SkillOnOff>(modes[i].transform, "Skill", false);
+            // The skill button counts from the start (under its lock until CheckOpen), with level 1's
+            // delay; a rage from artifact 00 ends only while it shows.
+            skills[i] = Add<SkillOnOff>(modes[i].transform, "Skill");
+            skills[i]._delayTime = modes[i]._initDataFloat;
             skills[i]._skillNum = i;
             skills[i]._crazyMode = modes[i];
             modes[i]._autoMakeOnOff = skills[i];
@@ -298,6 +322,8 @@ public static class Scene
         player._skillOnOff = skills;
         var cheat = Add<SkillCheat>(up, "SkillCheat");
         cheat._modes = modes;
+        // Hidden until ViewCheat: the skill cheat button and the artifacts' own level-up buttons.
+        cheat._cheatBtns = new[] { Obj(cheat.transform, "CheatSkillBtn", false), Obj(cheat.transform, "ArtifactCheatBtns", false) };
 
         foreach (var u in All<WarriorUpgrade>(up))
             if (u._playerWpState == null) u._playerWpState = states[0];
@@ -313,13 +339,24 @@ public static class Scene
             a._saveName = "Art";
             a._saveNum = arts.Count;
             a._maxLevel = 50;
-            a._calculNum = 1;
-            if (a is Artifact_00 a0) a0._calculNumFloat = 1f;
+            a._name = Add<Text>(a.transform, "_name");
+            a._name.text = type.Name.Replace('_', ' ');
+            // What a level adds, as its effect reads it; the float ones show it (rates out of 1000 as %).
+            a._calculNum = type == typeof(Artifact_11) ? 5 : type == typeof(Artifact_16) ? 2
+                : a is Artifact_00 || type == typeof(Artifact_10) || type == typeof(Artifact_12) ? 1 : 10;
+            if (a is Artifact_00 a0)
+                (a0._initDataFloat, a0._calculNumFloat) = type.Name switch
+                {
+                    "Artifact_01" => (0f, 5f), "Artifact_02" => (15f, 1f), "Artifact_15" => (0f, 0.5f),
+                    "Artifact_17" => (10f, 0.2f), "Artifact_18" => (0f, 0.5f), "Artifact_19" => (60f, 2.4f),
+                    "Artifact_09" or "Artifact_14" => (0f, 1f), _ => (0f, 0.1f),
+                };
             if (a is Artifact_01 a1) a1._playerWpState = states[0];
             if (a is Artifact_04 a4) a4._playerWpState = states[arts.Count % 3];
             arts.Add(a);
         }
         artifacts._artifacts = arts.ToArray();
+        foreach (var a in arts) a._cheatBtn = Obj(cheat._cheatBtns[1].transform, a.name + "Cheat");
         artifacts._warriorUpgrade_Level = level;
 
         // Buffs: ad x2 (0 make, 1 coin, 2 speed) and shop x3, each with its timer icon.
@@ -337,6 +374,11 @@ public static class Scene
         for (int i = 0; i < 3; i++)
         {
             var sb = Add<ShopBuff>(shop.transform, "ShopBuff" + i);
+            sb._buyBtn = Ui(sb.transform, "_buyBtn");
+            sb._buyBtn.AddComponent<Button>();
+            sb._lockBtn = Ui(sb.transform, "_lockBtn", false);
+            sb._disCountBtn = Ui(sb.transform, "_disCountBtn", false);
+            sb._disCountBtn.AddComponent<Button>();
             sb._typeNum = i;
             sb._price = 100;
             sb._ad_MakeDouble = ad._ad_MakeDouble[i];
@@ -350,6 +392,23 @@ public static class Scene
             shopBuffs[i] = sb;
         }
         for (int i = 0; i < 3; i++) shopBuffs[i]._shopBuff = shopBuffs[i];
+        // The discounted renewal (ShopBuff#3..5): its button shows under 3 minutes left and adds the time.
+        for (int i = 0; i < 3; i++)
+        {
+            var sb = shopBuffs[i];
+            var dis = Add<ShopBuff>(shop.transform, "ShopBuffDiscount" + i);
+            dis._disCount = true;
+            dis._typeNum = i;
+            dis._price = 50;
+            dis._shopBuff = sb;
+            dis._ad_MakeDouble = sb._ad_MakeDouble;
+            dis._shop_MakeDouble = sb._shop_MakeDouble;
+            dis._shopBuffIcon = sb._shopBuffIcon;
+            dis._adBuffIcon = sb._adBuffIcon;
+            dis._buyBtn = sb._buyBtn;
+            dis._lockBtn = sb._lockBtn;
+            dis._disCountBtn = sb._disCountBtn;
+        }
         nanoo._shopBuff = shopBuffs;
         nanoo._ad_MakeDouble = ad._ad_MakeDouble;
 
@@ -364,12 +423,14 @@ public static class Scene
         popUp._starterShopItem = shop.GetComponent<SpecialShopItem>();
         shop._equipWeapons = new[] { boards[0], boards[1], boards[2] };
 
-        // Goblin shops (one per board), the couriers and the goblin bags' board link.
-        var goblins = new GoblineShop[4];
-        for (int i = 0; i < 4; i++) goblins[i] = Add<GoblineShop>(popUp.transform, "GoblineShop" + i);
+        // Goblin shop items (0 equipment for money, 1 rolled item, 2-3 for diamonds, 4-5 for coins),
+        // the set-pack offer's shop, the couriers and the goblin bags' board link.
+        var goblins = new GoblineShop[6];
+        for (int i = 0; i < 6; i++) goblins[i] = Add<GoblineShop>(popUp.transform, "GoblineShop" + i);
+        var goblinSet = Add<GoblineShop>(popUp.transform, "GoblineSetShop");
         ad._goblineItemNum = goblins;
-        shop._goblineShop = new[] { goblins[0], goblins[1] };
-        popUp._goblineShop = goblins[0];
+        shop._goblineShop = new[] { goblinSet, goblins[0] };
+        popUp._goblineShop = goblinSet;
         ad._goblinSetBuy = new bool[4];
         ad._goblinSetBuyRate = new bool[3];
         ad._stork = new GameObject[2];
@@ -385,10 +446,13 @@ public static class Scene
         }
         ad._unityRate = 50;
 
-        // Bags (pockets) the items are dropped on.
+        // Bags (pockets) the items are dropped on; more open with the capacity (Upgrade_MaxPut).
+        gm._pocketCol = new GameObject[5];
+        gm._pocketBack = Obj(t, "PocketBack", false);
         for (int i = 0; i < 5; i++)
         {
             var bag = Add<Bag>(t, "Bag" + i, i == 0);
+            gm._pocketCol[i] = bag.gameObject;
             bag._bagNum = i;
             bag.tag = "Pocket";
             bag.transform.position = new Vector3(-4f + 2f * i, -6f, 0);
@@ -400,6 +464,9 @@ public static class Scene
         // Popups: every Animator field of PopUpManager (made by AutoWire) goes into _popUpTotal afterwards.
         popUp._equipPopUp = Popup(Ui(popUp.transform, "_equipPopUp", false));
         popUp._equipPopUp.gameObject.AddComponent<AniEvent>();
+        // The review question, and the thank-you shown after a "like".
+        popUp._reviewPopUp = Popup(Ui(popUp.transform, "_reviewPopUp", false));
+        option._reviewTalk = new[] { Ui(popUp._reviewPopUp.transform, "_reviewTalk0"), Ui(popUp._reviewPopUp.transform, "_reviewTalk1", false) };
 
         // Pets, monsters and bosses, mail rows, ranking rows.
         var pet = (EquipPet)boards[3];
@@ -427,6 +494,10 @@ public static class Scene
         gm._boxCoinPrefab = new[] { EffectPrefab("_boxCoinPrefab") };
         gm._diamondPrefab = new[] { EffectPrefab("_diamondPrefab") };
         gm._dieSmokePrefab.transform.position = gm._skullPrefab.transform.position = new Vector3(1.5f, 0, 0);
+        // The lightning skill's clip gives its button back (on its cooldown) when it ends.
+        var criLightning = gm._criLightningPrefab.GetComponent<Animator>();
+        criLightning.eventReceiver = player.gameObject;
+        criLightning.AddState("Play", 0.5f, null, true, (0.5f, "LightningCriEnd"));
 
         gen._monsters = new GameObject[Chapters];
         gen._bosses = new GameObject[Chapters];
@@ -439,20 +510,53 @@ public static class Scene
         gen._regenPos.position = new Vector3(8f, 0, 0);
 
         nanoo._mailTr = Ui(popUp.transform, "MailList").transform;
-        nanoo._buffMail = MailPrefabs("BuffMail", 6);
-        nanoo._packMail = MailPrefabs("PackMail", 4);
-        nanoo._goblinMail = MailPrefabs("GoblinMail", 4);
-        nanoo._achMail = MailPrefabs("AchMail", 4);
-        nanoo._coinMail = MailPrefabs("CoinMail", 1)[0];
-        nanoo._diaMail = MailPrefabs("DiaMail", 1)[0];
-        nanoo._storkMail = MailPrefabs("StorkMail", 1)[0];
-        nanoo._noAdsMail = MailPrefabs("NoAdsMail", 1)[0];
+        nanoo._couponInputField = Add<InputField>(nanoo.transform, "_couponInputField");
+        nanoo._couponText = nanoo._couponInputField.textComponent = Add<Text>(nanoo._couponInputField.transform, "_couponText");
+        // Mail rows (Mail._kindNum: 0 pay, 1 coin, 2 buff, 3 level, 4 minutes). A buff mail asks first while
+        // the other kind of the same buff runs: x3 mails watch the ad x2 buff, x2 mails the shop x3 buff.
+        nanoo._buffMail = MailPrefabs("BuffMail", 2, "Gold x3", "Speed x3", "Craft x3", "Gold x2", "Speed x2", "Craft x2");
+        int[] buffKind = { 1, 2, 0 };
+        for (int i = 0; i < 6; i++)
+        {
+            var mail = nanoo._buffMail[i].GetComponent<Mail>();
+            mail._2xBuff = i >= 3;
+            mail._buffIcon = (i < 3 ? ad._ad_MakeDouble : ad._shop_MakeDouble)[buffKind[i % 3]]._buffIcon.gameObject;
+        }
+        nanoo._packMail = MailPrefabs("PackMail", 0, "Starter pack", "Master pack", "VIP 30 days", "Warrior pack");
+        nanoo._goblinMail = MailPrefabs("GoblinMail", 3, "Weapon bag", "Shield bag", "Helmet bag", "Pet bag");
+        nanoo._achMail = MailPrefabs("AchMail", 3, "Weapon record", "Shield record", "Helmet record", "Pet record");
+        nanoo._coinMail = MailPrefabs("CoinMail", 1, "Coins")[0];
+        nanoo._diaMail = MailPrefabs("DiaMail", 1, "Gems")[0];
+        nanoo._storkMail = MailPrefabs("StorkMail", 4, "Courier")[0];
+        nanoo._noAdsMail = MailPrefabs("NoAdsMail", 0, "No ads")[0];
         ranking._rankInfo = new RankInfo[50];
         var rows = Ui(popUp.transform, "RankingList").transform;
-        for (int i = 0; i < 50; i++) ranking._rankInfo[i] = Add<RankInfo>(rows, "Rank" + i);
+        for (int i = 0; i < 50; i++)
+        {
+            var row = ranking._rankInfo[i] = Add<RankInfo>(rows, "Rank" + i);
+            row._wp = Ui(row.transform, "_wp");
+            row._sd = Ui(row.transform, "_sd");
+            row._hm = Ui(row.transform, "_hm");
+            foreach (var part in new[] { row._wp, row._sd, row._hm }) part.AddComponent<Image>().sprite = _blank;
+        }
+        // Each warrior's own portrait, and per tier the place of the gear on a row's warrior.
+        ranking._idImage = Enumerable.Range(0, Warriors).Select(w => Add<Image>(ranking.transform, "_idImage" + w, false)).ToArray();
+        foreach (var image in ranking._idImage) image.sprite = Sprite.Create(new Texture2D(1, 1), new Rect(0, 0, 1, 1), Vector2.zero);
+        RectTransform[] gearRects(string name, float y) => Enumerable.Range(0, Tiers).Select(i =>
+        {
+            var r = Ui(ranking.transform, name + i, false).GetComponent<RectTransform>();
+            r.anchoredPosition = new Vector2(i, y);
+            return r;
+        }).ToArray();
+        ranking._wpRect = gearRects("_wpRect", 0);
+        ranking._sdRect = gearRects("_sdRect", 1);
+        ranking._hmManRect = gearRects("_hmManRect", 2);
+        ranking._hmGirlRect = gearRects("_hmGirlRect", 3);
+        ranking._chapLang = Enumerable.Range(1, Chapters).Select(c => Add<Text>(ranking.transform, "_chapLang" + c, false)).ToArray();
+        for (int c = 0; c < Chapters; c++) ranking._chapLang[c].text = "Chapter " + (c + 1);
 
         // Sounds: one PlayOneShot each.
-        var sounds = sound.transform;
+        var sounds = Obj(sound.transform, "Fx").transform;
         foreach (var f in typeof(SoundManager).GetFields())
         {
             if (f.FieldType == typeof(PlayOneShot)) f.SetValue(sound, Add<PlayOneShot>(sounds, f.Name));
@@ -460,6 +564,8 @@ public static class Scene
         sound._shouting = new PlayOneShot[Warriors];
         for (int w = 0; w < Warriors; w++) sound._shouting[w] = Add<PlayOneShot>(sounds, "_shouting" + w);
         sound._fx = sounds.gameObject;
+        // The options' music (0) and sound effects (1) switches turn these off.
+        option._music = new[] { Add<AudioSource>(sound.transform, "Music").gameObject, sounds.gameObject };
 
         // The stage: change clips on the StageManager's own object, chapters' unlock marks.
         stage._stageChangeAni = Anim(stage.gameObject);
@@ -470,7 +576,11 @@ public static class Scene
         stage._unlockWarriorLv = new[] { 0, 25, 50, 100, 200, 400, 800, 1200 };
         stage._unlockWpLv = new[] { 0, 10, 15, 20, 25, 30, 33, 40 };
         stage._unlockPtLv = 5;
+        // Chapter 1 is open from the start (readers index [_chapNum - 1]).
+        stage._chapNum = 1;
         stage._specialTime = 120;
+        // A new game has its daily dungeon entry (Load sets it again from SpEnT).
+        stage._todaySpecial = true;
         stage._dungenTimer = Add<DungenTimer>(stage.transform, "DungenTimer", false);
         bossTimer._limitTime = 30;
 
@@ -496,8 +606,16 @@ public static class Scene
         var panels = Obj(t, "Panels").transform;
         gm._panel = new GameObject[9];
         for (int i = 0; i < 9; i++) gm._panel[i] = Obj(panels, "Panel" + i, i == 0);
+        // The back overlay over every panel but the main one.
+        gm._panelBacks = new[] { Obj(panels, "PanelBack", false) };
         gm._panel[0].AddComponent<MoveMain>();
         gm._panel[4].AddComponent<OnEnableCoin>();
+        nanoo._mailTr.SetParent(gm._panel[7].transform);
+        nanoo._mailBlankText = Add<Text>(gm._panel[7].transform, "_mailBlankText", false).gameObject;
+        nanoo._mailBlankText.GetComponent<Text>().text = "No mail";
+        nanoo._cautionText = Add<Text>(gm._panel[7].transform, "_cautionText", false).gameObject;
+        nanoo._cautionText.GetComponent<Text>().text = "Mail is kept for a limited time";
+        rows.SetParent(gm._panel[8].transform);
         var bookTap = gm._panel[2].AddComponent<BookCurTap>();
         bookTap._clickPannel = Obj(gm._panel[2].transform, "BookPages").AddComponent<ClickPannel>();
         bookTap._clickPannel._panels = Enumerable.Range(0, 4).Select(i => Obj(bookTap._clickPannel.transform, "Page" + i)).ToArray();
@@ -507,8 +625,21 @@ public static class Scene
         gm._markObjects = Enumerable.Range(0, 3).Select(i => Obj(t, "Mark" + i, false)).ToArray();
         clickPannel._panels = Enumerable.Range(0, 3).Select(i => Obj(option.transform, "OptionPage" + i, false)).ToArray();
         popUp._options = new[] { clickPannel._panels[0], clickPannel._panels[1] };
+        popUp._clickPannel = clickPannel;
+        // Options: the X marks of music, sound effects and alarm (shown while off), language highlight, reminder texts.
+        option._xBtnOn = new bool[3];
+        option._xBtn = Enumerable.Range(0, 3).Select(i => Ui(clickPannel._panels[2].transform, "_xBtn" + i, false)).ToArray();
+        option._onOffColor = new[] { new Color(0.5f, 0.5f, 0.5f), Color.white };
+        option._promiseKor = Ui(clickPannel._panels[0].transform, "_promiseKor", false);
+        option._title = Add<Text>(option.transform, "_title", false);
+        option._title.text = "Your warrior is waiting";
+        option._message = Add<Text>(option.transform, "_message", false);
+        option._message.text = "New equipment is ready to make.";
+        option._spMessage = Add<Text>(option.transform, "_spMessage", false);
+        option._spMessage.text = "The dungeon is open again.";
+        // Only the weapon book ends the first play.
         var playFirst = Add<PlayFirst>(t, "PlayFirst");
-        foreach (var b in books) b._playFirst = playFirst;
+        books[0]._playFirst = playFirst;
 
         // The shared references every manager reads from the root.
         pc._gameManager = gm;
@@ -595,8 +726,10 @@ public static class Scene
 
     static GameObject StarPrefab()
     {
+        // A tag of its own: stars merge with stars (MouseEventStar), and the boards' "Equip"
+        // scans (counts, pets, powers) leave them out, as their count is.
         var go = Prefab("Star");
-        go.tag = "Equip";
+        go.tag = "Star";
         go.AddComponent<SpriteRenderer>().sprite = _blank;
         Collider(go, 0.4f);
         var m = go.AddComponent<MouseEventStar>();
@@ -661,15 +794,17 @@ public static class Scene
         return go;
     }
 
-    static GameObject[] MailPrefabs(string name, int n)
+    static GameObject[] MailPrefabs(string name, int kind, params string[] titles)
     {
-        var result = new GameObject[n];
-        for (int i = 0; i < n; i++)
+        var result = new GameObject[titles.Length];
+        for (int i = 0; i < titles.Length; i++)
         {
             var go = Prefab(name + i);
             go.AddComponent<RectTransform>();
             var mail = go.AddComponent<Mail>();
-            mail._kindNum = i;
+            mail._kindNum = kind;
+            mail._title = Add<Text>(go.transform, "_title", false);
+            mail._title.text = titles[i];
             result[i] = go;
         }
         return result;

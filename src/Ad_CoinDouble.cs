@@ -27,7 +27,7 @@ public class Ad_CoinDouble : Ad_MakeDouble
         _buffIcon.gameObject.SetActive(false);
         _generator.MonsterCoinCalculate();
 
-        if (loadData.TagExists(_saveName + _saveNum))
+        if (ES2.Exists(_saveFileName + _saveName + _saveNum))
         {
             ES2.Delete(_saveFileName + _saveName + _saveNum);
         }

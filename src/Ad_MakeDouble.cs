@@ -72,8 +72,7 @@ public class Ad_MakeDouble : MonoBehaviour
         _buffIcon.gameObject.SetActive(false);
         _gameManager.MakeSpeedCalculate();
 
-        // loadData is assigned only in TimeLoad, so a load must have run before a boost ends.
-        if (loadData.TagExists(_saveName + _saveNum))
+        if (ES2.Exists(_saveFileName + _saveName + _saveNum))
         {
             ES2.Delete(_saveFileName + _saveName + _saveNum);
         }

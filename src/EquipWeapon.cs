@@ -456,8 +456,8 @@ public class EquipWeapon : MonoBehaviour
     }
 
     /// <summary>
-    /// Places a single tier-1 item at (0,-2.5), with its move position 15 units to the left, and
-    /// stores the current record.
+    /// Places a single tier-1 item at (0,-2.5), with its move position 15 units to the left, counts
+    /// it on the board, and stores the current record.
     /// </summary>
     protected virtual void FirstLoad()
     {
@@ -469,6 +469,7 @@ public class EquipWeapon : MonoBehaviour
         mEquipTear._oriPos = tearObj.transform.position;
         mEquipTear._movePos = new Vector2(-15, -2.5f);
         tearObj.SetActive(true);
+        _gameManager._curPutNum[_type]++;
         ES2.Save(_maxMakeTearLevel, _saveFilename + "MMTLv" + _type);
     }
 

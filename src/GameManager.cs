@@ -168,6 +168,9 @@ public class GameManager : MonoBehaviour
         ShowBalance();
         CheckMark();
         MakeSpeedCalculate();
+
+        // Play Games sign-in at launch: the score and achievement reports run only when signed in.
+        Social.localUser.Authenticate(success => { });
     }
 
     void Update()

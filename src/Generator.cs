@@ -37,10 +37,11 @@ public class Generator : MonoBehaviour
     // Artifact 09: monster and boss HP are this many % lower.
     public float _artifactBonus;
 
-    // HP of the first stage's monster, its growth per stage step, and the boss multipliers.
+    // HP of the first stage's monster, its growth per stage step, and the boss multipliers; the
+    // first bosses fall to the starting warrior within the boss timer.
     public double _baseHp = 500;
     public double _hpGrowth = 1.05;
-    public double _bossHpRate = 10;
+    public double _bossHpRate = 5;
     public double _bossCoinRate = 10;
 
     // Seconds before the next monster at move speed 0, and before the first one of a new stage.

@@ -9,8 +9,8 @@ public class MintigralManager : MonoBehaviour
     private string MVSDKApiKey = "YOUR_MINTEGRAL_API_KEY";
 
     // 컴포넌트
-    private PopUpManager _popUpManager;
-    private AdManager _adManager;
+    public PopUpManager _popUpManager;
+    public AdManager _adManager;
 
     void OnEnable()
     {

@@ -418,7 +418,8 @@ public class NaNooManager : MonoBehaviour
                     }
                 }
             }
-            if (click)
+            // LangNum is saved only once a language is chosen.
+            if (click && ES2.Exists(_saveFileName + "LangNum"))
             {
                 _langNum = ES2.Load<int>(_saveFileName + "LangNum");
             }

@@ -17,7 +17,7 @@ public class TapjoyManager : MonoBehaviour
     }
     public void HandleConnectSuccess()
     {
-        // The placement is created only after a successful connect. OfferWall uses it before then.
+        // The placement is created only after a successful connect; before then OfferWall connects.
         _offerwallPlacement = TJPlacement.CreatePlacement("offerwall_unit_aos");
         if (Tapjoy.IsConnected)
             _offerwallPlacement.RequestContent();
@@ -68,7 +68,7 @@ public class TapjoyManager : MonoBehaviour
 
         // When content is not ready, the tap only fetches or reconnects. The player has to tap
         // again.
-        if (_offerwallPlacement.IsContentReady())
+        if (_offerwallPlacement != null && _offerwallPlacement.IsContentReady())
         {
             _popUpManager._loadingPopUp.SetActive(true);
             _offerwallPlacement.ShowContent();

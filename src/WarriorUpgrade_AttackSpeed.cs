@@ -46,6 +46,12 @@ public class WarriorUpgrade_AttackSpeed : WarriorUpgrade_MakeFastRatePlus
         if(!load)_playerState.AttackSpeedCalculate();
     }
 
+    protected override void Save()
+    {
+        ES2.Save(_curLevel, _saveFileName + _saveName + _saveNum);
+        ES2.Save(_gameManager._coin, _saveFileName + "Coin");
+    }
+
     /// <summary>
     /// Tints the buy button by coin balance rather than the base check.
     /// </summary>

@@ -12,9 +12,8 @@ public class WarriorUpgrade_GameSpeed : WarriorUpgrade_MakeBonus
 
     protected override void Upgrade(bool load)
     {
-        // Adds to the speed rather than assigning it, so each call stacks 15 × level on the
-        // existing value.
-        _playerState._masterSpeed += 15 * _curLevel;
+        // 15 speed per level.
+        _playerState._masterSpeed = 15 * _curLevel;
 
         if (!load)
         {

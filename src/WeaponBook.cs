@@ -169,10 +169,11 @@ public class WeaponBook : MonoBehaviour
             }
             for (int i = 0; i < bookCount; i++)
             {
-                // Each saved index reopens its reward button; claimed rewards were not saved and
-                // stay hidden.
+                // Each saved index reopens its reward button and is unclaimed again, so the next
+                // save keeps it; claimed rewards were not saved and stay hidden.
                 int rewardIndex = es2data.Load<int>(_saveName + i);
                  _reward[rewardIndex].SetActive(true);
+                _rewardState[rewardIndex] = 1;
             }
         }
 

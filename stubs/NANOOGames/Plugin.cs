@@ -1,6 +1,6 @@
 // Stand-in for the NANOOGames plugin (the publisher's notice service): Init answers at once through
-// OnNANOOGamesDelegate; no update is required, nothing is blocked, there is no cross promotion and no
-// banner, and both ad networks get a fixed 100 percent (the code's own default). Opening fan pages
+// OnNANOOGamesDelegate; no update is required, the cross promotion is blocked (there is none), there is
+// no banner, and both ad networks get a fixed 100 percent (the code's own default). Opening fan pages
 // and the cross promotion only writes a stand-in line.
 using System.Collections;
 using System.Collections.Generic;
@@ -27,7 +27,7 @@ namespace NANOOGames
         }
 
         public bool GetUpdate() => false;
-        public bool GetBlock() => false;
+        public bool GetBlock() => true;
         public Dictionary<string, string> GetCrossPromotion() => null;
         public ArrayList GetBanner() => new ArrayList();
         public int GetADPercent(string network) => ADPercent;

@@ -87,10 +87,11 @@ namespace PlayNANOO
             long uid = ((long?)box["next_uid"] ?? 1);
             box["next_uid"] = uid + 1;
             JsonArray items = Child<JsonArray>(Child<JsonObject>(box, "players"), uuid);
+            // A mail sent without a message lists its message as the text "null", as the server answers it.
             items.Add(new JsonObject
             {
                 ["uid"] = uid.ToString(CultureInfo.InvariantCulture), ["item_code"] = itemCode, ["item_count"] = itemCount,
-                ["message"] = message ?? "", ["expire_at"] = Now + Math.Max(0, expireDays) * 86400L,
+                ["message"] = message ?? "null", ["expire_at"] = Now + Math.Max(0, expireDays) * 86400L,
             });
             Write("postbox.json", box);
             return Reply(ResultType.SUCCESS, "uid", uid.ToString(CultureInfo.InvariantCulture));
