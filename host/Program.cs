@@ -1,5 +1,6 @@
 // The start: builds the game's scene and runs it under typed commands, one a line (see README.md).
 using System;
+using System.Collections.Generic;
 using System.Globalization;
 using System.Linq;
 using System.Reflection;
@@ -103,11 +104,18 @@ public static class Program
             typeName = typeName.Substring(0, hash);
         }
         var type = typeof(GameManager).Assembly.GetType(typeName) ?? throw new ArgumentException("no component " + typeName);
-        var targets = Engine.Objects.SelectMany(o => o.GetComponents<Component>()).Where(c => c.GetType() == type).ToList();
+        var targets = Targets(type);
         if (n >= targets.Count) throw new ArgumentException($"no {typeName}#{n}");
         var m = type.GetMethods(BindingFlags.Public | BindingFlags.Instance).First(x => x.Name == method && x.GetParameters().Length == (arg == null ? 0 : 1));
         object[] args = arg == null ? new object[0] : new[] { Convert.ChangeType(arg, m.GetParameters()[0].ParameterType, CultureInfo.InvariantCulture) };
         m.Invoke(targets[n], args);
+    }
+
+    /// <summary>The scene's components of a type, in scene order (prefabs are not in the scene).</summary>
+    public static List<Component> Targets(Type type)
+    {
+        return Engine.Objects.Where(o => o.transform.root.name != Scene.PrefabsName)
+            .SelectMany(o => o.GetComponents<Component>()).Where(c => c.GetType() == type).ToList();
     }
 
     static string Path(Transform t) => t.parent == null ? t.name : Path(t.parent) + "/" + t.name;

@@ -11,6 +11,7 @@ using UnityEngine.UI;
 public static class Scene
 {
     public const int Tiers = 50, Warriors = 7, Chapters = 8;
+    public const string PrefabsName = "Prefabs";
 
     static Sprite _blank;
     static Transform _prefabs;
@@ -58,7 +59,7 @@ public static class Scene
     {
         _sceneComponents.Clear();
         _blank = Sprite.Create(new Texture2D(1, 1), new Rect(0, 0, 1, 1), Vector2.zero);
-        _prefabs = new GameObject("Prefabs").transform;
+        _prefabs = new GameObject(PrefabsName).transform;
         _prefabs.gameObject.SetActive(false);
 
         var root = new GameObject("Game");

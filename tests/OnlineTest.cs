@@ -23,7 +23,7 @@ public class OnlineTest : GameTest
 
     static void Claim(Mail row)
     {
-        int n = Engine.Objects.SelectMany(o => o.GetComponents<Mail>()).ToList().IndexOf(row);
+        int n = Program.Targets(typeof(Mail)).IndexOf(row);
         Run($"click Mail#{n}.ClickGetBtn");
         Run("wait 0.1");
     }
