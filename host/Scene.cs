@@ -15,7 +15,6 @@ public static class Scene
 
     static Sprite _blank;
     static Transform _prefabs;
-    static readonly List<Component> _sceneComponents = new List<Component>();
 
     // Array lengths the code indexes by meaning (warriors, chapters, tiers, popup kinds, ...);
     // any other array gets its highest constant index plus one, at least DefaultLength.
@@ -57,7 +56,6 @@ public static class Scene
     /// <summary>Builds the scene under an inactive root, wires it, then activates it as Unity loads a scene.</summary>
     public static GameObject Build()
     {
-        _sceneComponents.Clear();
         _blank = Sprite.Create(new Texture2D(1, 1), new Rect(0, 0, 1, 1), Vector2.zero);
         _prefabs = new GameObject(PrefabsName).transform;
         _prefabs.gameObject.SetActive(false);
@@ -88,7 +86,7 @@ public static class Scene
     static void Build(Transform t, ParentComponent pc)
     {
         // Managers and boards are direct children of the root: they read it as transform.parent.
-        var save = Add<SaveLoadData>(t, "SaveLoadData");
+        Add<SaveLoadData>(t, "SaveLoadData");
         var gm = Add<GameManager>(t, "GameManager");
         var gen = Add<Generator>(t, "Generator");
         Add<EquipObjectPool>(t, "EquipObjectPool");
@@ -611,6 +609,8 @@ public static class Scene
         gm._panelBacks = new[] { Obj(panels, "PanelBack", false) };
         gm._panel[0].AddComponent<MoveMain>();
         gm._panel[4].AddComponent<OnEnableCoin>();
+        shop._shopOnClick = Ui(shop.transform, "_shopOnClick").AddComponent<Button>();
+        shop._shopOnClick.onClick.AddListener(() => gm.ClickMainBtn(4));
         nanoo._mailTr.SetParent(gm._panel[7].transform);
         nanoo._mailBlankText = Add<Text>(gm._panel[7].transform, "_mailBlankText", false).gameObject;
         nanoo._mailBlankText.GetComponent<Text>().text = "No mail";

@@ -232,6 +232,9 @@ public class BoardTest : GameTest
         Run("click GameManager.ClickBackBtn");
         Assert.True(Gm._panel[0].activeSelf);
         Assert.False(Gm._panel[4].activeSelf);
+        Run("click ShopManager.ClickShopBtn"); // the shop button's own OnClick
+        Assert.True(Gm._panel[4].activeSelf);
+        Run("click GameManager.ClickBackBtn");
 
         Run("click ClickPannel#2.ClickPanelBtn 2");
         Assert.Equal(2, Gm._curTap);

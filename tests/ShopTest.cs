@@ -223,7 +223,7 @@ public class ShopTest : GameTest
     public void StarterOfferVipAndWarriorPackCountDown()
     {
         RestartAway(3600);
-        Assert.StartsWith("70:59:", Shop._starterTimerText.text);
+        Assert.InRange(Shop._starterRemainTime, 259200f - 3610, 259200f - 3600); // 72 h less the hour away
         Shop.SetVip(true, 30);
         Assert.Equal("30d", Shop._vipTimerText[0].text);
         UnityEngine.Random.InitState(1);

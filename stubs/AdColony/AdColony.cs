@@ -22,9 +22,6 @@ namespace AdColony
 
     public class Zone
     {
-        internal readonly string Id;
-
-        internal Zone(string id) { Id = id; }
     }
 
     public class InterstitialAd
@@ -60,7 +57,7 @@ namespace AdColony
             StandIn.Log("AdColony", "Configure " + appId + " " + string.Join(",", zoneIds ?? new string[0]));
             List<Zone> zones = new List<Zone>();
             foreach (string z in zoneIds ?? new string[0])
-                zones.Add(new Zone(z));
+                zones.Add(new Zone());
             OnConfigurationCompleted?.Invoke(zones);
         }
 

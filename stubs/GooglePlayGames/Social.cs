@@ -18,7 +18,6 @@ namespace UnityEngine.SocialPlatforms
     public interface IUserProfile
     {
         string id { get; }
-        string userName { get; }
     }
 
     public interface ILocalUser : IUserProfile
@@ -39,7 +38,6 @@ namespace UnityEngine.SocialPlatforms.Impl
         internal static LocalUser Current => _current ??= new LocalUser();
 
         public string id => "local-user";
-        public string userName => "Local User";
         public bool authenticated { get; private set; }
 
         public void Authenticate(Action<bool> callback)

@@ -12,12 +12,7 @@ namespace Assets.SimpleAndroidNotifications
     {
         public int Id;
         public TimeSpan Delay;
-        public DateTime At;
-        public string Title;
         public string Message;
-        public Color SmallIconColor;
-        public NotificationIcon SmallIcon;
-        public bool Silent;
     }
 
     public static class NotificationManager
@@ -32,8 +27,7 @@ namespace Assets.SimpleAndroidNotifications
         {
             ScheduledNotification n = new ScheduledNotification
             {
-                Id = _nextId++, Delay = delay, At = DateTime.Now + delay, Title = title, Message = message,
-                SmallIconColor = smallIconColor, SmallIcon = smallIcon, Silent = silent,
+                Id = _nextId++, Delay = delay, Message = message,
             };
             Scheduled.Add(n);
             StandIn.Log("Notifications", "SendWithAppIcon #" + n.Id + " in " + delay + ": " + title + " / " + message);

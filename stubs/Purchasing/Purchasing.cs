@@ -22,7 +22,7 @@ namespace UnityEngine.Purchasing
     }
 
     public enum ProductType { Consumable }
-    public enum InitializationFailureReason { PurchasingUnavailable }
+    public enum InitializationFailureReason { }
     public enum PurchaseFailureReason { UserCancelled }
     public enum PurchaseProcessingResult { Pending }
 
@@ -54,7 +54,6 @@ namespace UnityEngine.Purchasing
     public interface IStoreListener
     {
         void OnInitialized(IStoreController controller, IExtensionProvider extensions);
-        void OnInitializeFailed(InitializationFailureReason error);
         PurchaseProcessingResult ProcessPurchase(PurchaseEventArgs e);
         void OnPurchaseFailed(Product i, PurchaseFailureReason p);
     }

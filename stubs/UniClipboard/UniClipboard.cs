@@ -13,6 +13,4 @@ public static class UniClipboard
         Text = str;
         StandIn.Log("UniClipboard", "SetText " + str);
     }
-
-    public static string GetText() => Text;
 }

@@ -18,10 +18,7 @@ namespace UnityEngine
         }
 
         private List<State> _states = new List<State>();
-        private List<string> _triggers = new List<string>();
         private Dictionary<string, bool> _bools = new Dictionary<string, bool>();
-        private Dictionary<string, float> _floats = new Dictionary<string, float>();
-        private Dictionary<string, int> _ints = new Dictionary<string, int>();
         private State _current;
         private float _stateTime;
         private int _nextEvent;
@@ -29,9 +26,6 @@ namespace UnityEngine
         private int _version;
 
         public float speed = 1f;
-        public bool applyRootMotion;
-        public AnimatorCullingMode cullingMode;
-        public RuntimeAnimatorController runtimeAnimatorController;
 
         // Not Unity's: where animation events go when the clips' receiver is another object (default: this one).
         public GameObject eventReceiver;
@@ -65,27 +59,6 @@ namespace UnityEngine
             get { return _current == null ? null : _current.Name; }
         }
 
-        // Seconds spent in the current state.
-        public float StateTime
-        {
-            get { return _stateTime; }
-        }
-
-        public List<string> Triggers
-        {
-            get { return _triggers; }
-        }
-
-        public bool isInitialized
-        {
-            get { return true; }
-        }
-
-        public bool hasBoundPlayables
-        {
-            get { return false; }
-        }
-
         private State Find(string name)
         {
             foreach (State s in _states)
@@ -107,27 +80,8 @@ namespace UnityEngine
 
         public void SetTrigger(string name)
         {
-            _triggers.Add(name);
             State st = Find(name);
             if (st != null) Enter(st, 0f);
-        }
-
-        public void SetTrigger(int id)
-        {
-        }
-
-        public void ResetTrigger(string name)
-        {
-        }
-
-        public void Play(string stateName)
-        {
-            Play(stateName, -1, 0f);
-        }
-
-        public void Play(string stateName, int layer)
-        {
-            Play(stateName, layer, 0f);
         }
 
         public void Play(string stateName, int layer, float normalizedTime)
@@ -136,11 +90,6 @@ namespace UnityEngine
             if (st == null) return;
             if (float.IsNegativeInfinity(normalizedTime) || float.IsNaN(normalizedTime)) normalizedTime = 0f;
             Enter(st, normalizedTime * st.Length);
-        }
-
-        public void CrossFade(string stateName, float normalizedTransitionDuration)
-        {
-            Play(stateName, -1, 0f);
         }
 
         public void SetBool(string name, bool value)
@@ -153,53 +102,12 @@ namespace UnityEngine
             return _bools.TryGetValue(name, out bool v) && v;
         }
 
-        public void SetFloat(string name, float value)
-        {
-            _floats[name] = value;
-        }
-
-        public float GetFloat(string name)
-        {
-            return _floats.TryGetValue(name, out float v) ? v : 0f;
-        }
-
-        public void SetInteger(string name, int value)
-        {
-            _ints[name] = value;
-        }
-
-        public int GetInteger(string name)
-        {
-            return _ints.TryGetValue(name, out int v) ? v : 0;
-        }
-
-        public static int StringToHash(string name)
-        {
-            return name == null ? 0 : name.GetHashCode();
-        }
-
-        public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layerIndex)
-        {
-            float len = _current == null ? 0f : _current.Length;
-            return new AnimatorStateInfo(CurrentState, len, len > 0 ? _stateTime / len : 0f);
-        }
-
-        public void Rebind()
-        {
-        }
-
-        public void Update(float deltaTime)
-        {
-            Advance(deltaTime);
-        }
-
         internal override void OnCloned()
         {
             _current = null;
             _stateTime = 0f;
             _nextEvent = 0;
             _ended = false;
-            _triggers = new List<string>();
         }
 
         // One frame: the state's time moves on, passed events are sent, and at its length the state ends.
@@ -230,36 +138,5 @@ namespace UnityEngine
                 if (next != null) Enter(next, 0f);
             }
         }
-    }
-
-    public struct AnimatorStateInfo
-    {
-        private readonly string _name;
-
-        internal AnimatorStateInfo(string name, float length, float normalizedTime)
-        {
-            _name = name;
-            this.length = length;
-            this.normalizedTime = normalizedTime;
-        }
-
-        public float length { get; }
-        public float normalizedTime { get; }
-
-        public bool IsName(string name)
-        {
-            return _name == name;
-        }
-    }
-
-    public enum AnimatorCullingMode
-    {
-        AlwaysAnimate = 0,
-        CullUpdateTransforms = 1,
-        CullCompletely = 2
-    }
-
-    public class RuntimeAnimatorController : Object
-    {
     }
 }

@@ -9,7 +9,7 @@ namespace UnityEngine
 {
     internal static class Cloner
     {
-        public static Object Instantiate(Object original, Transform parent, bool worldSpace, Vector3? position, Quaternion? rotation)
+        public static Object Instantiate(Object original, Transform parent, bool worldSpace, Vector3? position)
         {
             if (Object.IsNull(original)) throw new ArgumentException("The Object you want to instantiate is null.");
             GameObject srcGo = original as GameObject ?? (original as Component)?._gameObject;
@@ -43,7 +43,6 @@ namespace UnityEngine
             {
                 rt._localPosition = position ?? world;
             }
-            if (rotation.HasValue) rt.rotation = rotation.Value;
             if (root.activeInHierarchy) Engine.ActivateTree(root);
             if (original is GameObject) return root;
             return (Object)map[original];
@@ -59,8 +58,6 @@ namespace UnityEngine
             Transform st = src._transform, t = go._transform;
             map[st] = t;
             t._localPosition = st._localPosition;
-            t._localRotation = st._localRotation;
-            t._localEuler = st._localEuler;
             t._localScale = st._localScale;
             if (st is RectTransform srt) CopyFields(srt, t, map);
             if (parent != null) t.SetParentSilently(parent);
@@ -154,7 +151,7 @@ namespace UnityEngine
                 copy = list;
                 return true;
             }
-            if (v is UnityEventBase ev)
+            if (v is UnityEvent ev)
             {
                 copy = ev.CloneRemapped(map);
                 map[v] = copy;

@@ -25,102 +25,9 @@ namespace UnityEngine
         }
     }
 
-    public class WaitForSecondsRealtime : CustomYieldInstruction
-    {
-        private readonly double _until;
-
-        public WaitForSecondsRealtime(float time)
-        {
-            _until = Engine._now + time;
-        }
-
-        public float waitTime { get; set; }
-
-        public override bool keepWaiting
-        {
-            get { return Engine._now + 1e-5 < _until; }
-        }
-    }
-
-    public sealed class WaitForEndOfFrame : YieldInstruction
-    {
-    }
-
-    public sealed class WaitForFixedUpdate : YieldInstruction
-    {
-    }
-
-    // An IEnumerator that keeps the coroutine waiting a frame at a time while keepWaiting is true.
-    public abstract class CustomYieldInstruction : IEnumerator
-    {
-        public abstract bool keepWaiting { get; }
-
-        public object Current
-        {
-            get { return null; }
-        }
-
-        public bool MoveNext()
-        {
-            return keepWaiting;
-        }
-
-        public virtual void Reset()
-        {
-        }
-    }
-
-    public sealed class WaitUntil : CustomYieldInstruction
-    {
-        private readonly Func<bool> _predicate;
-
-        public WaitUntil(Func<bool> predicate)
-        {
-            _predicate = predicate;
-        }
-
-        public override bool keepWaiting
-        {
-            get { return !_predicate(); }
-        }
-    }
-
-    public sealed class WaitWhile : CustomYieldInstruction
-    {
-        private readonly Func<bool> _predicate;
-
-        public WaitWhile(Func<bool> predicate)
-        {
-            _predicate = predicate;
-        }
-
-        public override bool keepWaiting
-        {
-            get { return _predicate(); }
-        }
-    }
-
     // There is nothing to load or download: every operation is done when it is made.
     public class AsyncOperation : YieldInstruction
     {
-        public bool isDone
-        {
-            get { return true; }
-        }
-
-        public float progress
-        {
-            get { return 1f; }
-        }
-
-        public int priority { get; set; }
-        public bool allowSceneActivation { get; set; } = true;
-
-        public event Action<AsyncOperation> completed
-        {
-            add { if (value != null) value(this); }
-            remove { }
-        }
     }
 
     internal sealed class Routine
@@ -242,27 +149,6 @@ namespace UnityEngine
             _routines.RemoveAll(x => x.Done);
         }
 
-        public static void Stop(MonoBehaviour owner, Coroutine c)
-        {
-            if (c != null && c._routine != null && c._routine.Owner == owner) c._routine.Done = true;
-        }
-
-        public static void Stop(MonoBehaviour owner, IEnumerator e)
-        {
-            foreach (Routine r in _routines)
-            {
-                if (r.Owner == owner && ReferenceEquals(r.Root, e)) r.Done = true;
-            }
-        }
-
-        public static void Stop(MonoBehaviour owner, string methodName)
-        {
-            foreach (Routine r in _routines)
-            {
-                if (r.Owner == owner && r.MethodName == methodName) r.Done = true;
-            }
-        }
-
         public static void StopAll(MonoBehaviour owner)
         {
             foreach (Routine r in _routines)
@@ -275,11 +161,6 @@ namespace UnityEngine
         {
             foreach (Routine r in _routines) r.Done = true;
             _routines.Clear();
-        }
-
-        internal static int Count
-        {
-            get { return _routines.FindAll(r => !r.Done).Count; }
         }
     }
 
@@ -308,15 +189,6 @@ namespace UnityEngine
             {
                 if (ReferenceEquals(e.Target, target) && (method == null || e.Method == method)) e.Cancelled = true;
             }
-        }
-
-        public static bool IsInvoking(MonoBehaviour target, string method)
-        {
-            foreach (Entry e in _entries)
-            {
-                if (!e.Cancelled && ReferenceEquals(e.Target, target) && (method == null || e.Method == method)) return true;
-            }
-            return false;
         }
 
         // Invokes still run on a disabled behaviour or an inactive object, as in Unity; not on a destroyed one.

@@ -31,11 +31,6 @@ namespace UnityEngine
             get { return _objectsView; }
         }
 
-        public static float Now
-        {
-            get { return (float)_now; }
-        }
-
         public static void Reset()
         {
             foreach (GameObject go in _objects.ToArray())
@@ -106,7 +101,7 @@ namespace UnityEngine
             {
                 _frame++;
                 _now += dt;
-                Time.BeginFrame(dt, (float)_now, _frame);
+                Time.BeginFrame(dt);
                 Input.ProcessPointer();
                 MonoBehaviour[] snapshot = _behaviours.ToArray();
                 foreach (MonoBehaviour mb in snapshot)
@@ -222,11 +217,6 @@ namespace UnityEngine
         {
             if (c is MonoBehaviour mb) _behaviours.Add(mb);
             if (c is Animator a) _animators.Add(a);
-        }
-
-        internal static IEnumerable<GameObject> LiveObjects()
-        {
-            return _objects.ToArray();
         }
 
         internal static List<Object> FindAll(Type type, bool includeInactive)
@@ -392,11 +382,6 @@ namespace UnityEngine
             }
             return found;
         }
-
-        internal static long SerialOf(GameObject go)
-        {
-            return go._serial;
-        }
     }
 
     internal sealed class MessageTable
@@ -479,55 +464,15 @@ namespace UnityEngine
     public static class Time
     {
         public static float deltaTime { get; private set; }
-        public static float time { get; private set; }
-        public static int frameCount { get; private set; }
-        public static float timeScale { get; set; } = 1f;
-        public static float fixedDeltaTime { get; set; } = 0.02f;
-        public static float maximumDeltaTime { get; set; } = 0.3333333f;
 
-        public static float unscaledDeltaTime
-        {
-            get { return deltaTime; }
-        }
-
-        public static float unscaledTime
-        {
-            get { return time; }
-        }
-
-        public static float smoothDeltaTime
-        {
-            get { return deltaTime; }
-        }
-
-        public static float timeSinceLevelLoad
-        {
-            get { return time; }
-        }
-
-        public static float realtimeSinceStartup
-        {
-            get { return time; }
-        }
-
-        public static float fixedTime
-        {
-            get { return time; }
-        }
-
-        internal static void BeginFrame(float dt, float now, int frame)
+        internal static void BeginFrame(float dt)
         {
             deltaTime = dt;
-            time = now;
-            frameCount = frame;
         }
 
         internal static void ResetState()
         {
             deltaTime = 0f;
-            time = 0f;
-            frameCount = 0;
-            timeScale = 1f;
         }
     }
 }

@@ -13,15 +13,6 @@ namespace UnityEngine
         internal long _serial;
         public int layer;
 
-        public GameObject() : this("New Game Object")
-        {
-        }
-
-        public GameObject(string name, params Type[] components) : this(name)
-        {
-            foreach (Type t in components) AddComponent(t);
-        }
-
         public GameObject(string name)
         {
             this.name = name;
@@ -55,8 +46,6 @@ namespace UnityEngine
                 return p == null || p._gameObject.activeInHierarchy;
             }
         }
-
-        public bool isStatic { get; set; }
 
         public string tag
         {
@@ -98,43 +87,12 @@ namespace UnityEngine
             return null;
         }
 
-        public Component GetComponent(string type)
-        {
-            foreach (Component c in _components)
-            {
-                if (!c._destroyed && c.GetType().Name == type) return c;
-            }
-            return null;
-        }
-
-        public bool TryGetComponent<T>(out T component)
-        {
-            component = GetComponent<T>();
-            return component != null;
-        }
-
         public T[] GetComponents<T>()
         {
             List<T> list = new List<T>();
             foreach (Component c in _components)
             {
                 if (!c._destroyed && c is T t) list.Add(t);
-            }
-            return list.ToArray();
-        }
-
-        public void GetComponents<T>(List<T> results)
-        {
-            results.Clear();
-            results.AddRange(GetComponents<T>());
-        }
-
-        public Component[] GetComponents(Type type)
-        {
-            List<Component> list = new List<Component>();
-            foreach (Component c in _components)
-            {
-                if (!c._destroyed && type.IsInstanceOfType(c)) list.Add(c);
             }
             return list.ToArray();
         }
@@ -160,12 +118,6 @@ namespace UnityEngine
             return Collect<T>(this, includeInactive).ToArray();
         }
 
-        public void GetComponentsInChildren<T>(bool includeInactive, List<T> results)
-        {
-            results.Clear();
-            results.AddRange(Collect<T>(this, includeInactive));
-        }
-
         private static List<T> Collect<T>(GameObject root, bool includeInactive)
         {
             List<T> list = new List<T>();
@@ -185,26 +137,6 @@ namespace UnityEngine
             {
                 CollectInto(child._gameObject, includeInactive, list);
             }
-        }
-
-        public T GetComponentInParent<T>()
-        {
-            for (Transform t = _transform; t != null; t = t._parent)
-            {
-                T c = t._gameObject.GetComponent<T>();
-                if (c != null) return c;
-            }
-            return default(T);
-        }
-
-        public T[] GetComponentsInParent<T>()
-        {
-            List<T> list = new List<T>();
-            for (Transform t = _transform; t != null; t = t._parent)
-            {
-                list.AddRange(t._gameObject.GetComponents<T>());
-            }
-            return list.ToArray();
         }
 
         public T AddComponent<T>() where T : Component
@@ -230,90 +162,5 @@ namespace UnityEngine
         {
             return (RectTransform)_transform;
         }
-
-        public void SendMessage(string methodName)
-        {
-            Engine.SendMessage(this, methodName, null, false);
-        }
-
-        public void SendMessage(string methodName, object value)
-        {
-            Engine.SendMessage(this, methodName, new object[] { value }, false);
-        }
-
-        public void SendMessage(string methodName, SendMessageOptions options)
-        {
-            Engine.SendMessage(this, methodName, null, false);
-        }
-
-        public void SendMessage(string methodName, object value, SendMessageOptions options)
-        {
-            Engine.SendMessage(this, methodName, new object[] { value }, false);
-        }
-
-        public void BroadcastMessage(string methodName)
-        {
-            Engine.SendMessage(this, methodName, null, true);
-        }
-
-        public void BroadcastMessage(string methodName, object parameter)
-        {
-            Engine.SendMessage(this, methodName, new object[] { parameter }, true);
-        }
-
-        public void BroadcastMessage(string methodName, SendMessageOptions options)
-        {
-            Engine.SendMessage(this, methodName, null, true);
-        }
-
-        public static GameObject Find(string name)
-        {
-            if (name == null) return null;
-            string[] parts = name.Trim('/').Split('/');
-            foreach (GameObject go in Engine.LiveObjects())
-            {
-                if (!go.activeInHierarchy || go.name != parts[parts.Length - 1]) continue;
-                // A path "a/b/c" names the object c under b under a.
-                Transform t = go._transform;
-                bool ok = true;
-                for (int i = parts.Length - 2; i >= 0 && ok; i--)
-                {
-                    t = t._parent;
-                    ok = t != null && t._gameObject.name == parts[i];
-                }
-                if (ok && (!name.StartsWith("/") || t._parent == null)) return go;
-            }
-            return null;
-        }
-
-        public static GameObject FindWithTag(string tag)
-        {
-            foreach (GameObject go in Engine.LiveObjects())
-            {
-                if (go.activeInHierarchy && go._tag == tag) return go;
-            }
-            return null;
-        }
-
-        public static GameObject FindGameObjectWithTag(string tag)
-        {
-            return FindWithTag(tag);
-        }
-
-        public static GameObject[] FindGameObjectsWithTag(string tag)
-        {
-            List<GameObject> list = new List<GameObject>();
-            foreach (GameObject go in Engine.LiveObjects())
-            {
-                if (go.activeInHierarchy && go._tag == tag) list.Add(go);
-            }
-            return list.ToArray();
-        }
-    }
-
-    public enum SendMessageOptions
-    {
-        RequireReceiver = 0,
-        DontRequireReceiver = 1
     }
 }

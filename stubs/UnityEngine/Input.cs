@@ -1,5 +1,4 @@
-// Part of the Unity engine stand-in: Input (pointer and keys set by the host), mouse messages, Camera and Screen.
-using System;
+// Part of the Unity engine stand-in: Input (pointer and keys set by the host), mouse messages and Camera.
 using System.Collections.Generic;
 using System.Reflection;
 
@@ -11,7 +10,7 @@ namespace UnityEngine
         private static readonly List<KeyCode> _keyQueue = new List<KeyCode>();
         private static readonly HashSet<KeyCode> _keysDown = new HashSet<KeyCode>();
         private static Vector3 _mouse;
-        private static bool _held, _downThisFrame, _upThisFrame;
+        private static bool _held;
         private static GameObject _target;
 
         public static Vector3 mousePosition
@@ -19,76 +18,9 @@ namespace UnityEngine
             get { return _mouse; }
         }
 
-        public static bool anyKeyDown
-        {
-            get { return _keysDown.Count > 0 || _downThisFrame; }
-        }
-
-        public static bool anyKey
-        {
-            get { return _keysDown.Count > 0 || _held; }
-        }
-
-        public static bool mousePresent
-        {
-            get { return true; }
-        }
-
-        public static int touchCount
-        {
-            get { return 0; }
-        }
-
-        public static bool touchSupported
-        {
-            get { return false; }
-        }
-
-        public static bool multiTouchEnabled { get; set; }
-
-        public static Touch GetTouch(int index)
-        {
-            throw new ArgumentException("Index out of bounds.");
-        }
-
-        public static bool GetMouseButton(int button)
-        {
-            return button == 0 && _held;
-        }
-
-        public static bool GetMouseButtonDown(int button)
-        {
-            return button == 0 && _downThisFrame;
-        }
-
-        public static bool GetMouseButtonUp(int button)
-        {
-            return button == 0 && _upThisFrame;
-        }
-
         public static bool GetKeyDown(KeyCode key)
         {
             return _keysDown.Contains(key);
-        }
-
-        public static bool GetKey(KeyCode key)
-        {
-            return _keysDown.Contains(key);
-        }
-
-        public static bool GetKeyUp(KeyCode key)
-        {
-            return false;
-        }
-
-        public static bool GetButtonDown(string buttonName)
-        {
-            return false;
-        }
-
-        public static float GetAxis(string axisName)
-        {
-            return 0f;
         }
 
         internal static void QueuePointer(float x, float y, bool down)
@@ -116,7 +48,6 @@ namespace UnityEngine
                 if (p.down && !_held)
                 {
                     _held = true;
-                    _downThisFrame = true;
                     _target = Physics2D.HitTest(new Vector2(p.x, p.y));
                     Send(_target, "OnMouseDown");
                 }
@@ -128,7 +59,6 @@ namespace UnityEngine
                 {
                     if (moved) Send(_target, "OnMouseDrag");
                     _held = false;
-                    _upThisFrame = true;
                     GameObject t = _target;
                     _target = null;
                     Send(t, "OnMouseUp");
@@ -155,8 +85,6 @@ namespace UnityEngine
 
         internal static void EndFrame()
         {
-            _downThisFrame = false;
-            _upThisFrame = false;
             _keysDown.Clear();
         }
 
@@ -166,39 +94,14 @@ namespace UnityEngine
             _keyQueue.Clear();
             _keysDown.Clear();
             _mouse = Vector3.zero;
-            _held = _downThisFrame = _upThisFrame = false;
+            _held = false;
             _target = null;
         }
-    }
-
-    public struct Touch
-    {
-        public int fingerId;
-        public Vector2 position;
-        public Vector2 deltaPosition;
-        public TouchPhase phase;
-    }
-
-    public enum TouchPhase
-    {
-        Began = 0,
-        Moved = 1,
-        Stationary = 2,
-        Ended = 3,
-        Canceled = 4
     }
 
     public class Camera : Behaviour
     {
         internal static Camera _main;
-        public float orthographicSize = 5f;
-        public bool orthographic = true;
-        public Color backgroundColor = Color.black;
-        public float fieldOfView = 60f;
-        public float nearClipPlane = 0.3f;
-        public float farClipPlane = 1000f;
-        public int cullingMask = -1;
-        public float depth;
 
         // The enabled camera tagged "MainCamera", else any enabled camera; without one, a default
         // camera object is made.
@@ -223,90 +126,11 @@ namespace UnityEngine
             }
         }
 
-        public static Camera current
-        {
-            get { return main; }
-        }
-
-        public int pixelWidth
-        {
-            get { return Screen.width; }
-        }
-
-        public int pixelHeight
-        {
-            get { return Screen.height; }
-        }
-
-        public float aspect
-        {
-            get { return Screen.height == 0 ? 1f : (float)Screen.width / Screen.height; }
-        }
-
         // Screen and world coordinates are the same.
         public Vector3 ScreenToWorldPoint(Vector3 position)
         {
             return position;
         }
-
-        public Vector3 WorldToScreenPoint(Vector3 position)
-        {
-            return position;
-        }
-
-        public Vector3 ScreenToViewportPoint(Vector3 position)
-        {
-            return new Vector3(position.x / Math.Max(1, Screen.width), position.y / Math.Max(1, Screen.height), position.z);
-        }
-
-        public Vector3 WorldToViewportPoint(Vector3 position)
-        {
-            return ScreenToViewportPoint(position);
-        }
-
-        public Vector3 ViewportToWorldPoint(Vector3 position)
-        {
-            return new Vector3(position.x * Screen.width, position.y * Screen.height, position.z);
-        }
-    }
-
-    public static class Screen
-    {
-        public static int width = 720;
-        public static int height = 1280;
-        public static float dpi = 320f;
-        public static int sleepTimeout;
-        public static bool fullScreen = true;
-        public static ScreenOrientation orientation = ScreenOrientation.Portrait;
-
-        public static Rect safeArea
-        {
-            get { return new Rect(0f, 0f, width, height); }
-        }
-
-        public static void SetResolution(int w, int h, bool full)
-        {
-            width = w;
-            height = h;
-            fullScreen = full;
-        }
-    }
-
-    public static class SleepTimeout
-    {
-        public const int NeverSleep = -1;
-        public const int SystemSetting = -2;
-    }
-
-    public enum ScreenOrientation
-    {
-        Unknown = 0,
-        Portrait = 1,
-        PortraitUpsideDown = 2,
-        LandscapeLeft = 3,
-        LandscapeRight = 4,
-        AutoRotation = 5,
-        Landscape = 3
     }
 
     public enum KeyCode

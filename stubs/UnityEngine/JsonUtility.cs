@@ -66,18 +66,5 @@ namespace UnityEngine
             if (string.IsNullOrEmpty(json)) return null;
             return JsonSerializer.Deserialize(json, type, _options);
         }
-
-        public static void FromJsonOverwrite(string json, object objectToOverwrite)
-        {
-            object fresh = FromJson(json, objectToOverwrite.GetType());
-            if (fresh == null) return;
-            for (Type t = objectToOverwrite.GetType(); t != null && t != typeof(object); t = t.BaseType)
-            {
-                foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
-                {
-                    if (f.IsPublic || f.GetCustomAttribute<SerializeField>() != null) f.SetValue(objectToOverwrite, f.GetValue(fresh));
-                }
-            }
-        }
     }
 }

@@ -1,5 +1,4 @@
 // Part of the Unity engine stand-in: UnityEngine.Object (Unity null, Destroy, Instantiate, Find).
-using System;
 using System.Collections.Generic;
 
 namespace UnityEngine
@@ -17,13 +16,6 @@ namespace UnityEngine
             set { _name = value; }
         }
 
-        public HideFlags hideFlags { get; set; }
-
-        public int GetInstanceID()
-        {
-            return _id;
-        }
-
         internal static bool IsNull(Object o)
         {
             return ReferenceEquals(o, null) || o._destroyed;
@@ -39,11 +31,6 @@ namespace UnityEngine
         public static bool operator !=(Object a, Object b)
         {
             return !(a == b);
-        }
-
-        public static implicit operator bool(Object o)
-        {
-            return !IsNull(o);
         }
 
         public override bool Equals(object other)
@@ -74,69 +61,14 @@ namespace UnityEngine
             Engine.ScheduleDestroy(obj, t);
         }
 
-        public static void DestroyImmediate(Object obj)
-        {
-            if (IsNull(obj)) return;
-            Engine.DestroyNow(obj);
-        }
-
-        public static void DestroyImmediate(Object obj, bool allowDestroyingAssets)
-        {
-            DestroyImmediate(obj);
-        }
-
-        public static void DontDestroyOnLoad(Object target)
-        {
-        }
-
-        public static Object Instantiate(Object original)
-        {
-            return Cloner.Instantiate(original, null, false, null, null);
-        }
-
-        public static Object Instantiate(Object original, Transform parent)
-        {
-            return Cloner.Instantiate(original, parent, false, null, null);
-        }
-
-        public static Object Instantiate(Object original, Transform parent, bool instantiateInWorldSpace)
-        {
-            return Cloner.Instantiate(original, parent, instantiateInWorldSpace, null, null);
-        }
-
-        public static Object Instantiate(Object original, Vector3 position, Quaternion rotation)
-        {
-            return Cloner.Instantiate(original, null, true, position, rotation);
-        }
-
-        public static Object Instantiate(Object original, Vector3 position, Quaternion rotation, Transform parent)
-        {
-            return Cloner.Instantiate(original, parent, true, position, rotation);
-        }
-
-        public static T Instantiate<T>(T original) where T : Object
-        {
-            return (T)Cloner.Instantiate(original, null, false, null, null);
-        }
-
         public static T Instantiate<T>(T original, Transform parent) where T : Object
         {
-            return (T)Cloner.Instantiate(original, parent, false, null, null);
-        }
-
-        public static T Instantiate<T>(T original, Transform parent, bool worldPositionStays) where T : Object
-        {
-            return (T)Cloner.Instantiate(original, parent, worldPositionStays, null, null);
+            return (T)Cloner.Instantiate(original, parent, false, null);
         }
 
         public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object
         {
-            return (T)Cloner.Instantiate(original, null, true, position, rotation);
-        }
-
-        public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation, Transform parent) where T : Object
-        {
-            return (T)Cloner.Instantiate(original, parent, true, position, rotation);
+            return (T)Cloner.Instantiate(original, null, true, position);
         }
 
         // A shallow copy, for objects that are not GameObjects or components (sprites, materials).
@@ -159,12 +91,6 @@ namespace UnityEngine
             return null;
         }
 
-        public static Object FindObjectOfType(Type type)
-        {
-            foreach (Object o in Engine.FindAll(type, false)) return o;
-            return null;
-        }
-
         public static T[] FindObjectsOfType<T>() where T : Object
         {
             return FindObjectsOfType<T>(false);
@@ -176,24 +102,5 @@ namespace UnityEngine
             foreach (Object o in Engine.FindAll(typeof(T), includeInactive)) list.Add((T)o);
             return list.ToArray();
         }
-
-        public static Object[] FindObjectsOfType(Type type)
-        {
-            return Engine.FindAll(type, false).ToArray();
-        }
-    }
-
-    [Flags]
-    public enum HideFlags
-    {
-        None = 0,
-        HideInHierarchy = 1,
-        HideInInspector = 2,
-        DontSaveInEditor = 4,
-        NotEditable = 8,
-        DontSaveInBuild = 16,
-        DontUnloadUnusedAsset = 32,
-        DontSave = 52,
-        HideAndDontSave = 61
     }
 }

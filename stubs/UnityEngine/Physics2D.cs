@@ -1,4 +1,4 @@
-// Part of the Unity engine stand-in: 2D colliders as circles and boxes in world space (no physics simulation).
+// Part of the Unity engine stand-in: 2D colliders as circles in world space (no physics simulation).
 using System;
 using System.Collections.Generic;
 
@@ -7,13 +7,6 @@ namespace UnityEngine
     public class Collider2D : Behaviour
     {
         public Vector2 offset;
-        public bool isTrigger;
-        public bool usedByEffector;
-
-        public Rigidbody2D attachedRigidbody
-        {
-            get { return GetComponent<Rigidbody2D>(); }
-        }
 
         internal Vector2 Center
         {
@@ -32,11 +25,6 @@ namespace UnityEngine
         internal virtual bool OverlapsCircle(Vector2 c, float r)
         {
             return false;
-        }
-
-        public bool OverlapPoint(Vector2 point)
-        {
-            return ContainsPoint(point);
         }
 
         internal bool Live
@@ -61,68 +49,8 @@ namespace UnityEngine
         }
     }
 
-    public class BoxCollider2D : Collider2D
-    {
-        public Vector2 size = Vector2.one;
-        public float edgeRadius;
-
-        internal override bool ContainsPoint(Vector2 p)
-        {
-            Vector2 c = Center;
-            return Math.Abs(p.x - c.x) <= size.x / 2f && Math.Abs(p.y - c.y) <= size.y / 2f;
-        }
-
-        internal override bool OverlapsCircle(Vector2 c, float r)
-        {
-            Vector2 b = Center;
-            float nx = Mathf.Clamp(c.x, b.x - size.x / 2f, b.x + size.x / 2f);
-            float ny = Mathf.Clamp(c.y, b.y - size.y / 2f, b.y + size.y / 2f);
-            float dx = c.x - nx, dy = c.y - ny;
-            return dx * dx + dy * dy <= r * r;
-        }
-    }
-
-    public class PolygonCollider2D : BoxCollider2D
-    {
-    }
-
-    public enum RigidbodyType2D
-    {
-        Dynamic = 0,
-        Kinematic = 1,
-        Static = 2
-    }
-
-    public class Rigidbody2D : Component
-    {
-        public Vector2 velocity;
-        public float gravityScale = 1f;
-        public float angularVelocity;
-        public bool isKinematic;
-        public bool simulated = true;
-        public RigidbodyType2D bodyType;
-
-        public Vector2 position
-        {
-            get { return transform.position; }
-            set { transform.position = value; }
-        }
-
-        public void MovePosition(Vector2 p)
-        {
-            transform.position = p;
-        }
-
-        public void AddForce(Vector2 force)
-        {
-        }
-    }
-
     public static class Physics2D
     {
-        public const int DefaultRaycastLayers = -5;
-        public const int AllLayers = -1;
-
         private static List<Collider2D> Live()
         {
             List<Collider2D> list = new List<Collider2D>();
@@ -155,29 +83,6 @@ namespace UnityEngine
             Collider2D[] arr = hits.ToArray();
             Array.Sort(dist.ToArray(), arr);
             return arr;
-        }
-
-        public static Collider2D OverlapCircle(Vector2 point, float radius)
-        {
-            Collider2D[] all = OverlapCircleAll(point, radius);
-            return all.Length > 0 ? all[0] : null;
-        }
-
-        public static Collider2D OverlapCircle(Vector2 point, float radius, int layerMask)
-        {
-            Collider2D[] all = OverlapCircleAll(point, radius, layerMask);
-            return all.Length > 0 ? all[0] : null;
-        }
-
-        public static Collider2D[] OverlapPointAll(Vector2 point)
-        {
-            return Live().FindAll(c => c.ContainsPoint(point)).ToArray();
-        }
-
-        public static Collider2D OverlapPoint(Vector2 point)
-        {
-            Collider2D[] all = OverlapPointAll(point);
-            return all.Length > 0 ? all[0] : null;
         }
 
         // The object the pointer lands on: highest SpriteRenderer.sortingOrder (0 without one), then the newest.

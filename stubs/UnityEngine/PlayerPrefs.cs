@@ -68,56 +68,10 @@ namespace UnityEngine
             return Data.Ints.TryGetValue(key, out int v) ? v : defaultValue;
         }
 
-        public static void SetFloat(string key, float value)
-        {
-            Remove(key);
-            Data.Floats[key] = value;
-            Save();
-        }
-
-        public static float GetFloat(string key)
-        {
-            return GetFloat(key, 0f);
-        }
-
-        public static float GetFloat(string key, float defaultValue)
-        {
-            return Data.Floats.TryGetValue(key, out float v) ? v : defaultValue;
-        }
-
-        public static void SetString(string key, string value)
-        {
-            Remove(key);
-            Data.Strings[key] = value ?? "";
-            Save();
-        }
-
-        public static string GetString(string key)
-        {
-            return GetString(key, "");
-        }
-
-        public static string GetString(string key, string defaultValue)
-        {
-            return Data.Strings.TryGetValue(key, out string v) ? v : defaultValue;
-        }
-
         public static bool HasKey(string key)
         {
             Store d = Data;
             return d.Ints.ContainsKey(key) || d.Floats.ContainsKey(key) || d.Strings.ContainsKey(key);
-        }
-
-        public static void DeleteKey(string key)
-        {
-            Remove(key);
-            Save();
-        }
-
-        public static void DeleteAll()
-        {
-            _store = new Store();
-            Save();
         }
 
         public static void Save()
