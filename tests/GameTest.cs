@@ -36,9 +36,12 @@ public abstract class GameTest : IDisposable
 
     protected static T Find<T>() where T : UnityEngine.Object => UnityEngine.Object.FindObjectOfType<T>();
 
+    /// <summary>A job that throws inside the frame loop (Unity would log it and go on) fails its test.</summary>
     public void Dispose()
     {
+        var thrown = Engine.Exceptions.ToArray();
         Engine.Reset();
         try { Directory.Delete(Data, true); } catch (IOException) { }
+        Assert.Empty(thrown);
     }
 }
