@@ -134,7 +134,7 @@ public static class Program
         if (popUp != null)
             foreach (var a in popUp._popUpTotal.Where(a => a.gameObject.activeInHierarchy))
                 sb.Append("popup: ").Append(a.name).AppendLine(string.Concat(a.GetComponentsInChildren<Transform>()
-                    .Where(c => c.parent == a.transform && c.GetComponent<Text>() == null).Select(c => " [" + c.name + "]")));
+                    .Where(c => c.parent == a.transform && c.gameObject.activeSelf && c.GetComponent<Text>() == null).Select(c => " [" + c.name + "]")));
         var gm = UnityEngine.Object.FindObjectOfType<GameManager>();
         if (gm != null)
             for (int i = 0; i < gm._tapForder.Length; i++)

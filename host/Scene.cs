@@ -17,7 +17,7 @@ public static class Scene
     static Transform _prefabs;
 
     // Array lengths the code indexes by meaning (warriors, chapters, tiers, popup kinds, ...);
-    // any other array gets its highest constant index plus one, at least DefaultLength.
+    // any other array gets DefaultLength.
     const int DefaultLength = 4;
     static readonly Dictionary<string, int> Lengths = new Dictionary<string, int>
     {
@@ -461,6 +461,8 @@ public static class Scene
         }
 
         // Popups: every Animator field of PopUpManager (made by AutoWire) goes into _popUpTotal afterwards.
+        popUp._failPopUp = Popup(Ui(popUp.transform, "_failPopUp", false));
+        popUp._failSocial = new[] { Ui(popUp._failPopUp.transform, "_failSocial0"), Ui(popUp._failPopUp.transform, "_failSocial1", false) };
         popUp._equipPopUp = Popup(Ui(popUp.transform, "_equipPopUp", false));
         popUp._equipPopUp.gameObject.AddComponent<AniEvent>();
         // The review question, and the thank-you shown after a "like".
