@@ -273,7 +273,7 @@ public static class Scene
         UpgradeF<WarriorUpgrade_CombineStar>(up, "CombineStar", 0, 50, 2f, 0.1f)._equips = boards;
         UpgradeF<WarriorUpgrade_MakeSave>(up, "MakeSave", 0, 50, 0f, 0.5f)._equips = boards;
         foreach (var b in boards) b._combineStarRate = 20;
-        var speedStar = Upgrade<WarriorUpgrade_SpeedMakeStar>(up, "SpeedMakeStar", 0, 0);
+        var speedStar = Upgrade<WarriorUpgrade_SpeedMakeStar>(up, "SpeedMakeStar", 0);
         speedStar._equipStar = star;
         // The cover over the buy button during the cooldown.
         speedStar._lockBtn = Obj(speedStar.transform, "_lockBtn", false);
@@ -282,7 +282,7 @@ public static class Scene
         var autos = new Upgrade_Auto[2];
         for (int i = 0; i < 2; i++)
         {
-            autos[i] = Upgrade<Upgrade_Auto>(up, "Auto", 0, 10);
+            autos[i] = Upgrade<Upgrade_Auto>(up, "Auto", 0);
             autos[i]._saveNum = i;
             autos[i]._maxLevel = 10;
             autos[i]._initData = 60;
@@ -664,7 +664,7 @@ public static class Scene
         pc._textColor = new[] { Color.white, new Color(1f, 0.8f, 0.2f) };
     }
 
-    static T Upgrade<T>(Transform parent, string name, int level, int max) where T : WarriorUpgrade
+    static T Upgrade<T>(Transform parent, string name, int level) where T : WarriorUpgrade
     {
         var u = Add<T>(parent, name);
         u._saveName = name;
@@ -674,7 +674,7 @@ public static class Scene
 
     static T UpgradeI<T>(Transform parent, string name, int level, int max, int init, int calcul) where T : WarriorUpgrade_Int
     {
-        var u = Upgrade<T>(parent, name, level, max);
+        var u = Upgrade<T>(parent, name, level);
         u._maxLevel = max;
         u._initData = init;
         u._calculNum = calcul;
@@ -683,7 +683,7 @@ public static class Scene
 
     static T UpgradeF<T>(Transform parent, string name, int level, int max, float init, float calcul) where T : WarriorUpgrade_MakeTime
     {
-        var u = Upgrade<T>(parent, name, level, max);
+        var u = Upgrade<T>(parent, name, level);
         u._maxLevel = max;
         u._initDataFloat = init;
         u._calculNumFloat = calcul;
