@@ -3,7 +3,6 @@ using System;
 using System.Collections.Generic;
 using System.Globalization;
 using System.Linq;
-using System.Reflection;
 using System.Text;
 using UnityEngine;
 using UnityEngine.UI;
@@ -41,9 +40,9 @@ public static class Program
         switch (p[0])
         {
             case "click":
-                Click(p[1], p.Length > 2 ? string.Join(" ", p.Skip(2)) : null);
-                Engine.Step(Engine.FrameTime);
-                return "";
+                string pressed = Click(p[1], p.Length > 2 ? string.Join(" ", p.Skip(2)) : null);
+                if (pressed.Length == 0) Engine.Step(Engine.FrameTime);
+                return pressed;
             case "tap":
                 Engine.SetPointer(F(p[1]), F(p[2]), true);
                 Engine.Step(Engine.FrameTime);
@@ -68,7 +67,7 @@ public static class Program
             case "type":
                 var field = Engine.Objects.Where(o => o.activeInHierarchy).Select(o => o.GetComponent<InputField>()).FirstOrDefault(f => f != null)
                     ?? throw new ArgumentException("no input field");
-                field.text = line.Substring(line.IndexOf(' ') + 1);
+                field.text = p.Length > 1 ? line.Substring(line.IndexOf(' ') + 1) : "";
                 Engine.Step(Engine.FrameTime);
                 return "";
             case "key":
@@ -91,8 +90,11 @@ public static class Program
 
     static float F(string s) => float.Parse(s, CultureInfo.InvariantCulture);
 
-    /// <summary>Calls a public handler as a Button's OnClick would: Component[#n].Method [arg].</summary>
-    public static void Click(string target, string arg)
+    /// <summary>
+    /// Presses the button bound to a handler and argument, Component[#n].Method [arg], as a player
+    /// could: shown, enabled, interactable and not under a lock cover. Else says so and changes nothing.
+    /// </summary>
+    public static string Click(string target, string arg)
     {
         int dot = target.LastIndexOf('.');
         string typeName = target.Substring(0, dot), method = target.Substring(dot + 1);
@@ -105,10 +107,17 @@ public static class Program
         }
         var type = typeof(GameManager).Assembly.GetType(typeName) ?? throw new ArgumentException("no component " + typeName);
         var targets = Targets(type);
-        if (n >= targets.Count) throw new ArgumentException($"no {typeName}#{n}");
-        var m = type.GetMethods(BindingFlags.Public | BindingFlags.Instance).First(x => x.Name == method && x.GetParameters().Length == (arg == null ? 0 : 1));
-        object[] args = arg == null ? new object[0] : new[] { Convert.ChangeType(arg, m.GetParameters()[0].ParameterType, CultureInfo.InvariantCulture) };
-        m.Invoke(targets[n], args);
+        var call = Calls().FirstOrDefault(c => n < targets.Count && c._target == targets[n] && c._method == method
+            && string.Equals(c._arg, arg, StringComparison.OrdinalIgnoreCase) && c.Pressable);
+        if (call == null) return "no button: " + target + (arg == null ? "" : " " + arg) + "\n";
+        call.GetComponent<Button>().onClick.Invoke();
+        return "";
+    }
+
+    /// <summary>The scene's button calls, in scene order.</summary>
+    static IEnumerable<ButtonCall> Calls()
+    {
+        return Engine.Objects.Where(o => o.transform.root.name != Scene.PrefabsName).SelectMany(o => o.GetComponents<ButtonCall>());
     }
 
     /// <summary>The scene's components of a type, in scene order (prefabs are not in the scene).</summary>
@@ -120,7 +129,7 @@ public static class Program
 
     static string Path(Transform t) => t.parent == null ? t.name : Path(t.parent) + "/" + t.name;
 
-    /// <summary>What is on screen: active texts, open popups and the items on each board.</summary>
+    /// <summary>What is on screen: active texts, the buttons a player can press, open popups and the items on each board.</summary>
     public static string Show()
     {
         var sb = new StringBuilder();
@@ -130,6 +139,12 @@ public static class Program
             if (text != null && text.enabled && !string.IsNullOrEmpty(text.text))
                 sb.Append(Path(o.transform)).Append(": ").AppendLine(text.text);
         }
+        foreach (var calls in Calls().Where(c => c.Pressable).GroupBy(c => c.gameObject))
+            sb.Append("button: ").AppendLine(string.Join(", ", calls.Select(c =>
+            {
+                int n = Targets(c._target.GetType()).IndexOf(c._target);
+                return c._target.GetType().Name + (n > 0 ? "#" + n : "") + "." + c._method + (c._arg == null ? "" : " " + c._arg);
+            })));
         var popUp = UnityEngine.Object.FindObjectOfType<PopUpManager>();
         if (popUp != null)
             foreach (var a in popUp._popUpTotal.Where(a => a.gameObject.activeInHierarchy))

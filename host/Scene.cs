@@ -42,7 +42,9 @@ public static class Scene
         ["OptionManager._languageBtnColor"] = 15, ["OptionManager._firstVisit"] = 4,
         ["OptionManager._visitReward"] = 4,
         ["ShopManager._priceText"] = 15, ["ShopManager._popUpPriceText"] = 15,
-        ["ShopManager._currencyText"] = 15, ["ShopManager._vipTimerText"] = 2,
+        ["ShopManager._currencyText"] = 15, ["ShopManager._vipTimerText"] = 2, ["ShopManager._packs"] = 3,
+        ["AdManager._goblineNum1"] = 2, ["PopUpManager._rewardPopUp"] = 2, ["PopUpManager._vipBuff"] = 2,
+        ["PopUpManager._offLineBtn"] = 2,
         ["NaNooManager._newsTitleText"] = 3, ["NaNooManager._buffMail"] = 6,
         ["NaNooManager._blockIcon"] = 2, ["SkillCheat._cheatBtns"] = 2, ["FxObjPool._fxAni"] = 5,
         ["WeaponBook._hideBox"] = Tiers, ["WeaponBook._reward"] = Tiers,
@@ -51,7 +53,8 @@ public static class Scene
     };
 
     // Fields AutoWire leaves to the scene: set after it, or set on some objects only.
-    static readonly HashSet<string> Explicit = new HashSet<string> { "PopUpManager._popUpTotal", "ClickPannel._gameManager", "WeaponBook._playFirst" };
+    static readonly HashSet<string> Explicit = new HashSet<string> { "PopUpManager._popUpTotal", "ClickPannel._gameManager", "WeaponBook._playFirst",
+        "GoblineShop._priceBtn", "GoblineShop._buyCheck" };
 
     /// <summary>Builds the scene under an inactive root, wires it, then activates it as Unity loads a scene.</summary>
     public static GameObject Build()
@@ -76,6 +79,7 @@ public static class Scene
         Build(t, pc);
 
         AutoWire(root.transform);
+        Buttons(t, pc);
         var popUp = root.GetComponentInChildren<PopUpManager>(true);
         popUp._popUpTotal = typeof(PopUpManager).GetFields().Where(f => f.Name.Contains("PopUp") && !Explicit.Contains("PopUpManager." + f.Name))
             .SelectMany(f => f.GetValue(popUp) is Animator a ? new[] { a } : f.GetValue(popUp) as Animator[] ?? new Animator[0]).ToArray();
@@ -642,6 +646,8 @@ public static class Scene
         option._spMessage.text = "The dungeon is open again.";
         // Only the weapon book ends the first play.
         var playFirst = Add<PlayFirst>(t, "PlayFirst");
+        playFirst._guide = Ui(playFirst.transform, "_guide");
+        Add<Text>(playFirst._guide.transform, "Text").text = "Drag a weapon onto another of its tier";
         books[0]._playFirst = playFirst;
 
         // The shared references every manager reads from the root.
@@ -662,6 +668,236 @@ public static class Scene
             pc._textPos[i].position = new Vector3(1.5f + 0.3f * i, 1.5f, 0);
         }
         pc._textColor = new[] { Color.white, new Color(1f, 0.8f, 0.2f) };
+    }
+
+    /// <summary>
+    /// The scene's buttons, each bound to its handler and argument as a Button's OnClick is, under
+    /// the panel or popup where the player sees it; the texts and marks they go with move there too.
+    /// </summary>
+    static void Buttons(Transform t, ParentComponent pc)
+    {
+        var gm = pc._gameManager;
+        var popUp = pc._popUpManager;
+        var shop = pc._shopManager;
+        var ad = pc._adManager;
+        var option = pc._optionManager;
+        var stage = pc._stageManager;
+        var player = pc._playerState;
+        var nanoo = All<NaNooManager>(t)[0];
+        var count = All<ClickBtnCount>(t)[0];
+        var cheat = All<SkillCheat>(t)[0];
+        var offAddCoin = All<WarriorUpgrade_OffAddCoin>(t)[0];
+        Transform[] panel = gm._panel.Select(p => p.transform).ToArray();
+
+        // Always on screen: the bottom bar (a tap on it may show an interstitial) and the tab bar.
+        var bar = Obj(t, "MainBar").transform;
+        foreach (int n in new[] { 1, 2, 3, 4, 6 }) Bind(Btn(bar, gm, "ClickMainBtn", n), count, "ConutAdNum");
+        Bind(Btn(bar, gm, "ClickMainBtn", 5), player, "OpenCharacterPannel");
+        Btn(bar, nanoo, "PostboxItem", true);
+        Btn(bar, nanoo, "ViewRanking");
+        Btn(bar, option, "SetOption");
+        Btn(bar, shop, "ClickShopBtn");
+        Btn(gm._panelBacks[0].transform, gm, "ClickBackBtn");
+        var tabs = All<ClickPannel>(t).First(c => c._gameManager != null);
+        for (int i = 0; i < 4; i++) Btn(tabs.transform, tabs, "ClickPanelBtn", i);
+        for (int i = 0; i < gm._pocketCol.Length; i++) Btn(gm._pocketCol[i].transform, gm, "ClickPocketBtn", i);
+        foreach (var stork in All<StorkMove>(t)) Bind(stork._storkBtn, stork, "ClickBtn");
+        var skills = player._skillOnOff;
+        Bind(skills[0]._skillBtn.gameObject, player, "CrazyAttackStart", false, skills[0]._crazyMode._lockBtn);
+        Bind(skills[1]._skillBtn.gameObject, player, "LightningCriStart", null, skills[1]._crazyMode._lockBtn);
+        foreach (var auto in All<Upgrade_Auto>(t).Where(a => a.GetType() == typeof(Upgrade_Auto))) Btn(auto._totalBtn.transform, auto, "ClickOnOffBtn");
+
+        // 0 main screen: make, chapters and the dungeon.
+        Btn(panel[0], gm, "ClickMakeBtn");
+        for (int c = 1; c <= Chapters; c++) Btn(panel[0], stage, "ClickChapterBtn", c);
+        Btn(panel[0], stage, "ClickDungenBtn");
+
+        // 1 coin upgrades and the warrior level; 6 diamond upgrades and skills; 3 artifacts.
+        string[] coin = { "Level", "LvFast", "MakeTime", "MakeMax", "MaxPut", "CriDmg", "Magic", "AttackSpeed", "MoveSpeed", "CriRate", "DoubleMake", "MakeStar" };
+        foreach (var u in All<WarriorUpgrade>(t).Where(u => u.transform.parent.name == "Upgrades"))
+        {
+            var button = (u.GetType().GetField("_buyBtn")?.GetValue(u) as Button)?.gameObject ?? u._buyBtnImage.gameObject;
+            button.transform.SetParent(panel[coin.Contains(u.name) ? 1 : 6]);
+            Bind(button, u, "CheckPrice", null, (u as WarriorUpgrade_CrazyMode)?._lockBtn ?? (u as WarriorUpgrade_SpeedMakeStar)?._lockBtn);
+            if (u is WarriorUpgrade_Level level)
+            {
+                level._bonusBtn.transform.SetParent(panel[1]);
+                Bind(level._bonusBtn, level, "ClickBonus");
+            }
+        }
+        var artifacts = All<ArtifactManager>(t)[0];
+        artifacts._priceBtn.transform.SetParent(panel[3]);
+        Bind(artifacts._priceBtn.gameObject, artifacts, "CheckPrice");
+        // The cheat rows, shown by ViewCheat (on the option page).
+        cheat._cheatBtns[0].transform.SetParent(panel[6]);
+        Btn(cheat._cheatBtns[0].transform, cheat, "CheatSkill");
+        Btn(cheat._cheatBtns[0].transform, All<WarriorUpgrade_Level>(t)[0], "ClickWar");
+        cheat._cheatBtns[1].transform.SetParent(panel[3]);
+        foreach (var a in artifacts._artifacts) Bind(a._cheatBtn, a, "UpgradePublic");
+
+        // 2 book: its pages' tabs, each page's entries and their reward marks.
+        var pages = All<ClickPannel>(panel[2])[0];
+        for (int i = 0; i < 4; i++)
+        {
+            Btn(panel[2], pages, "ClickPanelBtn", i);
+            var book = pc._weaponBook[i];
+            for (int n = 0; n < book._image.Length; n++)
+            {
+                book._image[n].transform.SetParent(pages._panels[i].transform);
+                Bind(book._image[n].gameObject, book, "ClickBookBtn", n + 1);
+                Bind(book._reward[n], book, "ClickRewardBtn", n + 1);
+            }
+        }
+
+        // 4 shop: coin items, x3 buffs (their lock and discount), packs, gems, VIP, the offerwall.
+        foreach (var item in All<ShopItem>(shop.transform).Where(i => i.GetType() == typeof(ShopItem)))
+        {
+            item._buyBtnImage.transform.SetParent(panel[4]);
+            item._monCoinText.transform.SetParent(item._buyBtnImage.transform);
+            Bind(item._buyBtnImage.gameObject, item, "CheckPrice");
+        }
+        foreach (var buff in All<ShopBuff>(shop.transform))
+        {
+            if (buff._disCount)
+            {
+                Bind(buff._disCountBtn, buff, "CheckPrice");
+                continue;
+            }
+            var slot = Obj(panel[4], "ShopBuffSlot" + buff._typeNum).transform;
+            foreach (var part in new[] { buff._buyBtn, buff._lockBtn, buff._disCountBtn }) part.transform.SetParent(slot);
+            Bind(buff._buyBtn, buff, "CheckPrice", null, buff._lockBtn);
+        }
+        int[] packs = { 0, 11, 13 };
+        for (int i = 0; i < 3; i++)
+        {
+            shop._packs[i].transform.SetParent(panel[4]);
+            Btn(shop._packs[i].transform, shop, "ClickBuyBtn", packs[i]);
+        }
+        for (int n = 1; n <= 6; n++) Btn(panel[4], shop, "ClickBuyBtn", n);
+        foreach (var text in shop._priceText.Concat(shop._currencyText)) text.transform.SetParent(panel[4]);
+        var vip = Obj(panel[4], "VipSlot").transform;
+        Btn(vip, shop, "ClickBuyBtn", 7, shop._vipLockBtn);
+        foreach (var mark in new[] { shop._vipLockBtn, shop._bestVipIcon, shop._vipTimerIcon }) mark.transform.SetParent(vip);
+        // The VIP marks show while VIP runs (the lock over its offer too), the best-offer mark after the starter pack.
+        foreach (var mark in new[] { shop._vipIcon, shop._vipLockBtn, shop._bestVipIcon, shop._vipTimerIcon }) mark.SetActive(false);
+        shop._vipTimerText[0].transform.SetParent(shop._vipIcon.transform);
+        shop._vipTimerText[1].transform.SetParent(shop._vipTimerIcon.transform);
+        Btn(panel[4], All<TapjoyManager>(t)[0], "OfferWall");
+
+        // 5 warriors.
+        Btn(panel[5], player, "SelectArrowBtn", true);
+        Btn(panel[5], player, "SelectArrowBtn", false);
+        Btn(panel[5], player, "SelectWarriorBtn");
+
+        // 7 mailbox: each mail row's claim button (the rows are cloned from these).
+        foreach (var mail in nanoo._buffMail.Concat(nanoo._packMail).Concat(nanoo._goblinMail).Concat(nanoo._achMail)
+            .Concat(new[] { nanoo._coinMail, nanoo._diaMail, nanoo._storkMail, nanoo._noAdsMail }).Select(m => m.GetComponent<Mail>()))
+            Bind(mail._btn, mail, "ClickGetBtn");
+
+        // Options: 2 the main page, 0 languages, 1 community, coupon and cloud.
+        var options = option.GetComponent<ClickPannel>();
+        Transform main = options._panels[2].transform, languages = options._panels[0].transform, community = options._panels[1].transform;
+        for (int n = 0; n < 3; n++) Btn(main, option, "SetOnOff", n);
+        for (int n = 0; n < 2; n++) Btn(main, options, "OptionClickPanelBtn", n);
+        Btn(main, cheat, "ViewCheat");
+        Btn(main, nanoo, "CopyId");
+        nanoo._uuidText.transform.SetParent(main);
+        Btn(main, popUp, "LoadPopUp", 0);
+        for (int n = 0; n < option._languageBtnColor.Length; n++)
+        {
+            option._languageBtnColor[n].transform.SetParent(languages);
+            Bind(option._languageBtnColor[n].gameObject, option, "LanguageOnOff", n);
+        }
+        string[] links = { "OpenForum", "FacebookFanPage", "TwitterFanPage", "OpenHelp" };
+        for (int n = 0; n < links.Length; n++)
+        {
+            var link = Bind(Btn(community, nanoo, links[n]), option, "CheckFirstVisit", n);
+            option._visitReward[n].transform.SetParent(link.transform);
+        }
+        Btn(community, nanoo, "ForumThread", true);
+        nanoo._couponInputField.transform.SetParent(community);
+        Btn(community, nanoo, "CouponCheck");
+        foreach (var page in new[] { languages, community }) Btn(page, options, "OptionClickPanelBtn", 2);
+
+        // Popups: each button closes its popup after its call, as the scene's OnClick lists do.
+        Transform rewardPopUp = popUp._rewardPopUp[0].transform, adPopUp = popUp._rewardPopUp[1].transform;
+        foreach (var part in popUp._rewardKindNom.Append(popUp._rewardText[0].gameObject).Append(popUp._vipBuff[0])) part.transform.SetParent(rewardPopUp);
+        foreach (var part in popUp._rewardKindAd.Append(popUp._rewardText[1].gameObject).Append(popUp._vipBuff[1])) part.transform.SetParent(adPopUp);
+        popUp._rewardPopUpBtn.transform.SetParent(rewardPopUp);
+        popUp._rewardPopUpBtn.gameObject.SetActive(true);
+        Close(Bind(popUp._rewardPopUpBtn.gameObject, ad, "RewardPopUp"), popUp._rewardPopUp[0], popUp._rewardPopUpBtn);
+        Close(Btn(adPopUp, ad, "TreasureClickYes", true), popUp._rewardPopUp[1]);
+        Close(Btn(adPopUp, ad, "TreasureClickYes", false), popUp._rewardPopUp[1]);
+        Close(Bind(popUp._offLineBtn[0].gameObject, offAddCoin, "ClickGet", false), popUp._offLineRewardPopUp, popUp._offLineBtn);
+        Close(Bind(popUp._offLineBtn[1].gameObject, ad, "OffLineClickYes"), popUp._offLineRewardPopUp, popUp._offLineBtn);
+        foreach (var title in nanoo._newsTitleText) title.transform.SetParent(popUp._newsPopUp.transform);
+        for (int n = 0; n < nanoo._newsTitleText.Length; n++) Bind(nanoo._newsTitleText[n].gameObject, nanoo, "OpenForumView", n);
+        nanoo._eventImg.transform.SetParent(popUp._newsPopUp.transform);
+        Bind(nanoo._eventImg.gameObject, nanoo, "OpenForumView", 3);
+        Close(Btn(popUp._newsPopUp.transform, offAddCoin, "NewsPopUpEnd"), popUp._newsPopUp);
+        nanoo._crossProImg.transform.SetParent(popUp._crossProPopUp.transform);
+        Bind(nanoo._crossProImg.gameObject, nanoo, "ClickCrossPromotion");
+        Btn(popUp._unLock[1].transform, stage, "ClickStart");
+        Btn(popUp._specialBox[1].transform, stage, "ClickStartDungen");
+        Btn(popUp._specialBox[2].transform, stage, "PassCheck");
+        Btn(popUp._alram[0].transform, popUp, "GetRewardAlramPopUp");
+        Close(Btn(popUp._alram[1].transform, option, "SetOnAlram"), popUp._firstRewardPopUp);
+        for (int n = 0; n < 2; n++) Close(Btn(option._reviewTalk[0].transform, option, "ClickReviewBtn", n == 0), n == 0 ? null : popUp._reviewPopUp);
+        Btn(popUp._saveLoadExplain[0].transform, nanoo, "StorageSave");
+        Btn(popUp._saveLoadExplain[0].transform, nanoo, "StorageLoad");
+        Btn(popUp._saveLoadExplain[3].transform, nanoo, "StorageSave");
+        Btn(popUp._starterPopUp.transform, shop, "ClickBuyBtn", 0);
+        Btn(popUp._vipPopUp.transform, shop, "ClickBuyBtn", 7);
+        Btn(popUp._masterPopUp.transform, shop, "ClickBuyBtn", 11);
+        for (int n = 0; n < 4; n++) Btn(popUp._shopPopUpExplain[n].transform, shop, "ClickBuyBtn", 3 + n);
+
+        // The goblin popup: set 0 the goblin's own items (item 0 for money, 1-3 for diamonds, 4-5 for
+        // coins), sets 1-4 the set packs' offers.
+        var goblins = ad._goblineItemNum;
+        Transform goblinShop = popUp._goblineSet[0].transform;
+        for (int i = 0; i < 2; i++) ad._goblineNum1[i].transform.SetParent(goblinShop);
+        for (int i = 0; i < goblins.Length; i++)
+        {
+            var g = goblins[i];
+            var slot = i < 2 ? ad._goblineNum1[i].transform : Obj(goblinShop, "GoblinItem" + i).transform;
+            g._priceText.transform.SetParent(slot);
+            g._itemImage.transform.SetParent(slot);
+            g._buyCheck = new[] { Ui(slot, "_buyCheck", false) };
+            g._priceBtn = new[] { i == 0 ? Btn(slot, shop, "ClickBuyBtn", 9) : Btn(slot, g, i < 4 ? "ClickBuyItemDia" : "ClickBuyItemCoin") };
+        }
+        int[] setPacks = { 8, 10, 12, 14 };
+        var setShop = popUp._goblineShop;
+        setShop._buyCheck = Enumerable.Range(1, 4).Select(k => Ui(popUp._goblineSet[k].transform, "_buyCheck", false)).ToArray();
+        setShop._priceBtn = Enumerable.Range(1, 4).Select(k => Btn(popUp._goblineSet[k].transform, shop, "ClickBuyBtn", setPacks[k - 1])).ToArray();
+    }
+
+    /// <summary>A new button under parent whose OnClick calls target's method with arg.</summary>
+    static GameObject Btn(Transform parent, Component target, string method, object arg = null, GameObject cover = null)
+    {
+        var go = Ui(parent, method + arg);
+        go.AddComponent<Image>().sprite = _blank;
+        return Bind(go, target, method, arg, cover);
+    }
+
+    /// <summary>Adds a call to the OnClick of the button on go (made if missing).</summary>
+    static GameObject Bind(GameObject go, Component target, string method, object arg = null, GameObject cover = null)
+    {
+        var button = go.GetComponent<Button>() ?? go.AddComponent<Button>();
+        var call = go.AddComponent<ButtonCall>();
+        call._target = target;
+        call._method = method;
+        call._arg = arg?.ToString();
+        call._cover = cover;
+        button.onClick.AddListener(call.Call);
+        return go;
+    }
+
+    /// <summary>After its calls the button closes its popup and disables the given buttons.</summary>
+    static void Close(GameObject go, Animator popUp, params Button[] disable)
+    {
+        var button = go.GetComponent<Button>();
+        if (popUp != null) button.onClick.AddListener(() => popUp.SetTrigger("Close"));
+        foreach (var b in disable) button.onClick.AddListener(() => b.enabled = false);
     }
 
     static T Upgrade<T>(Transform parent, string name, int level) where T : WarriorUpgrade

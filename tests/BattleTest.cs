@@ -98,7 +98,7 @@ public class BattleTest : GameTest
     {
         var pets = Find<EquipPet>();
         string[] Pets() => pets._petForder.Cast<Transform>().Where(t => t.gameObject.activeSelf).Select(t => t.name).ToArray();
-        Run("click GameManager.ClickTapBtn 3");
+        Run("click ClickPannel#2.ClickPanelBtn 3");
         Run("click GameManager.ClickMakeBtn");
         Run("wait 6");
         var items = Run("show").Split('\n').Where(l => l.StartsWith("board 3")).Select(l => l.Split(' ')).ToArray();
@@ -106,7 +106,9 @@ public class BattleTest : GameTest
         Assert.Equal(new[] { "Pet1(Clone)" }, Pets());
 
         Gm._diamond = 250;
+        Run("click GameManager.ClickMainBtn 6");
         Run("click WarriorUpgrade_Pet.CheckPrice");
+        Run("click GameManager.ClickBackBtn");
         Assert.Equal(new[] { "Pet1(Clone)", "Pet1(Clone)" }, Pets());
         var xs = Find<ParentComponent>()._textPos.Skip(2).Take(2).Select(t => t.position.x).ToArray();
         bool hit = false;
@@ -197,9 +199,10 @@ public class BattleTest : GameTest
         FightBoss();
         Assert.True(PopUp._firstRewardPopUp.gameObject.activeSelf);
         Run("click PopUpManager.GetRewardAlramPopUp");
-        Run("click PopUpManager.GetRewardAlramPopUp");
+        Assert.Contains("no button", Program.Run("click PopUpManager.GetRewardAlramPopUp"));
         Assert.Equal(Gm._firstBossReward, Gm._diamond);
         Restart();
+        PopUp.FirstRewardPopUp();
         Run("click PopUpManager.GetRewardAlramPopUp");
         Assert.Equal(Gm._firstBossReward, Gm._diamond);
     }
@@ -208,7 +211,7 @@ public class BattleTest : GameTest
     public void J16_WarriorsSwitchWrapAndKeepTheChoice()
     {
         var p = Player;
-        Run("click PlayerState.OpenCharacterPannel");
+        Run("click PlayerState.OpenCharacterPannel");  // the warriors' button opens panel 5
         Run("click PlayerState.SelectWarriorBtn");
         Assert.True(Caution(8));
         Run("click PlayerState.SelectArrowBtn true");
@@ -238,7 +241,9 @@ public class BattleTest : GameTest
         p._criticalRate = new[] { 0, 0 };
         p._crazyModeDmgRate = 100;
         Stage._warriorUpgrade._curLevel = 49;
+        Run("click GameManager.ClickMainBtn 1");
         Run("click WarriorUpgrade_Level.CheckPrice");
+        Run("click GameManager.ClickBackBtn");
         Assert.Equal(new[] { 1, 1, 0, 0 }, modes.Select(m => m._curLevel));
         Assert.Equal(new[] { false, false, true, true }, modes.Select(m => m._lockBtn.activeSelf));
         Run("wait 2");
@@ -275,7 +280,9 @@ public class BattleTest : GameTest
     public void J17_SkillCooldownUpgradeCostsCoins()
     {
         var mode = Find<WarriorUpgrade_CrazyMode>();
-        Run("click WarriorUpgrade_CrazyMode.CheckOpen");
+        Run("click GameManager.ClickMainBtn 6");
+        Assert.Contains("no button", Program.Run("click WarriorUpgrade_CrazyMode.CheckPrice"));  // locked
+        mode.CheckOpen();  // as warrior level 25 does
         Run("click WarriorUpgrade_CrazyMode.CheckPrice");
         Assert.True(Caution(0));
         Assert.Equal(1, mode._curLevel);

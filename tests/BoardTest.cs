@@ -173,7 +173,9 @@ public class BoardTest : GameTest
     {
         Random.InitState(5);
         Gm._coin = 100;
+        Run("click GameManager.ClickMainBtn 1");
         Run("click Upgrade_MaxPut.CheckPrice");  // capacity 16 opens bag 1
+        Run("click GameManager.ClickBackBtn");
         var bags = Gm._pocketCol.Select(o => o.GetComponent<Bag>()).ToArray();
         Assert.True(bags[1].gameObject.activeSelf);
         Run("click GameManager.ClickMakeBtn");
@@ -204,7 +206,7 @@ public class BoardTest : GameTest
     {
         Random.InitState(6);
         var equips = Find<ParentComponent>()._equips;
-        Run("click GoblineShop.GetShopItem 0");  // tier 10 bags on boards 0..2
+        Find<GoblineShop>().GetShopItem(0);  // tier 10 bags on boards 0..2, as a pack grants them
         var bag = Gm._tapForder[0].GetComponentInChildren<MouseEventGobline>();
         Run("tap " + P(bag.transform.position));
         Run("wait 0.5");
@@ -258,6 +260,7 @@ public class BoardTest : GameTest
         Random.InitState(7);
         Gm._starRate = 0;
         var autos = UnityEngine.Object.FindObjectsOfType<Upgrade_Auto>().Where(u => u.GetType() == typeof(Upgrade_Auto)).OrderBy(u => u._saveNum).ToArray();
+        Run("click GameManager.ClickMainBtn 6");
         Run("click Upgrade_Auto.CheckPrice");
         Assert.True(Caution(1));
         Assert.Equal(0, autos[0]._curLevel);
@@ -288,6 +291,7 @@ public class BoardTest : GameTest
     public void StarDropGivesTwentyStarsAndLocks()
     {
         var drop = Find<WarriorUpgrade_SpeedMakeStar>();
+        Run("click GameManager.ClickMainBtn 6");
         Run("click WarriorUpgrade_SpeedMakeStar.CheckPrice");
         Assert.True(Caution(1));
         Assert.False(drop._lockBtn.activeSelf);
@@ -301,5 +305,8 @@ public class BoardTest : GameTest
         Assert.Equal(20, Items(1, 0).Count(m => m._tearLevel == 0));
         Assert.StartsWith("59:5", drop._timerText.text);
         Assert.Equal(10, ES2.Load<double>("Save.txt?tag=Dia"));
+        // Under its lock cover the button can't be pressed again.
+        Run("click GameManager.ClickMainBtn 6");
+        Assert.Contains("no button", Program.Run("click WarriorUpgrade_SpeedMakeStar.CheckPrice"));
     }
 }

@@ -32,7 +32,13 @@ public abstract class GameTest : IDisposable
         Start();
     }
 
-    protected static string Run(string command) => Program.Run(command);
+    /// <summary>Runs a command as typed; a click must find its button on screen.</summary>
+    protected static string Run(string command)
+    {
+        string output = Program.Run(command);
+        Assert.DoesNotContain("no button", output);
+        return output;
+    }
 
     protected static T Find<T>() where T : UnityEngine.Object => UnityEngine.Object.FindObjectOfType<T>();
 

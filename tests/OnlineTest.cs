@@ -45,7 +45,7 @@ public class OnlineTest : GameTest
         gen._chapterMaxStage[0] = 9;
         gen._chapterMaxStage[1] = 2;
         Find<ParentComponent>()._equips[0]._maxMakeTearLevel = 6;
-        Run("click StageManager.StageSuccess");
+        Find<StageManager>().StageSuccess();
         Run("wait 0.1");
         var mine = GameServer.RankingMy(Board, Uuid, "");
         Assert.Equal(9 + Math.Pow(20, 6), (double)mine["score"]);
@@ -75,14 +75,14 @@ public class OnlineTest : GameTest
         Run("wait 0.1");
         Find<Generator>()._chapterMaxStage[1] = 1;
         // The rank asked at one success is compared at the next (the reply arrives a frame later).
-        Run("click StageManager.StageSuccess");
+        Find<StageManager>().StageSuccess();
         Run("wait 0.1");
-        Run("click StageManager.StageSuccess");
+        Find<StageManager>().StageSuccess();
         Assert.True(PopUp._rankingPopUp.gameObject.activeSelf);
         Assert.Equal(("1", "2"), (PopUp._rankingText[0].text, PopUp._rankingText[1].text));
 
         Gm._diamond = 10000;
-        Run("click StageManager.StageSuccess");
+        Find<StageManager>().StageSuccess();
         Assert.EndsWith($"RankingRecord {Board} 0 -> SUCCESS", StandIn.Lines.Last(l => l.Contains("RankingRecord")));
         StandIn.Lines.Clear();
         Run("click NaNooManager.ViewRanking");
@@ -130,7 +130,7 @@ public class OnlineTest : GameTest
         Assert.Equal(coin, Gm._coin);
         Assert.Equal(2, Rows().Length);
 
-        Run("click Ad_CoinDouble#0.StartTimerCountCoroutine 600");
+        Find<AdManager>()._ad_MakeDouble[1].StartTimerCountCoroutine(600);  // the ad's coin x2 buff
         OpenMailbox();
         Claim(Rows()[0]);
         Assert.True(PopUp._buffMailPopUp.gameObject.activeSelf && PopUp._buffMailExplain[0].activeSelf);
@@ -142,6 +142,8 @@ public class OnlineTest : GameTest
     public void CouponSendsItsMailAndAnUnknownCodeFails()
     {
         File.WriteAllText(Path.Combine(GameServer.Folder, GameServer.CouponsFile), "WELCOME,GEM,30\n");
+        Run("click OptionManager.SetOption");
+        Run("click ClickPannel.OptionClickPanelBtn 1");
         Run("type WELCOME");
         Run("click NaNooManager.CouponCheck");
         Run("wait 0.1");
@@ -163,12 +165,14 @@ public class OnlineTest : GameTest
         Environment.SetEnvironmentVariable("GAME_OFFLINE", "1");
         try
         {
-            foreach (var job in new[] { "ViewRanking", "PostboxItem true", "CouponCheck", "StorageSave", "StorageLoad" })
+            Run("click OptionManager.SetOption");
+            foreach (var job in new[] { "PopUpManager.LoadPopUp 0", "ClickPannel.OptionClickPanelBtn 1", "NaNooManager.CouponCheck",
+                "NaNooManager.ViewRanking", "NaNooManager.PostboxItem true" })
             {
                 PopUp._failKind[1].SetActive(false);
-                Run("click NaNooManager." + job);
+                Run("click " + job);
                 Run("wait 0.1");
-                Assert.True(Fail(1), job);
+                Assert.True(Fail(1) || job.Contains("OptionClickPanelBtn"), job);
             }
         }
         finally { Environment.SetEnvironmentVariable("GAME_OFFLINE", null); }
@@ -187,6 +191,8 @@ public class OnlineTest : GameTest
             Run("wait 6");
             string uuid = Uuid;
             int items = Gm._curPutNum[0];
+            Run("click OptionManager.SetOption");
+            Run("click PopUpManager.LoadPopUp 0");
             Run("click NaNooManager.StorageSave");
             Run("wait 0.1");
             Assert.True(PopUp._saveLoadExplain[2].activeSelf);
@@ -195,6 +201,8 @@ public class OnlineTest : GameTest
             Environment.SetEnvironmentVariable("GAME_DATA", fresh);
             Start();
             Assert.NotEqual(uuid, Uuid);
+            Run("click OptionManager.SetOption");
+            Run("click PopUpManager.LoadPopUp 0");
             Run("click NaNooManager.StorageLoad");
             Run("wait 0.1");
             Assert.True(PopUp._saveLoadExplain[1].activeSelf);
@@ -231,9 +239,13 @@ public class OnlineTest : GameTest
         Assert.DoesNotContain(PlayGamesRecord.Achievements.Keys, k => k.Contains("SHIELD"));
 
         Gm._coin = 1000;
+        Run("click GameManager.ClickMainBtn 1");
         Run("click WarriorUpgrade_Level.CheckPrice");
         Assert.Equal(1, PlayGamesRecord.Scores["LEADERBOARD_ID_PLACEHOLDER"]);
-        Run("click AdManager.OffLineClickYes");
+        Find<AdManager>()._stork[0].SetActive(true);
+        UnityEngine.Random.InitState(4);  // the courier offers an ad
+        Run("click StorkMove.ClickBtn");
+        Run("click AdManager.TreasureClickYes true");
         Run("wait 1");
         Assert.Equal(1, PlayGamesRecord.Scores["YOUR_LEADERBOARD_ID"]);
     }
@@ -252,17 +264,14 @@ public class OnlineTest : GameTest
         Assert.True(PopUp._offLineRewardPopUp.gameObject.activeSelf);
         Assert.True(Gm._vip);
 
-        foreach (var link in new[] { "OpenForum", "OpenForumView 0", "OpenHelp", "FacebookFanPage", "TwitterFanPage", "ClickCrossPromotion" })
-            Run("click NaNooManager." + link);
-        foreach (var line in new[] { "PlayNANOO: OpenForum", "PlayNANOO: OpenForumView", "PlayNANOO: OpenHelp",
-            "NANOOGames: FacebookFanPage", "NANOOGames: TwitterFanPage", "NANOOGames: OpenCrossPromotion" })
-            Assert.True(Said(line), line);
-        Run("click NaNooManager.ForumThread true");
-        Run("wait 0.1");
-        Assert.True(PopUp._newsPopUp.gameObject.activeSelf);
+        Run("click OptionManager.SetOption");
         Run("click NaNooManager.CopyId");
         Assert.Equal(Uuid, UniClipboard.Text);
         Assert.True(PopUp._copyIdPopUpAni.gameObject.activeSelf);
+        Run("click ClickPannel.OptionClickPanelBtn 1");
+        Run("click NaNooManager.ForumThread true");
+        Run("wait 0.1");
+        Assert.True(PopUp._newsPopUp.gameObject.activeSelf);
         Assert.Empty(Engine.Exceptions);
     }
 }

@@ -25,6 +25,15 @@ public class ShopTest : GameTest
         Start();
     }
 
+    /// <summary>A courier flies in (as the ad timer sends it) and is tapped, with the rolls seeded first.</summary>
+    void Courier(int n, int seed = 0)
+    {
+        Ad._stork[n].SetActive(false);
+        Ad._stork[n].SetActive(true);
+        if (seed > 0) UnityEngine.Random.InitState(seed);
+        Run("click StorkMove#" + n + ".ClickBtn");
+    }
+
     int Bags() => Gm._tapForder.Sum(f => f.GetComponentsInChildren<MouseEventGobline>(true).Length);
 
     [Fact]
@@ -42,13 +51,12 @@ public class ShopTest : GameTest
         Assert.False(Ad._stork[0].activeSelf);
         Assert.Equal(0, ES2.Load<int>("Save.txt?tag=StC"));
 
-        UnityEngine.Random.InitState(1); // diamond reward
-        Run("click AdManager.TreasureClick");
+        Courier(0, 1); // diamond reward
         Assert.Equal("X 1", Pop._rewardText[0].text);
         Run("click AdManager.RewardPopUp");
+        Assert.Contains("no button", Program.Run("click AdManager.RewardPopUp"));
         Assert.Equal(1, Gm._diamond);
-        UnityEngine.Random.InitState(3); // coin reward
-        Run("click AdManager.TreasureClick");
+        Courier(0, 3); // coin reward
         double coin = Gm._coin, reward = Ad._curReward;
         Ad.RewardPopUp();
         Assert.Equal(coin + reward, Gm._coin);
@@ -58,12 +66,12 @@ public class ShopTest : GameTest
     [Fact]
     public void RewardedAdPaysThroughUnityAdsAdColonyAndMintegral()
     {
-        foreach (var show in new[] { "AdManager.TreasureClickYes true", "AdManager.TreasureClickYes true", "MintigralManager.ShowRewardedAd" })
+        for (int i = 0; i < 3; i++)
         {
-            UnityEngine.Random.InitState(4); // the courier's ad offer: 10 diamonds
-            Run("click AdManager.TreasureClick");
+            Courier(0, 4); // the courier's ad offer: 10 diamonds
             Assert.Equal("X 10", Pop._rewardText[1].text);
-            Run("click " + show);
+            if (i < 2) Run("click AdManager.TreasureClickYes true");
+            else Find<MintigralManager>().ShowRewardedAd();
             Ad._unityRate = 0; // then AdColony
         }
         Assert.Equal(30, Gm._diamond);
@@ -76,8 +84,7 @@ public class ShopTest : GameTest
     [Fact]
     public void AdWithoutInternetOrUnfinishedPaysNothing()
     {
-        UnityEngine.Random.InitState(4);
-        Run("click AdManager.TreasureClick");
+        Courier(0, 4);
         Environment.SetEnvironmentVariable("GAME_OFFLINE", "1");
         Run("click AdManager.TreasureClickYes true");
         Environment.SetEnvironmentVariable("GAME_OFFLINE", null);
@@ -98,9 +105,7 @@ public class ShopTest : GameTest
         var player = Find<PlayerState>();
         double coin = gen._monsterCoin;
         float move = player._moveSpeedTotal;
-        Run("click Ad_MakeDouble.StartTimerCountCoroutine 1800");
-        Run("click Ad_CoinDouble.StartTimerCountCoroutine 1800");
-        Run("click Ad_SpeedDouble.StartTimerCountCoroutine 1800");
+        foreach (var buff in Ad._ad_MakeDouble) buff.StartTimerCountCoroutine(1800);  // as the ads' rewards start them
         Assert.Contains("AdBuff0/Icon/_timerCountText: 30:00", Run("show"));
         Assert.Equal(100, Gm._rewardSpeed);
         Assert.True(gen._monsterCoin > coin);
@@ -126,14 +131,14 @@ public class ShopTest : GameTest
     [Fact]
     public void GoblinCourierOpensTheShopAndSellsBags()
     {
-        Run("click StorkMove#1.ClickBtn"); // a new player is offered the first set pack
+        Assert.Contains("no button", Program.Run("click GoblineShop#2.ClickBuyItemDia"));  // only in the goblin's popup
+        Courier(1); // a new player is offered the first set pack
         Assert.True(Pop._goblinePopUp.gameObject.activeSelf && Pop._goblineSet[1].activeSelf);
         foreach (var e in Find<ParentComponent>()._equips.Take(3)) e._maxMakeTearLevel = 33;
         Gm._diamond = 1000;
         Gm._totalCoin = 1000;
         Gm._coin = 0;
-        UnityEngine.Random.InitState(1);
-        Run("click StorkMove#1.ClickBtn");
+        Courier(1, 1);
         Assert.True(Pop._goblineSet[0].activeSelf);
         int bags = Bags();
         Run("click GoblineShop#2.ClickBuyItemDia");
@@ -153,13 +158,14 @@ public class ShopTest : GameTest
         var item = Shop.GetComponentsInChildren<ShopItem>().First(i => i.GetType() == typeof(ShopItem));
         Find<Generator>()._chapterMaxStage[0] = 10;
         Gm._diamond = 10;
+        Assert.Contains("no button", Program.Run("click ShopItem.CheckPrice"));  // only in the shop
         Run("click GameManager.ClickMainBtn 4"); // opening the shop computes the amounts
         double coin = Gm._coin, amount = double.Parse(item._monCoinText.text);
         Assert.Equal(Math.Round(30 * Math.Pow(1.048, 9)), amount);
-        item.CheckPrice();
+        Run("click ShopItem.CheckPrice");
         Assert.Equal(coin + amount, Gm._coin);
         Assert.Equal(0, ES2.Load<double>("Save.txt?tag=Dia"));
-        item.CheckPrice();
+        Run("click ShopItem.CheckPrice");
         Assert.True(Pop._cautionText[1].activeSelf);
 
         var sb = Shop.GetComponentsInChildren<ShopBuff>()[0];
@@ -182,19 +188,24 @@ public class ShopTest : GameTest
     public void PurchasesAnsweredUnpaidOrRefusedGrantNothing()
     {
         Run("wait 1"); // the start's news request closes its loading popup
-        for (int n = 0; n < 15; n++)
+        // The grants are the store's and the server's answers, no button.
+        foreach (var grant in new[] { "ReceiptSucceeded gem_200_tier2", "GetSpecial vip30_tier25", "GetDiamond 200", "PayCheck" })
+            Assert.Contains("no button", Program.Run("click ShopManager." + grant));
+        Run("click GameManager.ClickMainBtn 4");
+        int[] shown = { 0, 1, 2, 3, 4, 5, 6, 7, 11, 13 };
+        foreach (int n in shown)
         {
             Run("click ShopManager.ClickBuyBtn " + n);
             Assert.True(Fail(2));
             Assert.False(Pop._loadingPopUp.activeSelf);
             Pop._failPopUp.gameObject.SetActive(false);
         }
-        Assert.Equal(15, Lines("unpaid"));
+        Assert.Equal(shown.Length, Lines("unpaid"));
         Environment.SetEnvironmentVariable("GAME_OFFLINE", "1");
         Run("click ShopManager.ClickBuyBtn 1");
         Environment.SetEnvironmentVariable("GAME_OFFLINE", null);
         Assert.True(Fail(1));
-        Assert.Equal(15, Lines("InitiatePurchase"));
+        Assert.Equal(shown.Length, Lines("InitiatePurchase"));
         StoreStandIn.TestPaid = true;
         Run("click ShopManager.ClickBuyBtn 1");
         Run("wait 0.2");
@@ -226,8 +237,7 @@ public class ShopTest : GameTest
         Assert.InRange(Shop._starterRemainTime, 259200f - 3610, 259200f - 3600); // 72 h less the hour away
         Shop.SetVip(true, 30);
         Assert.Equal("30d", Shop._vipTimerText[0].text);
-        UnityEngine.Random.InitState(1);
-        Run("click AdManager.TreasureClick");
+        Courier(0, 1);
         Assert.Equal(2, Ad._curReward); // VIP doubles the courier's diamonds
         Shop.GetSpecial("limited_warrior_pack_tier15");
         Assert.True(Gm._warriorPack);
@@ -243,20 +253,18 @@ public class ShopTest : GameTest
     public void OfflineRewardForTimeAwayIsPaidOnceOrDoubledByAd()
     {
         RestartAway(30); // a minute or less gives nothing
-        Run("click WarriorUpgrade_OffAddCoin.NewsPopUpEnd");
         Run("wait 1.5");
         Assert.False(Pop._offLineRewardPopUp.gameObject.activeSelf);
         for (int ad = 1; ad <= 2; ad++)
         {
             RestartAway(600);
-            Run("click WarriorUpgrade_OffAddCoin.NewsPopUpEnd");
-            Run("wait 1.5");
+            Run("wait 1.5");  // the start's news chain ends in the offline reward
             Assert.True(Pop._offLineRewardPopUp.gameObject.activeSelf);
             double amount = double.Parse(Pop._offLineRewardText.text.Substring(2)), coin = Gm._coin;
             Assert.True(amount >= 135);
-            if (ad == 1) Find<WarriorUpgrade_OffAddCoin>().ClickGet(false);
-            else Ad.OffLineClickYes();
+            Run(ad == 1 ? "click WarriorUpgrade_OffAddCoin.ClickGet false" : "click AdManager.OffLineClickYes");
             Assert.Equal(coin + ad * amount, Gm._coin);
+            Assert.Contains("no button", Program.Run("click WarriorUpgrade_OffAddCoin.ClickGet false"));
         }
     }
 
@@ -264,6 +272,7 @@ public class ShopTest : GameTest
     public void OfferwallConnectsFirstThenShowsWithoutEarning()
     {
         TapjoyManager._offerwallPlacement = null; // a plain static the engine reset leaves
+        Run("click GameManager.ClickMainBtn 4");
         Run("click TapjoyManager.OfferWall");
         Assert.True(Fail(4));
         Assert.Equal(1, Lines("Tapjoy: Connect"));
@@ -297,11 +306,15 @@ public class ShopTest : GameTest
     [Fact]
     public void FirstVisitPaysTenDiamondsOncePerSlot()
     {
+        Run("click OptionManager.SetOption");
+        Run("click ClickPannel.OptionClickPanelBtn 1");  // the community page: each link pays on its first visit
         Run("click OptionManager.CheckFirstVisit 0");
         Run("click OptionManager.CheckFirstVisit 0");
         Assert.Equal(10, Gm._diamond);
         Assert.False(Find<OptionManager>()._visitReward[0].activeSelf);
         Restart();
+        Run("click OptionManager.SetOption");
+        Run("click ClickPannel.OptionClickPanelBtn 1");
         Run("click OptionManager.CheckFirstVisit 0");
         Run("click OptionManager.CheckFirstVisit 1");
         Assert.Equal(20, Gm._diamond);

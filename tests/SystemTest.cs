@@ -25,7 +25,7 @@ public class SystemTest : GameTest
     // Opens the first goblin bag on a board by tapping it.
     void OpenBag(int tab)
     {
-        Run("click GameManager.ClickTapBtn " + tab);
+        Run("click ClickPannel#2.ClickPanelBtn " + tab);
         var bag = Gm._tapForder[tab].GetComponentsInChildren<MouseEventGobline>().First();
         Run("tap " + P(bag.transform.position));
         Run("wait 1");
@@ -34,7 +34,7 @@ public class SystemTest : GameTest
     // Makes a second tier-1 item on a board and drags one onto the other.
     void Merge(int tab)
     {
-        Run("click GameManager.ClickTapBtn " + tab);
+        Run("click ClickPannel#2.ClickPanelBtn " + tab);
         Run("wait 6");
         Run("click GameManager.ClickMakeBtn");
         Run("wait 1");
@@ -49,15 +49,18 @@ public class SystemTest : GameTest
         UnityEngine.Random.InitState(1);
         Run("wait 30");
         Gm._coin += 1000;
+        Run("click GameManager.ClickMainBtn 1");
         for (int i = 0; i < 25; i++) Run("click WarriorUpgrade_Level.CheckPrice");
+        Run("click Upgrade_MaxPut.CheckPrice");  // opens bag 1
+        Run("click GameManager.ClickBackBtn");
         Run("click GameManager.ClickMakeBtn");
         Run("wait 6");
         Run("click GameManager.ClickPocketBtn 1");
         Run("click GameManager.ClickMakeBtn");
         Run("wait 1");
         // Two tier-10 goblin bags on each of boards 0-2; one of each is opened: a record of 10.
-        Run("click GoblineShop.GetShopItem 0");
-        Run("click GoblineShop.GetShopItem 0");
+        Find<GoblineShop>().GetShopItem(0);  // as a pack grants them
+        Find<GoblineShop>().GetShopItem(0);
         for (int tab = 2; tab >= 0; tab--) OpenBag(tab);
         Run("click StageManager.ClickChapterBtn 2");
         Run("click StageManager.ClickStart");
@@ -96,9 +99,7 @@ public class SystemTest : GameTest
         Assert.Equal(2, Saved.Load<int>("LC0"));
         Assert.Equal(Gm._coin, Saved.Load<double>("Coin"), 0);
 
-        // The first offline reward is handled once the news popup ends; later ones on resume.
-        Run("click WarriorUpgrade_OffAddCoin.NewsPopUpEnd");
-        Run("wait 2");
+        // The first offline reward is handled once the start's news chain ends; later ones on resume.
         Run("pause");
         Assert.True(Saved.TagExists("ET"));
         ES2.Save(DateTime.Now.AddHours(-2).ToString(), "Save.txt?tag=ET");
@@ -151,9 +152,12 @@ public class SystemTest : GameTest
         Assert.False(Option._music[1].activeSelf);
         Assert.True(Option._xBtn[1].activeSelf);
         Run("click OptionManager.SetOnOff 1");
+        Run("click ClickPannel.OptionClickPanelBtn 0");
         Run("click OptionManager.LanguageOnOff 1");
         Assert.True(Option._promiseKor.activeSelf);
         Assert.Equal(Option._onOffColor[1], Option._languageBtnColor[1].color);
+        Find<EquipPet>()._maxMakeTearLevel = 5;  // the dungeon is open
+        Run("click StageManager.ClickDungenBtn");
         Run("click StageManager.ClickStartDungen");
 
         Restart();
@@ -168,6 +172,7 @@ public class SystemTest : GameTest
         Assert.Equal(Option._spMessage.text, NotificationManager.Scheduled[1].Message);
 
         Start();
+        Run("click OptionManager.SetOption");
         Run("click OptionManager.SetOnOff 2");
         Assert.True(Option._xBtn[2].activeSelf);
         NotificationManager.Scheduled.Clear();
@@ -181,7 +186,7 @@ public class SystemTest : GameTest
     public void TheFirstTierFiveRecordAsksForAReviewUntilAnswered()
     {
         UnityEngine.Random.InitState(5);
-        Run("click GoblineShop.GetShopItem 0");
+        Find<GoblineShop>().GetShopItem(0);
         OpenBag(1);
         Assert.True(PopUp._reviewPopUp.gameObject.activeSelf);
         Assert.True(Option._reviewTalk[0].activeSelf);
@@ -195,7 +200,7 @@ public class SystemTest : GameTest
         OpenBag(0);
         Assert.False(PopUp._reviewPopUp.gameObject.activeSelf);
         Restart();
-        Run("click GoblineShop.GetShopItem 0");
+        Find<GoblineShop>().GetShopItem(0);
         OpenBag(2);
         Assert.False(PopUp._reviewPopUp.gameObject.activeSelf);
         Assert.Empty(Engine.Exceptions);
@@ -206,7 +211,8 @@ public class SystemTest : GameTest
     {
         Run("wait 2");
         foreach (var a in PopUp._popUpTotal) a.gameObject.SetActive(false);
-        Run("click PopUpManager.CautionPopUp 0");
+        PopUp.CautionPopUp(0);
+        Run("click OptionManager.SetOption");
         Run("click ClickPannel#0.OptionClickPanelBtn 1");
         Run("click GameManager.ClickMainBtn 3");
 
@@ -233,12 +239,14 @@ public class SystemTest : GameTest
         UnityEngine.Random.InitState(4);
         var guide = Find<PlayFirst>()._guide;
         Assert.True(guide.activeSelf);
+        Assert.Contains("_guide", Run("show"));
         // A shield record does not end it.
         Merge(1);
         Assert.Equal(2, Pc._equips[1]._maxMakeTearLevel);
         Assert.True(guide.activeSelf);
         Merge(0);
         Assert.False(guide.activeSelf);
+        Assert.DoesNotContain("_guide", Run("show"));
         Restart();
         Assert.False(Find<PlayFirst>()._guide.activeSelf);
         Assert.Empty(Engine.Exceptions);
@@ -248,19 +256,22 @@ public class SystemTest : GameTest
     public void CheatButtonsShowAndEndCooldownsAndLevelUp()
     {
         var cheat = Find<SkillCheat>();
+        Run("click OptionManager.SetOption");
         Run("click SkillCheat.ViewCheat");
         Assert.All(cheat._cheatBtns, b => Assert.True(b.activeSelf));
 
         // The rage skill and the star drop on their cooldowns.
-        Run("click WarriorUpgrade_CrazyMode.CheckOpen");
+        cheat._modes[0].CheckOpen();  // as warrior level 25 does
         Run("wait 2");
         Run("click PlayerState.CrazyAttackStart False");
         Run("wait 20");
         var rage = cheat._modes[0]._autoMakeOnOff;
         Assert.True(rage._remainTime > 200);
         Gm._diamond = 50;
+        Run("click GameManager.ClickMainBtn 6");
         Run("click WarriorUpgrade_SpeedMakeStar.CheckPrice");
         Assert.True(cheat._star._lockBtn.activeSelf);
+        Run("click GameManager.ClickMainBtn 6");
         Run("click SkillCheat.CheatSkill");
         Run("wait 2");
         Assert.Equal("Start", rage._timerCountText.text);
@@ -268,6 +279,7 @@ public class SystemTest : GameTest
 
         // The artifact's own free level-up; its button hides at the top level.
         var art = Find<ArtifactManager>()._artifacts[3];
+        Run("click GameManager.ClickMainBtn 3");
         Run("click Artifact_03.UpgradePublic");
         Assert.Equal(1, art._curLevel);
         Assert.Equal(10, Find<PlayerState>()._crazyModeDmgRate);
@@ -276,6 +288,7 @@ public class SystemTest : GameTest
         Assert.False(art._cheatBtn.activeSelf);
 
         // Warrior level 2000, root 80, kept.
+        Run("click GameManager.ClickMainBtn 6");
         Run("click WarriorUpgrade_Level.ClickWar");
         Run("click SkillCheat.ViewCheat");
         Assert.All(cheat._cheatBtns, b => Assert.False(b.activeSelf));

@@ -14,9 +14,20 @@ public class UpgradeTest : GameTest
     PlayerWpState State(int i) => Find<ParentComponent>()._equips[i].GetComponent<PlayerWpState>();
     bool Caution(int n) => Find<PopUpManager>()._cautionText[n].activeSelf;
 
+    // The coin upgrades and the level are on panel 1, the artifacts on 3, the diamond upgrades and skills on 6.
+    static readonly string[] CoinUpgrades = { "WarriorUpgrade_MakeTime", "WarriorUpgrade_MakeMax", "Upgrade_MaxPut", "WarriorUpgrade_CriDmg",
+        "WarriorUpgrade_Magic", "WarriorUpgrade_AttackSpeed", "WarriorUpgrade_MoveSpeed", "WarriorUpgrade_CriRate", "WarriorUpgrade_DoubleMake",
+        "WarriorUpgrade_MakeStar", "WarriorUpgrade_Level", "WarriorUpgrade_LvFast" };
+
+    /// <summary>Opens each upgrade's panel, presses its buy button and goes back to the main screen.</summary>
     static void Buy(params string[] names)
     {
-        foreach (var n in names) Run("click " + n + ".CheckPrice");
+        foreach (var n in names)
+        {
+            Run("click GameManager.ClickMainBtn " + (CoinUpgrades.Contains(n) ? 1 : n == "ArtifactManager" ? 3 : 6));
+            Run("click " + n + ".CheckPrice");
+            Run("click GameManager.ClickBackBtn");
+        }
     }
 
     [Fact]
@@ -91,6 +102,8 @@ public class UpgradeTest : GameTest
         Assert.Equal(5, speed._curLevel);
         Assert.Equal("Max", speed._priceText.text);
         Assert.False(speed._buyBtn.interactable);
+        Run("click GameManager.ClickMainBtn 6");
+        Assert.Contains("no button", Program.Run("click WarriorUpgrade_GameSpeed.CheckPrice"));
         Assert.Equal(75, Player._masterSpeed);
         string makeTime = Run("show").Split('\n').First(l => l.Contains("MakeTime/_curInfoText"));
         Restart();
@@ -110,6 +123,7 @@ public class UpgradeTest : GameTest
         Assert.True(level._bonusBtn.activeSelf);
         Assert.Equal(1, One<WarriorUpgrade_CrazyMode>()._curLevel);
         double power = Player._totalDamage;
+        Run("click GameManager.ClickMainBtn 1");
         Run("click WarriorUpgrade_Level.ClickBonus");
         Assert.Equal(1, level._curRoot);
         Assert.False(level._bonusBtn.activeSelf);
@@ -163,7 +177,7 @@ public class UpgradeTest : GameTest
         Run("click GameManager.ClickMakeBtn");
         Run("wait 1");
         Assert.Equal(2, Gm._curPutNum[0]);
-        Run("click Upgrade_InitTearUp#0.CheckPrice");
+        Buy("Upgrade_InitTearUp");
         Run("wait 1");
         Assert.Equal(0, Gm._diamond);
         Assert.Equal(2, Find<ParentComponent>()._equips[0]._defaultTearLevel);
@@ -214,6 +228,7 @@ public class UpgradeTest : GameTest
         var book = One<WeaponBook>();
         Assert.True(book._reward[1].activeSelf && book._btnMark.activeSelf);
         Assert.Equal(1, book._rewardState[1]);
+        Run("click GameManager.ClickMainBtn 2");
         Run("click WeaponBook.ClickBookBtn 2");
         Assert.Contains("_bookTitleText: Weapon 2", Run("show"));
 
@@ -221,9 +236,11 @@ public class UpgradeTest : GameTest
         Restart();
         book = One<WeaponBook>();
         Assert.True(book._reward[1].activeSelf && book._bookMark.activeSelf);
+        Run("click GameManager.ClickMainBtn 2");
         Run("click WeaponBook.ClickRewardBtn 2");
         Assert.Equal(10, Gm._diamond);
         Assert.False(book._reward[1].activeSelf || book._btnMark.activeSelf);
+        Assert.Contains("no button", Program.Run("click WeaponBook.ClickRewardBtn 2"));
         Restart();
         Assert.False(One<WeaponBook>()._reward[1].activeSelf);
         Assert.Equal(10, Gm._diamond);
