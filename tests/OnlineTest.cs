@@ -265,4 +265,24 @@ public class OnlineTest : GameTest
         Assert.True(PopUp._copyIdPopUpAni.gameObject.activeSelf);
         Assert.Empty(Engine.Exceptions);
     }
+
+    [Fact]
+    public void AnOpenNoticeShowsTheNewsBeforeTheOfflineRewardAndSetsTheAdShare()
+    {
+        Engine.Quit();
+        ES2.Save(DateTime.Now.AddHours(-2).ToString(), "Save.txt?tag=ET");
+        File.WriteAllText(Path.Combine(GameServer.Folder, GameServer.NoticeFile), "block=0\npromotion=http://promo/a.png\nunityads=0\n");
+        File.WriteAllText(Path.Combine(GameServer.Folder, GameServer.ThreadsFile), "News,http://f/1\nEvent, gems,http://f/2\nFix,http://f/3\nOld,http://f/4\n");
+        Start();
+        Run("wait 2");
+        Assert.True(PopUp._newsPopUp.gameObject.activeSelf);
+        Assert.Equal(new[] { "News", "Event, gems", "Fix" }, Nanoo._newsTitleText.Select(t => t.text));
+        Assert.False(PopUp._offLineRewardPopUp.gameObject.activeSelf);
+        Assert.Equal(0, Find<AdManager>()._unityRate);
+        Find<WarriorUpgrade_OffAddCoin>().NewsPopUpEnd();
+        Run("wait 2");
+        Assert.True(PopUp._offLineRewardPopUp.gameObject.activeSelf);
+        Nanoo.OpenForumView(1);
+        Assert.True(Said("PlayNANOO: OpenForumView http://f/2"));
+    }
 }

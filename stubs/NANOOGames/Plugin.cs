@@ -1,9 +1,12 @@
-// Stand-in for the NANOOGames plugin (the publisher's notice service): Init answers at once through
-// OnNANOOGamesDelegate; no update is required, the cross promotion is blocked (there is none), there is
-// no banner, and both ad networks get a fixed 100 percent (the code's own default). Opening fan pages
-// and the cross promotion only writes a stand-in line.
+// Stand-in for the NANOOGames plugin (the publisher's notice service): Init reads the server's
+// notice.txt (PlayNANOO.GameServer) and answers at once through OnNANOOGamesDelegate. An update is
+// required when its version is above the game's; the cross promotion is blocked unless block=0, and
+// its image is the promotion address; the ad networks get their percentages. A key not there (or no
+// file) answers as before: no update, blocked, no promotion, 100 percent (the code's own default).
+// There is no banner. Opening fan pages and the cross promotion only writes a stand-in line.
 using System.Collections;
 using System.Collections.Generic;
+using System.Globalization;
 using UnityEngine;
 
 namespace NANOOGames
@@ -14,6 +17,8 @@ namespace NANOOGames
     {
         public const int ADPercent = 100;
 
+        Dictionary<string, string> _notice = new Dictionary<string, string>();
+
         public string GameUUID { get; set; }
         public string GameNickname { get; set; }
         public string GameLanguage { get; set; }
@@ -23,14 +28,19 @@ namespace NANOOGames
         public void Init()
         {
             StandIn.Log("NANOOGames", "Init " + GameUUID + " " + GameLanguage + " v" + VersionCode);
+            _notice = PlayNANOO.GameServer.Notice();
             OnNANOOGamesDelegate?.Invoke();
         }
 
-        public bool GetUpdate() => false;
-        public bool GetBlock() => true;
-        public Dictionary<string, string> GetCrossPromotion() => null;
+        public bool GetUpdate() => Number("version", VersionCode) > VersionCode;
+        public bool GetBlock() => Number("block", 1) != 0;
+        public Dictionary<string, string> GetCrossPromotion() =>
+            _notice.TryGetValue("promotion", out string image) ? new Dictionary<string, string> { ["image"] = image } : null;
         public ArrayList GetBanner() => new ArrayList();
-        public int GetADPercent(string network) => ADPercent;
+        public int GetADPercent(string network) => Number(network, ADPercent);
+
+        int Number(string key, int otherwise) =>
+            _notice.TryGetValue(key, out string value) && int.TryParse(value, NumberStyles.Integer, CultureInfo.InvariantCulture, out int n) ? n : otherwise;
 
         public void OpenCrossPromotion() => StandIn.Log("NANOOGames", "OpenCrossPromotion");
         public void FacebookFanPage() => StandIn.Log("NANOOGames", "FacebookFanPage");

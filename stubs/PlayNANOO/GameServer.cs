@@ -1,8 +1,10 @@
 // Stand-in for the PlayNANOO backend: the game's server, kept as JSON files in its own folder
 // (env GAME_SERVER, else "<persistentDataPath>/server") so that it outlives a run. players.json (last
 // access), postbox.json (mail per player), subscriptions.json, storage.json (cloud saves by key),
-// ranking.json (best score per player per board) and coupons.txt ("code,item_code,count" a line,
-// written by hand or by a test). Every method answers a reply dictionary as the plugin delivers it.
+// ranking.json (best score per player per board), and, written by hand or by a test, coupons.txt
+// ("code,item_code,count" a line), notice.txt (the notice service's "key=value" a line: version, block,
+// promotion, unityads, admob) and threads.txt (the forum's sticky threads, "title,url" a line).
+// Every method but Notice answers a reply dictionary as the plugin delivers it.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -12,6 +14,7 @@ using System.Linq;
 using System.Text.Encodings.Web;
 using System.Text.Json;
 using System.Text.Json.Nodes;
+using SimpleJSON;
 using UnityEngine;
 
 namespace PlayNANOO
@@ -19,6 +22,8 @@ namespace PlayNANOO
     public static class GameServer
     {
         public const string CouponsFile = "coupons.txt";
+        public const string NoticeFile = "notice.txt";
+        public const string ThreadsFile = "threads.txt";
         public const int SubscriptionDays = 30;
 
         public static string Folder
@@ -78,6 +83,44 @@ namespace PlayNANOO
                         return Reply(ResultType.SUCCESS, "code", f[0].Trim(), "item_code", f[1].Trim(), "item_count", count);
                 }
             return Reply(ResultType.ERROR, "message", "unknown coupon");
+        }
+
+        // ---- notice and forum ----
+        /// <summary>The notice service's values by key; none without the file.</summary>
+        public static Dictionary<string, string> Notice()
+        {
+            Dictionary<string, string> notice = new Dictionary<string, string>();
+            foreach (string raw in Lines(NoticeFile))
+            {
+                string[] f = raw.Split('=', 2);
+                if (f.Length == 2)
+                    notice[f[0].Trim()] = f[1].Trim();
+            }
+            return notice;
+        }
+
+        public static Dictionary<string, object> Threads(int limit)
+        {
+            JSONArray thread = new JSONArray();
+            foreach (string raw in Lines(ThreadsFile))
+            {
+                int comma = raw.LastIndexOf(',');
+                if (comma < 0 || thread.Count >= limit)
+                    continue;
+                JSONObject node = new JSONObject();
+                node.Add("title", new JSONString(raw.Substring(0, comma).Trim()));
+                node.Add("url", new JSONString(raw.Substring(comma + 1).Trim()));
+                thread.Add(node);
+            }
+            return Reply(ResultType.SUCCESS, "thread", thread);
+        }
+
+        /// <summary>A hand-written file's lines, less blank ones and "#" comments; none without the file.</summary>
+        static IEnumerable<string> Lines(string file)
+        {
+            string path = Path.Combine(Folder, file);
+            return File.Exists(path) ? File.ReadAllLines(path).Where(l => l.Trim().Length > 0 && !l.TrimStart().StartsWith("#", StringComparison.Ordinal))
+                : Enumerable.Empty<string>();
         }
 
         // ---- postbox ----

@@ -2,13 +2,12 @@
 // the reply on the next frame (a coroutine on this component; at once if it is inactive) to the
 // delegate the code set on the EventHandler beside it (read at delivery, as the real slot is) or to
 // the callback argument. Without internet every request is answered ResultType.INTERNET; without a
-// player (SetInfo with no UUID) with ResultType.ERROR. Receipt checks are always refused and the
-// forum has no threads. Web pages (forum, help) only write a stand-in line.
+// player (SetInfo with no UUID) with ResultType.ERROR. Receipt checks are always refused; the forum's
+// sticky threads are the server's threads.txt. Web pages (forum, help) only write a stand-in line.
 using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.Globalization;
-using SimpleJSON;
 using UnityEngine;
 
 namespace PlayNANOO
@@ -55,7 +54,7 @@ namespace PlayNANOO
 
         public void ForumThread(string language, string section, int limit) =>
             Send("ForumThread " + language + " " + section + " " + limit, h => h.OnForumDelegate, null,
-                () => GameServer.Reply(ResultType.SUCCESS, "thread", new JSONArray()));
+                () => GameServer.Threads(limit));
 
         // ---- purchases and coupons ----
         public void ReceiptVerification(string productId, string receipt, string signatureOrCurrency, string skuOrPrice) =>
