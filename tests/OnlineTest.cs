@@ -288,10 +288,10 @@ public class OnlineTest : GameTest
         Assert.Equal(new[] { "News", "Event, gems", "Fix" }, Nanoo._newsTitleText.Select(t => t.text));
         Assert.False(PopUp._offLineRewardPopUp.gameObject.activeSelf);
         Assert.Equal(0, Find<AdManager>()._unityRate);
-        Find<WarriorUpgrade_OffAddCoin>().NewsPopUpEnd();
-        Run("wait 2");
-        Assert.True(PopUp._offLineRewardPopUp.gameObject.activeSelf);
-        Nanoo.OpenForumView(1);
+        Run("click NaNooManager.OpenForumView 1");  // the second title
         Assert.True(Said("PlayNANOO: OpenForumView http://f/2"));
+        Run("click WarriorUpgrade_OffAddCoin.NewsPopUpEnd");  // the news popup's close button
+        Run("wait 2");
+        Assert.True(PopUp._offLineRewardPopUp.gameObject.activeSelf && !PopUp._newsPopUp.gameObject.activeSelf);
     }
 }
