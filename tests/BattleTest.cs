@@ -14,8 +14,6 @@ public class BattleTest : GameTest
 
     public BattleTest() { UnityEngine.Random.InitState(6); }
 
-    bool Caution(int n) => PopUp._cautionPopUpAni.gameObject.activeSelf && PopUp._cautionText[n].activeSelf;
-
     // The next monster is the boss (set before the first spawn); waits until it is killed or leaves.
     void FightBoss()
     {
@@ -53,7 +51,6 @@ public class BattleTest : GameTest
         Assert.Equal("2-1", Stage._stageText.text);
         Assert.Contains(StandIn.Lines, l => l.Contains("RankingRecord") && l.EndsWith(" 2 -> SUCCESS"));
         Assert.Contains(StandIn.Lines, l => l.Contains("ReportProgress YOUR_ACHIEVEMENT_ID_1"));
-        Assert.Empty(Engine.Exceptions);
     }
 
     [Fact]
@@ -122,7 +119,6 @@ public class BattleTest : GameTest
         Run("wait 3");
         Assert.Equal(2, pets._maxMakeTearLevel);
         Assert.Equal(new[] { "Pet2(Clone)" }, Pets());
-        Assert.Empty(Engine.Exceptions);
     }
 
     [Fact]
@@ -154,7 +150,6 @@ public class BattleTest : GameTest
         Restart();
         Assert.Equal(2, Stage._chapNum);
         Assert.Equal(2, Gen._curChapter);
-        Assert.Empty(Engine.Exceptions);
     }
 
     [Fact]
@@ -188,7 +183,6 @@ public class BattleTest : GameTest
         Run("click StageManager.PassCheck");
         Assert.Equal(50, Gm._diamond);
         Assert.True(Gen._special);
-        Assert.Empty(Engine.Exceptions);
     }
 
     [Fact]

@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using System.Globalization;
 using System.Linq;
 using UnityEngine;
 using Xunit;
@@ -15,10 +14,7 @@ public class BoardTest : GameTest
         .Where(c => c.gameObject.activeSelf).Select(c => c.GetComponent<MouseEventEquip>())
         .Where(m => m != null && m._tearLevel >= minTier).ToList();
 
-    static string P(Vector3 v) => string.Format(CultureInfo.InvariantCulture, "{0} {1}", v.x, v.y);
     static void Drag(Component from, Vector3 to) => Run("drag " + P(from.transform.position) + " " + P(to));
-
-    bool Caution(int n) => PopUp._cautionPopUpAni.gameObject.activeSelf && PopUp._cautionText[n].activeSelf;
 
     [Fact]
     public void MakeFillsTheWeaponAndPetBoardsUpToTheirLimit()

@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.IO;
 using UnityEngine;
 using Xunit;
@@ -35,6 +36,15 @@ public abstract class GameTest : IDisposable
     protected static string Run(string command) => Program.Run(command);
 
     protected static T Find<T>() where T : UnityEngine.Object => UnityEngine.Object.FindObjectOfType<T>();
+
+    /// <summary>A point as the host's tap and drag commands take it.</summary>
+    protected static string P(Vector3 v) => string.Format(CultureInfo.InvariantCulture, "{0} {1}", v.x, v.y);
+
+    protected static bool Caution(int n)
+    {
+        var popUp = Find<PopUpManager>();
+        return popUp._cautionPopUpAni.gameObject.activeSelf && popUp._cautionText[n].activeSelf;
+    }
 
     /// <summary>A job that throws inside the frame loop (Unity would log it and go on) fails its test.</summary>
     public void Dispose()

@@ -52,7 +52,6 @@ public class ShopTest : GameTest
         double coin = Gm._coin, reward = Ad._curReward;
         Ad.RewardPopUp();
         Assert.Equal(coin + reward, Gm._coin);
-        Assert.Empty(Engine.Exceptions);
     }
 
     [Fact]

@@ -1,5 +1,4 @@
 using System;
-using System.Globalization;
 using System.Linq;
 using Assets.SimpleAndroidNotifications;
 using UnityEngine;
@@ -14,8 +13,6 @@ public class SystemTest : GameTest
     ParentComponent Pc => Gm.transform.root.GetComponent<ParentComponent>();
     WarriorUpgrade_Level Level => Find<StageManager>()._warriorUpgrade;
     static ES2Data Saved => ES2.LoadAll("Save.txt");
-
-    static string P(Vector3 v) => string.Format(CultureInfo.InvariantCulture, "{0} {1}", v.x, v.y);
 
     // Tiers on a board: items, then goblin bags (as negative numbers), sorted.
     string Board(int tab) => string.Join(",", Gm._tapForder[tab].transform.Cast<Transform>().Where(c => c.gameObject.activeSelf)
@@ -79,7 +76,6 @@ public class SystemTest : GameTest
         Assert.Equal(1, Pc._weaponBook[0]._rewardState[9]);
         Assert.Equal(2, Find<StageManager>()._chapNum);
         Assert.Equal(2, Find<Generator>()._curChapter);
-        Assert.Empty(Engine.Exceptions);
     }
 
     [Fact]
@@ -105,7 +101,6 @@ public class SystemTest : GameTest
         Run("resume");
         Assert.True(PopUp._offLineRewardPopUp.gameObject.activeSelf);
         Assert.NotEqual("X 0", PopUp._offLineRewardText.text);
-        Assert.Empty(Engine.Exceptions);
     }
 
     [Theory]
@@ -174,7 +169,6 @@ public class SystemTest : GameTest
         Engine.Quit();
         Assert.Empty(NotificationManager.Scheduled);
         Assert.Contains(StandIn.Lines, l => l.Contains("SetPushNotificationDisabled True"));
-        Assert.Empty(Engine.Exceptions);
     }
 
     [Fact]
@@ -198,7 +192,6 @@ public class SystemTest : GameTest
         Run("click GoblineShop.GetShopItem 0");
         OpenBag(2);
         Assert.False(PopUp._reviewPopUp.gameObject.activeSelf);
-        Assert.Empty(Engine.Exceptions);
     }
 
     [Fact]
@@ -224,7 +217,6 @@ public class SystemTest : GameTest
         Assert.False(PopUp._exitPopUp.gameObject.activeSelf);
         Run("key Escape");
         Assert.True(PopUp._exitPopUp.gameObject.activeSelf);
-        Assert.Empty(Engine.Exceptions);
     }
 
     [Fact]
@@ -241,7 +233,6 @@ public class SystemTest : GameTest
         Assert.False(guide.activeSelf);
         Restart();
         Assert.False(Find<PlayFirst>()._guide.activeSelf);
-        Assert.Empty(Engine.Exceptions);
     }
 
     [Fact]
@@ -282,6 +273,5 @@ public class SystemTest : GameTest
         Restart();
         Assert.Equal((2000, 80), (Level._curLevel, Level._curRoot));
         Assert.Equal(1, Find<ArtifactManager>()._artifacts[3]._curLevel);
-        Assert.Empty(Engine.Exceptions);
     }
 }

@@ -12,7 +12,6 @@ public class UpgradeTest : GameTest
     GameManager Gm => Find<GameManager>();
     PlayerState Player => Find<PlayerState>();
     PlayerWpState State(int i) => Find<ParentComponent>()._equips[i].GetComponent<PlayerWpState>();
-    bool Caution(int n) => Find<PopUpManager>()._cautionText[n].activeSelf;
 
     static void Buy(params string[] names)
     {
@@ -50,7 +49,6 @@ public class UpgradeTest : GameTest
         int before = Gm._curPutNum[0];
         Run("click GameManager.ClickMakeBtn");
         Assert.Equal(before + 2, Gm._curPutNum[0]);
-        Assert.Empty(Engine.Exceptions);
     }
 
     [Fact]
@@ -124,7 +122,6 @@ public class UpgradeTest : GameTest
         Assert.Equal((25, 1, 1), (level._curLevel, level._curRoot, One<WarriorUpgrade_LvFast>()._curLevel));
         Assert.Equal(2, State(2)._totalRoot);
         Assert.Equal(10, State(0)._warriorBonus[1]);
-        Assert.Empty(Engine.Exceptions);
     }
 
     [Fact]
@@ -173,7 +170,6 @@ public class UpgradeTest : GameTest
         Assert.Equal(1, Find<ParentComponent>()._equips[1]._defaultTearLevel);
         Restart();
         Assert.Equal(2, Find<ParentComponent>()._equips[0]._defaultTearLevel);
-        Assert.Empty(Engine.Exceptions);
     }
 
     [Fact]
@@ -199,7 +195,6 @@ public class UpgradeTest : GameTest
         Restart();
         Assert.Equal(25f, Gm._artifactSpeed);
         Assert.Equal(50, Find<ArtifactManager>()._artifacts.OfType<Artifact_18>().Single()._curLevel);
-        Assert.Empty(Engine.Exceptions);
     }
 
     [Fact]
@@ -227,6 +222,5 @@ public class UpgradeTest : GameTest
         Restart();
         Assert.False(One<WeaponBook>()._reward[1].activeSelf);
         Assert.Equal(10, Gm._diamond);
-        Assert.Empty(Engine.Exceptions);
     }
 }
