@@ -1,6 +1,6 @@
 // Stand-in for the PlayNANOO backend: the game's server, kept as JSON files in its own folder
-// (env GAME_SERVER, else "<persistentDataPath>/server") so that it outlives a run. players.json (last
-// access), postbox.json (mail per player), subscriptions.json, storage.json (cloud saves by key),
+// (env GAME_SERVER, else "<persistentDataPath>/server") so that it outlives a run. postbox.json
+// (mail per player), subscriptions.json, storage.json (cloud saves by key),
 // ranking.json (best score per player per board) and coupons.txt ("code,item_code,count" a line,
 // written by hand or by a test). Every method answers a reply dictionary as the plugin delivers it.
 using System;
@@ -37,9 +37,6 @@ namespace PlayNANOO
         // ---- access ----
         public static Dictionary<string, object> Access(string uuid, string nickname, int versionCode)
         {
-            JsonObject players = Read("players.json");
-            players[uuid] = new JsonObject { ["nickname"] = nickname, ["version_code"] = versionCode, ["last_access"] = Now };
-            Write("players.json", players);
             ArrayList subs = new ArrayList();
             if (Read("subscriptions.json")[uuid] is JsonArray list)
                 foreach (JsonNode s in list)

@@ -16,9 +16,8 @@ namespace UnityEngine.Purchasing
     public static class StoreStandIn
     {
         public static bool TestPaid;
-        public static readonly List<string> Purchases = new List<string>();
 
-        static StoreStandIn() { Engine.OnReset += () => { TestPaid = false; Purchases.Clear(); }; }
+        static StoreStandIn() { Engine.OnReset += () => { TestPaid = false; }; }
     }
 
     public enum ProductType { Consumable }
@@ -167,7 +166,6 @@ namespace UnityEngine.Purchasing
                     _listener.OnPurchaseFailed(product, PurchaseFailureReason.UserCancelled);
                     return;
                 }
-                StoreStandIn.Purchases.Add(product.definition.id);
                 string order = "STANDIN." + (++_orders).ToString(CultureInfo.InvariantCulture);
                 string purchase = JsonSerializer.Serialize(new Dictionary<string, object>
                 {

@@ -48,11 +48,6 @@ namespace UnityEngine
         {
             Console.Error.WriteLine("Warning: " + message);
         }
-
-        public static void LogError(object message)
-        {
-            Console.Error.WriteLine("Error: " + message);
-        }
     }
 
     [AttributeUsage(AttributeTargets.Field, AllowMultiple = true)]

@@ -53,7 +53,6 @@ namespace UnityEngine
             GameObject go = new GameObject(src.name);
             go._activeSelf = src._activeSelf;
             go._tag = src._tag;
-            go.layer = src.layer;
             map[src] = go;
             Transform st = src._transform, t = go._transform;
             map[st] = t;

@@ -52,7 +52,7 @@ namespace UnityEngine
             if (e == null) return null;
             if (owner._destroyed || owner._gameObject == null || !owner._gameObject.activeInHierarchy)
             {
-                Debug.LogError("Coroutine couldn't be started because the the game object '" + owner.name + "' is inactive!");
+                Console.Error.WriteLine("Error: Coroutine couldn't be started because the the game object '" + owner.name + "' is inactive!");
                 return null;
             }
             Routine r = new Routine { Owner = owner, Root = e, MethodName = methodName };
@@ -208,7 +208,7 @@ namespace UnityEngine
                 MethodInfo m = Messages.FindAny(e.Target.GetType(), e.Method, 0);
                 if (m == null)
                 {
-                    Debug.LogError("Trying to Invoke method: " + e.Target.GetType().Name + "." + e.Method + " couldn't be called.");
+                    Console.Error.WriteLine("Error: Trying to Invoke method: " + e.Target.GetType().Name + "." + e.Method + " couldn't be called.");
                     continue;
                 }
                 Messages.Call(e.Target, m, null);

@@ -127,12 +127,6 @@ namespace UnityEngine
                     try { mb._update(); }
                     catch (Exception ex) { Report(ex, mb, "Update"); }
                 }
-                foreach (MonoBehaviour mb in snapshot)
-                {
-                    if (!mb._started || !mb.isActiveAndEnabled) continue;
-                    MethodInfo m = Messages.Get(mb.GetType()).LateUpdate;
-                    if (m != null) Messages.Call(mb, m, null);
-                }
                 Coroutines.Tick();
                 Invokes.Tick();
                 foreach (Animator a in _animators.ToArray()) a.Advance(dt);
@@ -328,8 +322,6 @@ namespace UnityEngine
                 {
                     Coroutines.StopAll(mb);
                     Disable(mb);
-                    MethodInfo m = Messages.Get(mb.GetType()).OnDestroy;
-                    if (m != null && mb._awoken) Messages.Call(mb, m, null);
                 }
                 Invokes.Cancel(c as MonoBehaviour, null);
                 c._destroyed = true;
@@ -350,8 +342,6 @@ namespace UnityEngine
                 if (c is MonoBehaviour mb)
                 {
                     Coroutines.StopAll(mb);
-                    MethodInfo m = Messages.Get(mb.GetType()).OnDestroy;
-                    if (m != null && mb._awoken) Messages.Call(mb, m, null);
                     Invokes.Cancel(mb, null);
                 }
                 c._destroyed = true;
@@ -386,8 +376,8 @@ namespace UnityEngine
 
     internal sealed class MessageTable
     {
-        public MethodInfo Awake, OnEnable, OnDisable, Start, Update, LateUpdate, OnDestroy;
-        public MethodInfo OnMouseDown, OnMouseDrag, OnMouseUp, OnMouseUpAsButton;
+        public MethodInfo Awake, OnEnable, OnDisable, Start, Update;
+        public MethodInfo OnMouseDown, OnMouseDrag, OnMouseUp;
         public MethodInfo OnApplicationPause, OnApplicationQuit;
     }
 
@@ -407,12 +397,9 @@ namespace UnityEngine
                 OnDisable = FindAny(t, "OnDisable", 0),
                 Start = FindAny(t, "Start", 0),
                 Update = FindAny(t, "Update", 0),
-                LateUpdate = FindAny(t, "LateUpdate", 0),
-                OnDestroy = FindAny(t, "OnDestroy", 0),
                 OnMouseDown = FindAny(t, "OnMouseDown", 0),
                 OnMouseDrag = FindAny(t, "OnMouseDrag", 0),
                 OnMouseUp = FindAny(t, "OnMouseUp", 0),
-                OnMouseUpAsButton = FindAny(t, "OnMouseUpAsButton", 0),
                 OnApplicationPause = FindAny(t, "OnApplicationPause", 1, typeof(bool)),
                 OnApplicationQuit = FindAny(t, "OnApplicationQuit", 0),
             };

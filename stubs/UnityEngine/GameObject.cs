@@ -11,7 +11,6 @@ namespace UnityEngine
         internal bool _activeSelf = true;
         internal string _tag = "Untagged";
         internal long _serial;
-        public int layer;
 
         public GameObject(string name)
         {

@@ -62,7 +62,6 @@ namespace UnityEngine
                     GameObject t = _target;
                     _target = null;
                     Send(t, "OnMouseUp");
-                    if (t != null && Physics2D.HitTest(new Vector2(p.x, p.y)) == t) Send(t, "OnMouseUpAsButton");
                 }
             }
         }
@@ -75,8 +74,7 @@ namespace UnityEngine
             {
                 if (!(c is MonoBehaviour mb) || mb._destroyed) continue;
                 MessageTable t = Messages.Get(mb.GetType());
-                MethodInfo m = message == "OnMouseDown" ? t.OnMouseDown : message == "OnMouseDrag" ? t.OnMouseDrag
-                    : message == "OnMouseUp" ? t.OnMouseUp : t.OnMouseUpAsButton;
+                MethodInfo m = message == "OnMouseDown" ? t.OnMouseDown : message == "OnMouseDrag" ? t.OnMouseDrag : t.OnMouseUp;
                 if (m == null) continue;
                 object r = Messages.Call(mb, m, null);
                 if (r is System.Collections.IEnumerator e && mb.isActiveAndEnabled) mb.StartCoroutine(e);

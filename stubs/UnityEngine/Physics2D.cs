@@ -65,20 +65,10 @@ namespace UnityEngine
             return list;
         }
 
-        private static bool InMask(Collider2D c, int layerMask)
-        {
-            return layerMask == -1 || (layerMask & (1 << c._gameObject.layer)) != 0;
-        }
-
         // Active, enabled colliders overlapping the circle, nearest (centre to centre) first.
         public static Collider2D[] OverlapCircleAll(Vector2 point, float radius)
         {
-            return OverlapCircleAll(point, radius, -1);
-        }
-
-        public static Collider2D[] OverlapCircleAll(Vector2 point, float radius, int layerMask)
-        {
-            List<Collider2D> hits = Live().FindAll(c => InMask(c, layerMask) && c.OverlapsCircle(point, radius));
+            List<Collider2D> hits = Live().FindAll(c => c.OverlapsCircle(point, radius));
             List<float> dist = hits.ConvertAll(c => (c.Center - point).sqrMagnitude);
             Collider2D[] arr = hits.ToArray();
             Array.Sort(dist.ToArray(), arr);

@@ -1,4 +1,4 @@
-// Part of the Unity engine stand-in: PlayerPrefs kept in "<data>/PlayerPrefs.json", written on every change.
+// Part of the Unity engine stand-in: PlayerPrefs (the game keeps ints only) in "<data>/PlayerPrefs.json", written on every change.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -8,14 +8,7 @@ namespace UnityEngine
 {
     public static class PlayerPrefs
     {
-        private sealed class Store
-        {
-            public Dictionary<string, int> Ints { get; set; } = new Dictionary<string, int>();
-            public Dictionary<string, float> Floats { get; set; } = new Dictionary<string, float>();
-            public Dictionary<string, string> Strings { get; set; } = new Dictionary<string, string>();
-        }
-
-        private static Store _store;
+        private static Dictionary<string, int> _store;
 
         private static string FilePath
         {
@@ -23,16 +16,16 @@ namespace UnityEngine
         }
 
         // Read lazily, so a test may point GAME_DATA elsewhere before Engine.Reset.
-        private static Store Data
+        private static Dictionary<string, int> Data
         {
             get
             {
                 if (_store != null) return _store;
-                _store = new Store();
+                _store = new Dictionary<string, int>();
                 string file = FilePath;
                 if (File.Exists(file))
                 {
-                    try { _store = JsonSerializer.Deserialize<Store>(File.ReadAllText(file)) ?? new Store(); }
+                    try { _store = JsonSerializer.Deserialize<Dictionary<string, int>>(File.ReadAllText(file)) ?? _store; }
                     catch (Exception e) { Debug.LogWarning("PlayerPrefs: cannot read " + file + ": " + e.Message); }
                 }
                 return _store;
@@ -44,42 +37,23 @@ namespace UnityEngine
             _store = null;
         }
 
-        private static void Remove(string key)
-        {
-            Data.Ints.Remove(key);
-            Data.Floats.Remove(key);
-            Data.Strings.Remove(key);
-        }
-
         public static void SetInt(string key, int value)
         {
-            Remove(key);
-            Data.Ints[key] = value;
-            Save();
-        }
-
-        public static int GetInt(string key)
-        {
-            return GetInt(key, 0);
-        }
-
-        public static int GetInt(string key, int defaultValue)
-        {
-            return Data.Ints.TryGetValue(key, out int v) ? v : defaultValue;
-        }
-
-        public static bool HasKey(string key)
-        {
-            Store d = Data;
-            return d.Ints.ContainsKey(key) || d.Floats.ContainsKey(key) || d.Strings.ContainsKey(key);
-        }
-
-        public static void Save()
-        {
+            Data[key] = value;
             string file = FilePath;
             string tmp = file + ".tmp";
             File.WriteAllText(tmp, JsonSerializer.Serialize(Data, new JsonSerializerOptions { WriteIndented = true }));
             File.Move(tmp, file, true);
+        }
+
+        public static int GetInt(string key)
+        {
+            return Data.TryGetValue(key, out int v) ? v : 0;
+        }
+
+        public static bool HasKey(string key)
+        {
+            return Data.ContainsKey(key);
         }
     }
 }

@@ -9,7 +9,7 @@ namespace UnityEngine
         internal Transform _parent;
         internal readonly List<Transform> _children = new List<Transform>();
         internal Vector3 _localPosition;
-        internal Vector3 _localScale = Vector3.one;
+        internal Vector3 _localScale = new Vector3(1f, 1f, 1f);
 
         public Vector3 localPosition
         {
@@ -54,7 +54,6 @@ namespace UnityEngine
         public void SetParent(Transform parent, bool worldPositionStays)
         {
             if (ReferenceEquals(parent, _parent)) return;
-            if (parent != null && parent.IsChildOf(this)) return;
             GameObject go = _gameObject;
             bool before = go != null && go.activeInHierarchy;
             Vector3 world = position;
@@ -71,15 +70,6 @@ namespace UnityEngine
             if (_parent != null) _parent._children.Remove(this);
             _parent = parent;
             if (parent != null) parent._children.Add(this);
-        }
-
-        public bool IsChildOf(Transform parent)
-        {
-            for (Transform t = this; t != null; t = t._parent)
-            {
-                if (ReferenceEquals(t, parent)) return true;
-            }
-            return false;
         }
 
         public void Translate(Vector3 translation)
@@ -109,25 +99,14 @@ namespace UnityEngine
             set { _localPosition = new Vector3(value.x, value.y, _localPosition.z); }
         }
 
+        // Setting the lower-left corner keeps the upper-right one.
         public Vector2 offsetMin
         {
-            get { return anchoredPosition - Vector2.Scale(sizeDelta, pivot); }
             set
             {
-                Vector2 max = offsetMax;
+                Vector2 max = anchoredPosition + new Vector2(sizeDelta.x * (1f - pivot.x), sizeDelta.y * (1f - pivot.y));
                 sizeDelta = max - value;
-                anchoredPosition = value + Vector2.Scale(sizeDelta, pivot);
-            }
-        }
-
-        public Vector2 offsetMax
-        {
-            get { return anchoredPosition + Vector2.Scale(sizeDelta, Vector2.one - pivot); }
-            set
-            {
-                Vector2 min = offsetMin;
-                sizeDelta = value - min;
-                anchoredPosition = min + Vector2.Scale(sizeDelta, pivot);
+                anchoredPosition = value + new Vector2(sizeDelta.x * pivot.x, sizeDelta.y * pivot.y);
             }
         }
 

@@ -39,7 +39,7 @@ namespace UnityEngine.UI
         public float fillAmount
         {
             get { return _fillAmount; }
-            set { _fillAmount = Mathf.Clamp01(value); }
+            set { _fillAmount = Math.Clamp(value, 0f, 1f); }
         }
     }
 
