@@ -12,8 +12,6 @@ public class BigNumber : MonoBehaviour
 
     public string ChangeBigNumber(double value)
     {
-        if (double.IsNaN(value) || double.IsInfinity(value)) return value.ToString(CultureInfo.InvariantCulture);
-
         string sign = value < 0 ? "-" : "";
         value = Math.Abs(value);
 

@@ -66,7 +66,7 @@ public class GameManager : MonoBehaviour
     public AutoMakeOnOff _autoCombineTimer;
     // Seconds an auto-merged item takes to slide onto its pair.
     public float _autoMoveTime = 0.2f;
-    // Seconds an effect or a flying icon stays out before it goes back to the pool.
+    // Seconds a flying icon stays out before it goes back to the pool.
     public float _effectTime = 1f;
 
     [Header("Reward")]
@@ -158,9 +158,6 @@ public class GameManager : MonoBehaviour
 
     void Start()
     {
-        // Again here, for managers built after this one.
-        SetReferences();
-
         for (int i = 0; i < _tapForder.Length; i++)
             _tapForder[i].SetActive(i == _curTap);
         for (int i = 0; i < _curPutNumText.Length; i++)
@@ -180,8 +177,7 @@ public class GameManager : MonoBehaviour
             _makeRemainTime -= Time.deltaTime;
             if (_makeRemainTime < 0f)
                 _makeRemainTime = 0f;
-            if (_makeTimeText != null)
-                _makeTimeText.text = string.Format("{0:0.0}", _makeRemainTime);
+            _makeTimeText.text = string.Format("{0:0.0}", _makeRemainTime);
         }
     }
 
@@ -211,7 +207,7 @@ public class GameManager : MonoBehaviour
     public void AutoMakeButton(int tap)
     {
         Make(tap, true);
-        RestartTimer(_autoMakeTimer);
+        StartCoroutine(RestartTimer(_autoMakeTimer));
     }
 
     /// <summary>
@@ -224,7 +220,7 @@ public class GameManager : MonoBehaviour
         if (_curPutNum[tap] >= _maxPutNum)
             return false;
 
-        int num = System.Math.Max(1, _makeNum) + _makeBonus;
+        int num = _makeNum + _makeBonus;
         for (int i = 0; i < num; i++)
         {
             int count = Random.Range(0, 1000) < _doubleRate ? 2 : 1;
@@ -261,8 +257,7 @@ public class GameManager : MonoBehaviour
         if (_makeRemainTime > _makeTime)
             _makeRemainTime = _makeTime;
 
-        if (_makeTimeUpgrade != null)
-            _makeTimeUpgrade.CalCulText();
+        _makeTimeUpgrade.CalCulText();
     }
 
     /// <summary>
@@ -301,7 +296,7 @@ public class GameManager : MonoBehaviour
         if (a != null)
             StartCoroutine(AutoCombineCoroutine(tap, a, b));
 
-        RestartTimer(_autoCombineTimer);
+        StartCoroutine(RestartTimer(_autoCombineTimer));
     }
 
     /// <summary>
@@ -338,13 +333,7 @@ public class GameManager : MonoBehaviour
     /// An auto timer fires once and its countdown ends; toggling its object starts it again
     /// (as Upgrade_Auto does), unless the player switched it off.
     /// </summary>
-    private void RestartTimer(AutoMakeOnOff timer)
-    {
-        if (timer != null)
-            StartCoroutine(RestartTimerCoroutine(timer));
-    }
-
-    private IEnumerator RestartTimerCoroutine(AutoMakeOnOff timer)
+    private IEnumerator RestartTimer(AutoMakeOnOff timer)
     {
         // Waits for the timer's own coroutine to end first.
         yield return null;
@@ -360,8 +349,6 @@ public class GameManager : MonoBehaviour
     /// </summary>
     public void PutNumCalcul(int type)
     {
-        if (_curPutNum[type] < 0)
-            _curPutNum[type] = 0;
         _curPutNumText[type].text = _curPutNum[type].ToString();
     }
 
@@ -421,7 +408,7 @@ public class GameManager : MonoBehaviour
 
     public void CheckMark()
     {
-        for (int i = 0; i < _markObjects.Length && i < _markOn.Length; i++)
+        for (int i = 0; i < _markObjects.Length; i++)
             _markObjects[i].SetActive(_markOn[i]);
     }
 
@@ -431,8 +418,8 @@ public class GameManager : MonoBehaviour
 
     /// <summary>
     /// A pooled effect at pos, under parent when given; a name is an animator trigger to play on
-    /// it ("Smoke", "Skull"). Tagged "ObjPool", so board scans never take it for an item; it goes
-    /// back to the pool after _effectTime.
+    /// it ("Smoke", "Skull"). Tagged "ObjPool", so board scans never take it for an item; its clip
+    /// hides it at its end, which frees it for the pool.
     /// </summary>
     public void StartObjPool(GameObject prefab, Vector3 pos, Transform parent = null, string name = null)
     {
@@ -442,14 +429,9 @@ public class GameManager : MonoBehaviour
             obj.transform.parent = parent;
         obj.transform.position = pos;
         obj.SetActive(true);
-        PoolLater(obj);
 
         if (name != null)
-        {
-            Animator animator = obj.GetComponent<Animator>();
-            if (animator != null)
-                animator.SetTrigger(name);
-        }
+            obj.GetComponent<Animator>().SetTrigger(name);
     }
 
     /// <summary>
@@ -466,14 +448,11 @@ public class GameManager : MonoBehaviour
         for (int i = 0; i < num; i++)
         {
             GameObject obj = CObjectPool.current.GetObject(prefab);
-            if (prefab.transform.parent != null)
-                obj.transform.parent = prefab.transform.parent;
+            obj.transform.parent = prefab.transform.parent;
             obj.transform.position = pos;
             obj.SetActive(true);
 
-            Animator animator = obj.GetComponent<Animator>();
-            if (animator != null)
-                animator.SetTrigger(i == num - 1 ? lastMove : move);
+            obj.GetComponent<Animator>().SetTrigger(i == num - 1 ? lastMove : move);
             PoolLater(obj);
             yield return _itemMoveWait;
         }
@@ -577,15 +556,14 @@ public class GameManager : MonoBehaviour
     /// </summary>
     public void SetLimitedWarrior(bool b)
     {
-        if (_limitedWarrior != null)
-            _limitedWarrior.SetActive(b);
+        _limitedWarrior.SetActive(b);
         CountWarrior();
     }
 
     private void CountWarrior()
     {
         int count = 0;
-        for (int i = 2; i < _warriorTags.Length && i < _playerState._warriorBuy.Length; i++)
+        for (int i = 2; i < _warriorTags.Length; i++)
         {
             if (_playerState._warriorBuy[i])
                 count++;
@@ -597,11 +575,7 @@ public class GameManager : MonoBehaviour
     private void RefreshPower()
     {
         for (int i = 0; i < _parent._equips.Length; i++)
-        {
-            PlayerWpState state = _parent._equips[i].GetComponent<PlayerWpState>();
-            if (state != null)
-                state.TotalValue();
-        }
+            _parent._equips[i].GetComponent<PlayerWpState>().TotalValue();
     }
 
     #endregion
@@ -618,44 +592,22 @@ public class GameManager : MonoBehaviour
         ClickBtnCount clickBtnCount = FindObjectOfType<ClickBtnCount>(true);
         ShopManager shopManager = _parent._shopManager;
 
-        if (naNooManager != null)
-        {
-            if (naNooManager._rankingManager == null)
-                naNooManager._rankingManager = rankingManager;
-            if (naNooManager._saveLoadData == null)
-                naNooManager._saveLoadData = FindObjectOfType<SaveLoadData>(true);
-            if (naNooManager._offAddCoin == null)
-                naNooManager._offAddCoin = FindObjectOfType<WarriorUpgrade_OffAddCoin>(true);
-            if (naNooManager._nanooGames == null)
-                naNooManager._nanooGames = FindObjectOfType<NANOOGames.Plugin>(true);
-        }
+        naNooManager._rankingManager = rankingManager;
+        naNooManager._saveLoadData = FindObjectOfType<SaveLoadData>(true);
+        naNooManager._offAddCoin = FindObjectOfType<WarriorUpgrade_OffAddCoin>(true);
+        naNooManager._nanooGames = FindObjectOfType<NANOOGames.Plugin>(true);
 
-        if (rankingManager != null)
-        {
-            if (rankingManager._weaponBook == null)
-                rankingManager._weaponBook = _parent._weaponBook;
-            if (rankingManager._equipWeapon == null)
-                rankingManager._equipWeapon = _parent._equips;
-            if (rankingManager._equipPet == null && _parent._equips != null && _parent._equips.Length > 3)
-                rankingManager._equipPet = _parent._equips[3] as EquipPet;
-            if (rankingManager._naNooManager == null)
-                rankingManager._naNooManager = naNooManager;
-            if (rankingManager._clickBtnCount == null)
-                rankingManager._clickBtnCount = clickBtnCount;
-        }
+        rankingManager._weaponBook = _parent._weaponBook;
+        rankingManager._equipWeapon = _parent._equips;
+        rankingManager._equipPet = _parent._equips[3] as EquipPet;
+        rankingManager._naNooManager = naNooManager;
+        rankingManager._clickBtnCount = clickBtnCount;
 
-        if (shopManager != null)
-        {
-            // The warrior level upgrade is the one StageManager checks chapters with.
-            if (shopManager._level == null && _parent._stageManager != null)
-                shopManager._level = _parent._stageManager._warriorUpgrade;
-            if (shopManager._makeStar == null)
-                shopManager._makeStar = FindObjectOfType<WarriorUpgrade_MakeStar>(true);
-            if (shopManager._combineStar == null)
-                shopManager._combineStar = FindObjectOfType<WarriorUpgrade_CombineStar>(true);
-            if (shopManager._clickBtnCount == null)
-                shopManager._clickBtnCount = clickBtnCount;
-        }
+        // The warrior level upgrade is the one StageManager checks chapters with.
+        shopManager._level = _parent._stageManager._warriorUpgrade;
+        shopManager._makeStar = FindObjectOfType<WarriorUpgrade_MakeStar>(true);
+        shopManager._combineStar = FindObjectOfType<WarriorUpgrade_CombineStar>(true);
+        shopManager._clickBtnCount = clickBtnCount;
     }
 
     #endregion
@@ -686,14 +638,14 @@ public class GameManager : MonoBehaviour
         if (es2data.TagExists("FBoss"))
             _firstBossGet = es2data.Load<bool>("FBoss");
 
-        for (int i = 2; i < _warriorTags.Length && i < _playerState._warriorBuy.Length; i++)
+        for (int i = 2; i < _warriorTags.Length; i++)
         {
             if (es2data.TagExists(_warriorTags[i]) && es2data.Load<bool>(_warriorTags[i]))
                 _playerState._warriorBuy[i] = true;
         }
         _generator.MonsterCoinCalculate();
         // Also sums every power, which the loads before leave undone.
-        if (_playerState._warriorBuy.Length > 6 && _playerState._warriorBuy[6])
+        if (_playerState._warriorBuy[6])
             SetLimitedWarrior(false);
         else
             CountWarrior();

@@ -119,8 +119,6 @@ public class MouseEventEquip : MonoBehaviour
     private void FindManagers()
     {
         ParentComponent pc = transform.root.GetComponent<ParentComponent>();
-        if (pc == null) return;
-
         _gameManager = pc._gameManager;
         _popUpManager = pc._popUpManager;
         _equip = _tearLevel == 0 ? pc._equipStar : pc._equips[_gameManager._curTap];
