@@ -65,8 +65,9 @@ public class MouseEventEquip : MonoBehaviour
     }
 
     /// <summary>
-    /// The first bag or matching item under the item decides, as in MouseEventStar. An item that
-    /// is auto-moving is left to the auto merge, and the top tier has nothing to merge into.
+    /// The first bag or matching item under the item decides, as in MouseEventStar. A drop onto an
+    /// auto-moving item goes to the board too, whose DeleteObject cancels the auto merge; the top tier
+    /// has nothing to merge into.
     /// </summary>
     public virtual void OnMouseUp()
     {
@@ -88,8 +89,7 @@ public class MouseEventEquip : MonoBehaviour
             else if (other != gameObject && other.CompareTag(gameObject.tag))
             {
                 MouseEventEquip otherEquip = other.GetComponent<MouseEventEquip>();
-                if (otherEquip != null && otherEquip._tearLevel == _tearLevel && !otherEquip._autoMoving
-                    && _tearLevel < _equip._maxTearLevel)
+                if (otherEquip != null && otherEquip._tearLevel == _tearLevel && _tearLevel < _equip._maxTearLevel)
                 {
                     _col2D = col[i];
                     _equip.DeleteObject(_gameManager._curTap, _tearLevel, gameObject, other, transform.position, false);
