@@ -52,7 +52,7 @@ public class Generator : MonoBehaviour
     [HideInInspector] public double _bossCoin;
 
     // PlayerState wraps the kill count after 10, so a stage is 10 monsters and then its boss.
-    private const int StageMonNum = 10;
+    private const int _stageMonNum = 10;
 
     private float _regenDelay;
     private GameObject _curMonster;
@@ -199,7 +199,7 @@ public class Generator : MonoBehaviour
         if (_curMonster != null && _curMonster.activeInHierarchy)
             return;
 
-        bool boss = !_special && _curMonKillCount >= StageMonNum;
+        bool boss = !_special && _curMonKillCount >= _stageMonNum;
         GameObject[] prefabs = boss ? _bosses : _monsters;
 
         GameObject obj = MonObjectPool.current.GetObject(prefabs[(_curChapter - 1) % prefabs.Length]);
@@ -282,7 +282,7 @@ public class Generator : MonoBehaviour
             _curStage = 1;
         if (_chapterMaxStage[_curChapter - 1] < _curStage)
             _chapterMaxStage[_curChapter - 1] = _curStage;
-        if (_curMonKillCount < 0 || _curMonKillCount > StageMonNum)
+        if (_curMonKillCount < 0 || _curMonKillCount > _stageMonNum)
             _curMonKillCount = 0;
     }
 
