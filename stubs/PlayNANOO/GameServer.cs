@@ -1,9 +1,9 @@
 // Stand-in for the PlayNANOO backend: the game's server, kept as JSON files in its own folder
-// (env GAME_SERVER, else "<persistentDataPath>/server") so that it outlives a run. players.json (last
-// access), postbox.json (mail per player), subscriptions.json, storage.json (cloud saves by key),
-// ranking.json (best score per player per board), and, written by hand or by a test, coupons.txt
-// ("code,item_code,count" a line), notice.txt (the notice service's "key=value" a line: version, block,
-// promotion, unityads, admob) and threads.txt (the forum's sticky threads, "title,url" a line).
+// (env GAME_SERVER, else "<persistentDataPath>/server") so that it outlives a run. postbox.json
+// (mail per player), subscriptions.json, storage.json (cloud saves by key), ranking.json (best score
+// per player per board), and, written by hand or by a test, coupons.txt ("code,item_code,count" a
+// line), notice.txt (the notice service's "key=value" a line: version, block, promotion, unityads,
+// admob) and threads.txt (the forum's sticky threads, "title,url" a line).
 // Every method but Notice answers a reply dictionary as the plugin delivers it.
 using System;
 using System.Collections;
@@ -42,9 +42,6 @@ namespace PlayNANOO
         // ---- access ----
         public static Dictionary<string, object> Access(string uuid, string nickname, int versionCode)
         {
-            JsonObject players = Read("players.json");
-            players[uuid] = new JsonObject { ["nickname"] = nickname, ["version_code"] = versionCode, ["last_access"] = Now };
-            Write("players.json", players);
             ArrayList subs = new ArrayList();
             if (Read("subscriptions.json")[uuid] is JsonArray list)
                 foreach (JsonNode s in list)
