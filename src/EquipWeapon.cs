@@ -457,7 +457,7 @@ public class EquipWeapon : MonoBehaviour
 
     /// <summary>
     /// Places a single tier-1 item at (0,-2.5), with its move position 15 units to the left, counts
-    /// it on the board, and stores the current record.
+    /// it on the board, takes the record's power, and stores the current record.
     /// </summary>
     protected virtual void FirstLoad()
     {
@@ -470,6 +470,7 @@ public class EquipWeapon : MonoBehaviour
         mEquipTear._movePos = new Vector2(-15, -2.5f);
         tearObj.SetActive(true);
         _gameManager._curPutNum[_type]++;
+        _maxMakeTearPower = _objects[_maxMakeTearLevel - 1].GetComponent<MouseEventEquip>()._power;
         ES2.Save(_maxMakeTearLevel, _saveFilename + "MMTLv" + _type);
     }
 

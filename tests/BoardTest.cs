@@ -55,6 +55,14 @@ public class BoardTest : GameTest
     }
 
     [Fact]
+    public void ANewGameAndItsRestartShowTheSamePower()
+    {
+        var power = Gm._powerText.Select(t => t.text).ToArray();
+        Restart();
+        Assert.Equal(power, Gm._powerText.Select(t => t.text));
+    }
+
+    [Fact]
     public void MergeMakesTheNextTierAndRecordsANewOne()
     {
         Random.InitState(2);
