@@ -10,7 +10,10 @@ public class MouseEventGobline : MonoBehaviour
     private void OnMouseDown()
     {
         ParentComponent pc = transform.root.GetComponent<ParentComponent>();
-        // The bag lies on the open tab's board.
-        pc._equipStar.ClickGoblineBag(pc._gameManager._curTap, _tearLevel, gameObject, transform.position);
+        // The bag lies on the open tab's board; on a full board it stays, with caution 2 (as a star).
+        if (pc._gameManager._curPutNum[pc._gameManager._curTap] < pc._gameManager._maxPutNum)
+            pc._equipStar.ClickGoblineBag(pc._gameManager._curTap, _tearLevel, gameObject, transform.position);
+        else
+            pc._popUpManager.CautionPopUp(2);
     }
 }

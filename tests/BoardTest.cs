@@ -208,7 +208,7 @@ public class BoardTest : GameTest
     }
 
     [Fact]
-    public void GoblinBagsOpenIntoTheirTierOrTheDefaultOne()
+    public void GoblinBagsOpenIntoTheirTierOrTheDefaultOneUnlessTheBoardIsFull()
     {
         Random.InitState(6);
         var equips = Find<ParentComponent>()._equips;
@@ -228,6 +228,16 @@ public class BoardTest : GameTest
         Run("tap " + P(bag.transform.position));
         Run("wait 0.5");
         Assert.Contains(Items(1), m => m._tearLevel == 3);
+
+        // Full: the bag stays, CautionPopUp(2).
+        Run("click ClickPannel#2.ClickPanelBtn 2");
+        Gm._maxPutNum = 1;
+        bag = Gm._tapForder[2].GetComponentInChildren<MouseEventGobline>();
+        Run("tap " + P(bag.transform.position));
+        Run("wait 0.5");
+        Assert.True(Caution(2));
+        Assert.Single(Items(2));
+        Assert.True(bag.gameObject.activeSelf);
     }
 
     [Fact]
