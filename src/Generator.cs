@@ -163,7 +163,6 @@ public class Generator : MonoBehaviour
             _chapterMonCount[_curChapter - 1] = 0;
         }
 
-        CalculTotal();
         ScheduleSpawn(_stageDelay);
     }
 
@@ -187,6 +186,9 @@ public class Generator : MonoBehaviour
         if (!_special)
             _stageManager._stageText.text = _curStage + "-" + (_curMonKillCount + 1);
 
+        // The stage's values are taken as its monster comes: a killed boss is paid (PlayerState,
+        // after this class's MonsterDie) at the rate of the stage it guarded.
+        CalculTotal();
         Spawn();
     }
 

@@ -45,7 +45,9 @@ public class BattleTest : GameTest
 
         Restart();
         StandIn.Lines.Clear();
+        coin = Gm._coin;
         FightBoss();
+        Assert.Equal(coin + 300, Gm._coin);  // stage 1's boss: 10 times stage 1's 30
         Assert.Equal(2, Gen._curStage);
         Assert.Equal(2, Gen._chapterMaxStage[0]);
         Assert.Equal(0, Gen._curMonKillCount);
