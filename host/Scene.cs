@@ -39,6 +39,7 @@ public static class Scene
         ["PopUpManager._buffTimerText"] = 3, ["PopUpManager._goblineSet"] = 5,
         ["PopUpManager._goblineCautionText"] = 2, ["PopUpManager._stageLockBoxText"] = 4,
         ["PopUpManager._stageUnLockBoxImage"] = 3,
+        ["PopUpManager._unLock"] = 2,
         ["OptionManager._languageBtnColor"] = 15, ["OptionManager._firstVisit"] = 4,
         ["OptionManager._visitReward"] = 4,
         ["ShopManager._priceText"] = 15, ["ShopManager._popUpPriceText"] = 15,
@@ -277,6 +278,9 @@ public static class Scene
         speedStar._equipStar = star;
         // The cover over the buy button during the cooldown.
         speedStar._lockBtn = Obj(speedStar.transform, "_lockBtn", false);
+        // Its price shows until a drop starts the timer.
+        speedStar._timerText = Add<Text>(speedStar.transform, "_timerText");
+        speedStar._timerText.text = "50";
 
         // Auto make and auto combine, with their timers.
         var autos = new Upgrade_Auto[2];
@@ -357,6 +361,8 @@ public static class Scene
         artifacts._artifacts = arts.ToArray();
         foreach (var a in arts) a._cheatBtn = Obj(cheat._cheatBtns[1].transform, a.name + "Cheat");
         artifacts._warriorUpgrade_Level = level;
+        artifacts._priceText = Add<Text>(artifacts.transform, "_priceText");
+        artifacts._priceText.text = "15";
 
         // Buffs: ad x2 (0 make, 1 coin, 2 speed) and shop x3, each with its timer icon.
         var buffs = Obj(t, "Buffs").transform;
@@ -468,6 +474,9 @@ public static class Scene
         // The review question, and the thank-you shown after a "like".
         popUp._reviewPopUp = Popup(Ui(popUp.transform, "_reviewPopUp", false));
         option._reviewTalk = new[] { Ui(popUp._reviewPopUp.transform, "_reviewTalk0"), Ui(popUp._reviewPopUp.transform, "_reviewTalk1", false) };
+        // The first-boss reward: its claim button, and the mark shown once it is claimed.
+        popUp._firstRewardPopUp = Popup(Ui(popUp.transform, "_firstRewardPopUp", false));
+        popUp._alram = new[] { Ui(popUp._firstRewardPopUp.transform, "_alram0"), Ui(popUp._firstRewardPopUp.transform, "_alram1", false) };
 
         // Pets, monsters and bosses, mail rows, ranking rows.
         var pet = (EquipPet)boards[3];
@@ -582,12 +591,16 @@ public static class Scene
         stage._specialTime = 120;
         // A new game has its daily dungeon entry (Load sets it again from SpEnT).
         stage._todaySpecial = true;
+        stage._chapterNameText = Enumerable.Range(0, Chapters).Select(c => Add<Text>(stage.transform, "_chapterNameText" + c, false)).ToArray();
+        for (int c = 0; c < Chapters; c++) stage._chapterNameText[c].text = "Chapter " + (c + 1);
         stage._dungenTimer = Add<DungenTimer>(stage.transform, "DungenTimer", false);
         bossTimer._limitTime = 30;
 
         // Scrolling background and decorations, the main screen's tap display, effects.
         Add<BackgroundMove>(t, "Background")._oriMoveSpeed = 1f;
-        Add<ClickPlayer>(t, "ClickPlayer");
+        // The make timer shows on the main screen only (MoveMain).
+        gm._makeTimeText = Add<Text>(gm.transform, "_makeTimeText");
+        Add<ClickPlayer>(t, "ClickPlayer")._timeNumbers = gm._makeTimeText.gameObject;
         Add<FxObjPool>(t, "FxObjPool");
         Add<RectOffset>(popUp.transform, "MailRect");
 
@@ -596,6 +609,8 @@ public static class Scene
         gm._tapForder = new GameObject[4];
         for (int i = 0; i < 4; i++) gm._tapForder[i] = Obj(t, "Board" + i);
         gm._maxPutNum = 15;
+        gm._maxPutNumText = Enumerable.Range(0, 4).Select(i => Add<Text>(gm.transform, "_maxPutNumText" + i)).ToArray();
+        foreach (var text in gm._maxPutNumText) text.text = gm._maxPutNum.ToString();
         gm._makeNum = 1;
         gm._defaultMakeTime = 5;
         gm._starRate = 20;

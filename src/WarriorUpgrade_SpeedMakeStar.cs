@@ -34,8 +34,9 @@ public class WarriorUpgrade_SpeedMakeStar : WarriorUpgrade
         CheckPriceColor.CheckPriceColorEvent += CheckColor;
     }
 
-    protected void Start()
+    protected override void Awake()
     {
+        base.Awake();
         _price = 50;
     }
 
