@@ -331,12 +331,16 @@ public static class Scene
         foreach (var u in All<WarriorUpgrade>(up))
             if (u._playerWpState == null) u._playerWpState = states[0];
 
-        // Artifacts: the manager levels a random one of them.
+        // Artifacts: the manager levels a random one of them. Artifacts 04, 05 and 06 write bonus slots 1, 2
+        // and 0 of one board's state (artBoards, in order); after the first eighteen (save numbers kept), one
+        // more for each slot a board's state reads, and a second 16 for make-fast rate 1.
         var arts = new List<Artifact_03>();
+        int[] artBoards = { 1, 2, 0, 0, 1, 2, 2, 3, 3 };
         foreach (var type in new[] { typeof(Artifact_00), typeof(Artifact_01), typeof(Artifact_02), typeof(Artifact_03),
             typeof(Artifact_04), typeof(Artifact_05), typeof(Artifact_06), typeof(Artifact_09), typeof(Artifact_10),
             typeof(Artifact_11), typeof(Artifact_12), typeof(Artifact_13), typeof(Artifact_14), typeof(Artifact_15),
-            typeof(Artifact_16), typeof(Artifact_17), typeof(Artifact_18), typeof(Artifact_19) })
+            typeof(Artifact_16), typeof(Artifact_17), typeof(Artifact_18), typeof(Artifact_19),
+            typeof(Artifact_05), typeof(Artifact_06), typeof(Artifact_04), typeof(Artifact_06), typeof(Artifact_04), typeof(Artifact_06), typeof(Artifact_16) })
         {
             var a = (Artifact_03)Obj(artifacts.transform, type.Name).AddComponent(type);
             a._saveName = "Art";
@@ -355,7 +359,12 @@ public static class Scene
                     "Artifact_09" or "Artifact_14" => (0f, 1f), _ => (0f, 0.1f),
                 };
             if (a is Artifact_01 a1) a1._playerWpState = states[0];
-            if (a is Artifact_04 a4) a4._playerWpState = states[arts.Count % 3];
+            if (a is Artifact_04 a4)
+            {
+                a4._playerWpState = states[artBoards[arts.OfType<Artifact_04>().Count()]];
+                a._name.text += " " + kinds[a4._playerWpState._type];
+            }
+            if (a is Artifact_16 a16) a16._number = arts.OfType<Artifact_16>().Count();
             arts.Add(a);
         }
         artifacts._artifacts = arts.ToArray();
