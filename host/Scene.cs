@@ -39,6 +39,7 @@ public static class Scene
         ["PopUpManager._buffTimerText"] = 3, ["PopUpManager._goblineSet"] = 5,
         ["PopUpManager._goblineCautionText"] = 2, ["PopUpManager._stageLockBoxText"] = 4,
         ["PopUpManager._stageUnLockBoxImage"] = 3,
+        ["PopUpManager._unLock"] = 2,
         ["OptionManager._languageBtnColor"] = 15, ["OptionManager._firstVisit"] = 4,
         ["OptionManager._visitReward"] = 4,
         ["ShopManager._priceText"] = 15, ["ShopManager._popUpPriceText"] = 15,
@@ -281,6 +282,9 @@ public static class Scene
         speedStar._equipStar = star;
         // The cover over the buy button during the cooldown.
         speedStar._lockBtn = Obj(speedStar.transform, "_lockBtn", false);
+        // Its price shows until a drop starts the timer.
+        speedStar._timerText = Add<Text>(speedStar.transform, "_timerText");
+        speedStar._timerText.text = "50";
 
         // Auto make and auto combine, with their timers.
         var autos = new Upgrade_Auto[2];
@@ -331,12 +335,16 @@ public static class Scene
         foreach (var u in All<WarriorUpgrade>(up))
             if (u._playerWpState == null) u._playerWpState = states[0];
 
-        // Artifacts: the manager levels a random one of them.
+        // Artifacts: the manager levels a random one of them. Artifacts 04, 05 and 06 write bonus slots 1, 2
+        // and 0 of one board's state (artBoards, in order); after the first eighteen (save numbers kept), one
+        // more for each slot a board's state reads, and a second 16 for make-fast rate 1.
         var arts = new List<Artifact_03>();
+        int[] artBoards = { 1, 2, 0, 0, 1, 2, 2, 3, 3 };
         foreach (var type in new[] { typeof(Artifact_00), typeof(Artifact_01), typeof(Artifact_02), typeof(Artifact_03),
             typeof(Artifact_04), typeof(Artifact_05), typeof(Artifact_06), typeof(Artifact_09), typeof(Artifact_10),
             typeof(Artifact_11), typeof(Artifact_12), typeof(Artifact_13), typeof(Artifact_14), typeof(Artifact_15),
-            typeof(Artifact_16), typeof(Artifact_17), typeof(Artifact_18), typeof(Artifact_19) })
+            typeof(Artifact_16), typeof(Artifact_17), typeof(Artifact_18), typeof(Artifact_19),
+            typeof(Artifact_05), typeof(Artifact_06), typeof(Artifact_04), typeof(Artifact_06), typeof(Artifact_04), typeof(Artifact_06), typeof(Artifact_16) })
         {
             var a = (Artifact_03)Obj(artifacts.transform, type.Name).AddComponent(type);
             a._saveName = "Art";
@@ -355,12 +363,19 @@ public static class Scene
                     "Artifact_09" or "Artifact_14" => (0f, 1f), _ => (0f, 0.1f),
                 };
             if (a is Artifact_01 a1) a1._playerWpState = states[0];
-            if (a is Artifact_04 a4) a4._playerWpState = states[arts.Count % 3];
+            if (a is Artifact_04 a4)
+            {
+                a4._playerWpState = states[artBoards[arts.OfType<Artifact_04>().Count()]];
+                a._name.text += " " + kinds[a4._playerWpState._type];
+            }
+            if (a is Artifact_16 a16) a16._number = arts.OfType<Artifact_16>().Count();
             arts.Add(a);
         }
         artifacts._artifacts = arts.ToArray();
         foreach (var a in arts) a._cheatBtn = Obj(cheat._cheatBtns[1].transform, a.name + "Cheat");
         artifacts._warriorUpgrade_Level = level;
+        artifacts._priceText = Add<Text>(artifacts.transform, "_priceText");
+        artifacts._priceText.text = "15";
 
         // Buffs: ad x2 (0 make, 1 coin, 2 speed) and shop x3, each with its timer icon.
         var buffs = Obj(t, "Buffs").transform;
@@ -472,6 +487,9 @@ public static class Scene
         // The review question, and the thank-you shown after a "like".
         popUp._reviewPopUp = Popup(Ui(popUp.transform, "_reviewPopUp", false));
         option._reviewTalk = new[] { Ui(popUp._reviewPopUp.transform, "_reviewTalk0"), Ui(popUp._reviewPopUp.transform, "_reviewTalk1", false) };
+        // The first-boss reward: its claim button, and the mark shown once it is claimed.
+        popUp._firstRewardPopUp = Popup(Ui(popUp.transform, "_firstRewardPopUp", false));
+        popUp._alram = new[] { Ui(popUp._firstRewardPopUp.transform, "_alram0"), Ui(popUp._firstRewardPopUp.transform, "_alram1", false) };
 
         // Pets, monsters and bosses, mail rows, ranking rows.
         var pet = (EquipPet)boards[3];
@@ -586,12 +604,16 @@ public static class Scene
         stage._specialTime = 120;
         // A new game has its daily dungeon entry (Load sets it again from SpEnT).
         stage._todaySpecial = true;
+        stage._chapterNameText = Enumerable.Range(0, Chapters).Select(c => Add<Text>(stage.transform, "_chapterNameText" + c, false)).ToArray();
+        for (int c = 0; c < Chapters; c++) stage._chapterNameText[c].text = "Chapter " + (c + 1);
         stage._dungenTimer = Add<DungenTimer>(stage.transform, "DungenTimer", false);
         bossTimer._limitTime = 30;
 
         // Scrolling background and decorations, the main screen's tap display, effects.
         Add<BackgroundMove>(t, "Background")._oriMoveSpeed = 1f;
-        Add<ClickPlayer>(t, "ClickPlayer");
+        // The make timer shows on the main screen only (MoveMain).
+        gm._makeTimeText = Add<Text>(gm.transform, "_makeTimeText");
+        Add<ClickPlayer>(t, "ClickPlayer")._timeNumbers = gm._makeTimeText.gameObject;
         Add<FxObjPool>(t, "FxObjPool");
         Add<RectOffset>(popUp.transform, "MailRect");
 
@@ -600,6 +622,8 @@ public static class Scene
         gm._tapForder = new GameObject[4];
         for (int i = 0; i < 4; i++) gm._tapForder[i] = Obj(t, "Board" + i);
         gm._maxPutNum = 15;
+        gm._maxPutNumText = Enumerable.Range(0, 4).Select(i => Add<Text>(gm.transform, "_maxPutNumText" + i)).ToArray();
+        foreach (var text in gm._maxPutNumText) text.text = gm._maxPutNum.ToString();
         gm._makeNum = 1;
         gm._defaultMakeTime = 5;
         gm._starRate = 20;
