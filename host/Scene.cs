@@ -26,7 +26,7 @@ public static class Scene
         ["PlayerState._warriorBuy"] = Warriors, ["PlayerState._warriorUpgradeBox"] = Warriors,
         ["PlayerState._priceBox"] = 3, ["SoundManager._shouting"] = Warriors,
         ["EquipWeapon._objectSprite"] = Warriors, ["RankingManager._idImage"] = Warriors,
-        ["StageManager._chapterNameText"] = Chapters, ["StageManager._unlockWarriorLv"] = Chapters,
+        ["StageManager._unlockWarriorLv"] = Chapters,
         ["StageManager._unlockWpLv"] = Chapters, ["StageManager._unlockWpImage"] = Chapters,
         ["StageManager._unlockSdImage"] = Chapters, ["StageManager._unlockHmImage"] = Chapters,
         ["StageManager._chapterImage"] = Chapters, ["StageManager._chapMark"] = Chapters,
