@@ -633,8 +633,8 @@ public static class Scene
         gm._autoMakeTimer = autos[0]._autoMakeOnOff;
         gm._autoCombineTimer = autos[1]._autoMakeOnOff;
         var panels = Obj(t, "Panels").transform;
-        gm._panel = new GameObject[9];
-        for (int i = 0; i < 9; i++) gm._panel[i] = Obj(panels, "Panel" + i, i == 0);
+        gm._panel = new GameObject[10];
+        for (int i = 0; i < 10; i++) gm._panel[i] = Obj(panels, "Panel" + i, i == 0);
         // The back overlay over every panel but the main one.
         gm._panelBacks = new[] { Obj(panels, "PanelBack", false) };
         gm._panel[0].AddComponent<MoveMain>();
@@ -654,7 +654,7 @@ public static class Scene
         tabs._gameManager = gm;
         tabs._panels = Enumerable.Range(0, 4).Select(i => Obj(tabs.transform, "Tab" + i)).ToArray();
         gm._markObjects = Enumerable.Range(0, 3).Select(i => Obj(t, "Mark" + i, false)).ToArray();
-        clickPannel._panels = Enumerable.Range(0, 3).Select(i => Obj(option.transform, "OptionPage" + i, false)).ToArray();
+        clickPannel._panels = Enumerable.Range(0, 3).Select(i => Obj(gm._panel[9].transform, "OptionPage" + i, false)).ToArray();
         popUp._options = new[] { clickPannel._panels[0], clickPannel._panels[1] };
         popUp._clickPannel = clickPannel;
         // Options: the X marks of music, sound effects and alarm (shown while off), language highlight, reminder texts.
@@ -719,7 +719,7 @@ public static class Scene
         Bind(Btn(bar, gm, "ClickMainBtn", 5), player, "OpenCharacterPannel");
         Btn(bar, nanoo, "PostboxItem", true);
         Btn(bar, nanoo, "ViewRanking");
-        Btn(bar, option, "SetOption");
+        Bind(Btn(bar, gm, "ClickMainBtn", 9), option, "SetOption");
         Btn(bar, shop, "ClickShopBtn");
         Btn(gm._panelBacks[0].transform, gm, "ClickBackBtn");
         var tabs = All<ClickPannel>(t).First(c => c._gameManager != null);
@@ -808,17 +808,18 @@ public static class Scene
         shop._vipTimerText[1].transform.SetParent(shop._vipTimerIcon.transform);
         Btn(panel[4], All<TapjoyManager>(t)[0], "OfferWall");
 
-        // 5 warriors.
+        // 5 warriors: their price boxes; only the owned warrior's box (0) holds the select button.
         Btn(panel[5], player, "SelectArrowBtn", true);
         Btn(panel[5], player, "SelectArrowBtn", false);
-        Btn(panel[5], player, "SelectWarriorBtn");
+        foreach (var box in player._priceBox) box.transform.SetParent(panel[5]);
+        Btn(player._priceBox[0].transform, player, "SelectWarriorBtn");
 
         // 7 mailbox: each mail row's claim button (the rows are cloned from these).
         foreach (var mail in nanoo._buffMail.Concat(nanoo._packMail).Concat(nanoo._goblinMail).Concat(nanoo._achMail)
             .Concat(new[] { nanoo._coinMail, nanoo._diaMail, nanoo._storkMail, nanoo._noAdsMail }).Select(m => m.GetComponent<Mail>()))
             Bind(mail._btn, mail, "ClickGetBtn");
 
-        // Options: 2 the main page, 0 languages, 1 community, coupon and cloud.
+        // 9 options: page 2 the main page, 0 languages, 1 community, coupon and cloud.
         var options = option.GetComponent<ClickPannel>();
         Transform main = options._panels[2].transform, languages = options._panels[0].transform, community = options._panels[1].transform;
         for (int n = 0; n < 3; n++) Btn(main, option, "SetOnOff", n);
@@ -857,13 +858,14 @@ public static class Scene
         foreach (var title in nanoo._newsTitleText) title.transform.SetParent(popUp._newsPopUp.transform);
         for (int n = 0; n < nanoo._newsTitleText.Length; n++) Bind(nanoo._newsTitleText[n].gameObject, nanoo, "OpenForumView", n);
         nanoo._eventImg.transform.SetParent(popUp._newsPopUp.transform);
+        nanoo._eventImg.gameObject.SetActive(false);
         Bind(nanoo._eventImg.gameObject, nanoo, "OpenForumView", 3);
         Close(Btn(popUp._newsPopUp.transform, offAddCoin, "NewsPopUpEnd"), popUp._newsPopUp);
         nanoo._crossProImg.transform.SetParent(popUp._crossProPopUp.transform);
         Bind(nanoo._crossProImg.gameObject, nanoo, "ClickCrossPromotion");
-        Btn(popUp._unLock[1].transform, stage, "ClickStart");
-        Btn(popUp._specialBox[1].transform, stage, "ClickStartDungen");
-        Btn(popUp._specialBox[2].transform, stage, "PassCheck");
+        Close(Btn(popUp._unLock[1].transform, stage, "ClickStart"), popUp._stagePopUp);
+        Close(Btn(popUp._specialBox[1].transform, stage, "ClickStartDungen"), popUp._specialPopUp);
+        Close(Btn(popUp._specialBox[2].transform, stage, "PassCheck"), popUp._specialPopUp);
         Btn(popUp._alram[0].transform, popUp, "GetRewardAlramPopUp");
         Close(Btn(popUp._alram[1].transform, option, "SetOnAlram"), popUp._firstRewardPopUp);
         for (int n = 0; n < 2; n++) Close(Btn(option._reviewTalk[0].transform, option, "ClickReviewBtn", n == 0), n == 0 ? null : popUp._reviewPopUp);

@@ -151,6 +151,7 @@ public class BattleTest : GameTest
         Assert.Equal(Math.Round(30 * Math.Pow(1.048, 101) * 2), Gen._monsterCoin);
         Run("wait 4");
         Assert.Equal("1-1", Stage._stageText.text);
+        Assert.False(PopUp._stagePopUp.gameObject.activeSelf);
         Restart();
         Assert.Equal(2, Stage._chapNum);
         Assert.Equal(2, Gen._curChapter);
@@ -174,6 +175,7 @@ public class BattleTest : GameTest
         Assert.True(Caution(6));
         Run("wait 3");
         Assert.False(Gen._special);
+        Assert.Contains("no button", Program.Run("click StageManager.ClickStartDungen"));  // the popup closed
 
         Restart();
         Find<EquipPet>()._maxMakeTearLevel = 5;
@@ -184,7 +186,11 @@ public class BattleTest : GameTest
         Assert.True(Caution(1));
         Assert.True(Gm._panel[4].activeSelf);
         Gm._diamond = 150;
+        Run("click GameManager.ClickBackBtn");
+        Run("click StageManager.ClickDungenBtn");
         Run("click StageManager.PassCheck");
+        Run("wait 1");
+        Assert.Contains("no button", Program.Run("click StageManager.PassCheck"));
         Assert.Equal(50, Gm._diamond);
         Assert.True(Gen._special);
     }
@@ -210,19 +216,21 @@ public class BattleTest : GameTest
         Run("click PlayerState.OpenCharacterPannel");  // the warriors' button opens panel 5
         Run("click PlayerState.SelectWarriorBtn");
         Assert.True(Caution(8));
+        Run("click PlayerState.SelectArrowBtn false");
+        Assert.Equal(1, p._selectWarrior);
+        Assert.Contains("no button", Program.Run("click PlayerState.SelectWarriorBtn"));  // not owned
+        Find<ShopManager>().GetSpecial("limited_warrior_pack_tier15");
+        Run("click PlayerState.SelectArrowBtn true");
         Run("click PlayerState.SelectArrowBtn true");
         Assert.Equal(6, p._selectWarrior);
         Assert.True(p._warriorBox[6].activeSelf && !p._warriorBox[0].activeSelf);
-        Run("click PlayerState.SelectArrowBtn false");
-        Run("click PlayerState.SelectArrowBtn false");
-        Assert.Equal(1, p._selectWarrior);
         Run("click PlayerState.SelectWarriorBtn");
-        Assert.Equal(1, p._warriorId);
-        Assert.Equal(new[] { false, true, false, false, false, false, false }, p._playerAnimator.Select(a => a.gameObject.activeSelf));
+        var robot = new[] { false, false, false, false, false, false, true };
+        Assert.Equal(robot, p._playerAnimator.Select(a => a.gameObject.activeSelf));
         Restart();
         p = Player;
-        Assert.Equal(1, p._warriorId);
-        Assert.Equal(new[] { false, true, false, false, false, false, false }, p._playerAnimator.Select(a => a.gameObject.activeSelf));
+        Assert.Equal(6, p._warriorId);
+        Assert.Equal(robot, p._playerAnimator.Select(a => a.gameObject.activeSelf));
         Run("wait 10");
         Assert.True(Gen._curMonKillCount >= 1);
     }

@@ -273,20 +273,27 @@ public class OnlineTest : GameTest
     }
 
     [Fact]
-    public void AnOpenNoticeShowsTheNewsBeforeTheOfflineRewardAndSetsTheAdShare()
+    public void AnOpenNoticeShowsThePromotionAndTheNewsBeforeTheOfflineRewardAndSetsTheAdShare()
     {
         Engine.Quit();
         ES2.Save(DateTime.Now.AddHours(-2).ToString(), "Save.txt?tag=ET");
-        File.WriteAllText(Path.Combine(GameServer.Folder, GameServer.NoticeFile), "block=0\npromotion=http://promo/a.png\nunityads=0\n");
+        string image = "file://" + Path.Combine(GameServer.Folder, "a.png");
+        File.WriteAllText(Path.Combine(GameServer.Folder, "a.png"), "");
+        File.WriteAllText(Path.Combine(GameServer.Folder, GameServer.NoticeFile), $"block=0\npromotion={image}\nbanner={image},http://f/e\nunityads=0\n");
         File.WriteAllText(Path.Combine(GameServer.Folder, GameServer.ThreadsFile), "News,http://f/1\nEvent, gems,http://f/2\nFix,http://f/3\nOld,http://f/4\n");
         Start();
         Run("wait 2");
-        Assert.True(PopUp._newsPopUp.gameObject.activeSelf);
+        Assert.False(PopUp._newsPopUp.gameObject.activeSelf);
+        Run("click NaNooManager.ClickCrossPromotion");  // the cross promotion's image
+        Run("wait 2");
+        Assert.True(PopUp._newsPopUp.gameObject.activeSelf && !PopUp._crossProPopUp.gameObject.activeSelf);
         Assert.Equal(new[] { "News", "Event, gems", "Fix" }, Nanoo._newsTitleText.Select(t => t.text));
         Assert.False(PopUp._offLineRewardPopUp.gameObject.activeSelf);
         Assert.Equal(0, Find<AdManager>()._unityRate);
         Run("click NaNooManager.OpenForumView 1");  // the second title
         Assert.True(Said("PlayNANOO: OpenForumView http://f/2"));
+        Run("click NaNooManager.OpenForumView 3");  // the banner
+        Assert.True(Said("PlayNANOO: OpenForumView http://f/e"));
         Run("click WarriorUpgrade_OffAddCoin.NewsPopUpEnd");  // the news popup's close button
         Run("wait 2");
         Assert.True(PopUp._offLineRewardPopUp.gameObject.activeSelf && !PopUp._newsPopUp.gameObject.activeSelf);

@@ -152,6 +152,7 @@ public class SystemTest : GameTest
         Assert.True(Option._promiseKor.activeSelf);
         Assert.Equal(Option._onOffColor[1], Option._languageBtnColor[1].color);
         Find<EquipPet>()._maxMakeTearLevel = 5;  // the dungeon is open
+        Run("click GameManager.ClickBackBtn");
         Run("click StageManager.ClickDungenBtn");
         Run("click StageManager.ClickStartDungen");
 
@@ -204,22 +205,24 @@ public class SystemTest : GameTest
     {
         Run("wait 2");
         foreach (var a in PopUp._popUpTotal) a.gameObject.SetActive(false);
+        var pages = Option.GetComponent<ClickPannel>()._panels;
+        Run("click OptionManager.SetOption");
+        Run("click GameManager.ClickMainBtn 3");  // another panel closes the options
+        Assert.False(pages[2].activeInHierarchy);
         PopUp.CautionPopUp(0);
         Run("click OptionManager.SetOption");
         Run("click ClickPannel#0.OptionClickPanelBtn 1");
-        Run("click GameManager.ClickMainBtn 3");
 
         Run("key Escape");
         Run("wait 1");
         Assert.False(PopUp._cautionPopUpAni.gameObject.activeSelf);
-        Assert.True(Option.GetComponent<ClickPannel>()._panels[1].activeSelf);
+        Assert.True(pages[1].activeInHierarchy);
         Run("key Escape");
-        Assert.True(Option.GetComponent<ClickPannel>()._panels[2].activeSelf);
-        Assert.False(Option.GetComponent<ClickPannel>()._panels[1].activeSelf);
-        Assert.True(Gm._panel[3].activeSelf);
+        Assert.True(pages[2].activeInHierarchy);
+        Assert.False(pages[1].activeSelf);
         Run("key Escape");
         Assert.True(Gm._panel[0].activeSelf);
-        Assert.False(Gm._panel[3].activeSelf);
+        Assert.False(pages[2].activeInHierarchy);
         Assert.False(PopUp._exitPopUp.gameObject.activeSelf);
         Run("key Escape");
         Assert.True(PopUp._exitPopUp.gameObject.activeSelf);
@@ -281,6 +284,7 @@ public class SystemTest : GameTest
         // Warrior level 2000, root 80, kept.
         Run("click GameManager.ClickMainBtn 6");
         Run("click WarriorUpgrade_Level.ClickWar");
+        Run("click OptionManager.SetOption");
         Run("click SkillCheat.ViewCheat");
         Assert.All(cheat._cheatBtns, b => Assert.False(b.activeSelf));
         Restart();

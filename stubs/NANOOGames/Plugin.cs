@@ -2,8 +2,9 @@
 // notice.txt (PlayNANOO.GameServer) and answers at once through OnNANOOGamesDelegate. An update is
 // required when its version is above the game's; the cross promotion is blocked unless block=0, and
 // its image is the promotion address; the ad networks get their percentages. A key not there (or no
-// file) answers as before: no update, blocked, no promotion, 100 percent (the code's own default).
-// There is no banner. Opening fan pages and the cross promotion only writes a stand-in line.
+// file) answers as before: no update, blocked, no promotion, no banner, 100 percent (the code's own
+// default). banner=<image address>,<url> is the one banner. Opening fan pages and the cross
+// promotion only writes a stand-in line.
 using System.Collections;
 using System.Collections.Generic;
 using System.Globalization;
@@ -36,7 +37,13 @@ namespace NANOOGames
         public bool GetBlock() => Number("block", 1) != 0;
         public Dictionary<string, string> GetCrossPromotion() =>
             _notice.TryGetValue("promotion", out string image) ? new Dictionary<string, string> { ["image"] = image } : null;
-        public ArrayList GetBanner() => new ArrayList();
+        public ArrayList GetBanner()
+        {
+            ArrayList banner = new ArrayList();
+            if (_notice.TryGetValue("banner", out string value) && value.Split(',', 2) is string[] f && f.Length == 2)
+                banner.Add(new Dictionary<string, string> { ["image"] = f[0].Trim(), ["url"] = f[1].Trim() });
+            return banner;
+        }
         public int GetADPercent(string network) => Number(network, ADPercent);
 
         int Number(string key, int otherwise) =>

@@ -1,5 +1,8 @@
-// Part of the Unity engine stand-in: UnityWebRequest with no network: every request ends at once with a network error.
+// Part of the Unity engine stand-in: UnityWebRequest with no network: every request ends at once with a network error,
+// but for a file:// address that names an existing file, which a texture request loads (a PNG's size from its header).
 using System;
+using System.Buffers.Binary;
+using System.IO;
 
 namespace UnityEngine.Networking
 {
@@ -16,10 +19,15 @@ namespace UnityEngine.Networking
         {
         }
 
-        // Nothing was downloaded, so there is no texture.
-        public Texture2D texture
+        // Null until a file was loaded.
+        public Texture2D texture { get; private set; }
+
+        internal void Load(string path)
         {
-            get { return null; }
+            byte[] b = File.ReadAllBytes(path);
+            bool png = b.Length >= 24 && b[1] == 'P' && b[2] == 'N' && b[3] == 'G';
+            texture = new Texture2D(png ? BinaryPrimitives.ReadInt32BigEndian(b.AsSpan(16)) : 0, png ? BinaryPrimitives.ReadInt32BigEndian(b.AsSpan(20)) : 0);
+            texture.name = Path.GetFileNameWithoutExtension(path);
         }
     }
 
@@ -48,7 +56,10 @@ namespace UnityEngine.Networking
             if (_sent) return;
             _sent = true;
             StandIn.Log("Network", method + " " + url);
-            isNetworkError = true;
+            string path = url.StartsWith("file://") ? new Uri(url).LocalPath : null;
+            isNetworkError = path == null || !File.Exists(path);
+            if (!isNetworkError)
+                (downloadHandler as DownloadHandlerTexture)?.Load(path);
         }
 
         public UnityWebRequestAsyncOperation SendWebRequest()
