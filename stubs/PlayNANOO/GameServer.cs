@@ -2,8 +2,8 @@
 // (env GAME_SERVER, else "<persistentDataPath>/server") so that it outlives a run. postbox.json
 // (mail per player), subscriptions.json, storage.json (cloud saves by key), ranking.json (best score
 // per player per board), and, written by hand or by a test, coupons.txt ("code,item_code,count" a
-// line), notice.txt (the notice service's "key=value" a line: version, block, promotion, unityads,
-// admob) and threads.txt (the forum's sticky threads, "title,url" a line).
+// line), notice.txt (the notice service's "key=value" a line: version, block, promotion, banner,
+// unityads, admob) and threads.txt (the forum's sticky threads, "title,url" a line).
 // Every method but Notice answers a reply dictionary as the plugin delivers it.
 using System;
 using System.Collections;
