@@ -104,6 +104,13 @@ public class AdManager : MonoBehaviour
         NaNooManager.NanooLoadEvent += NanooLoad;
     }
 
+    private void OnDisable()
+    {
+        SaveLoadData.LoadEventManager -= Load;
+        NaNooManager.NanooSaveEvent -= NanooSave;
+        NaNooManager.NanooLoadEvent -= NanooLoad;
+    }
+
     void Start()
     {
         _curState = RewardState.Null;

@@ -38,6 +38,15 @@ public class Ad_MakeDouble : MonoBehaviour
         NaNooManager.NanooLoadEvent += NanooLoad;
     }
 
+    public virtual void OnDisable()
+    {
+        SaveLoadData.TimeSaveEvent -= TimeSave;
+        SaveLoadData.TimeLoadEvent -= TimeLoad;
+        SaveLoadData.PauseOnLoadEvent -= PauseOnLoad;
+        NaNooManager.NanooSaveEvent -= NanooSave;
+        NaNooManager.NanooLoadEvent -= NanooLoad;
+    }
+
 	/// <summary>
 	/// doubleTime(분)만큼 시간을 더해줌
 	/// </summary>

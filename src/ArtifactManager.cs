@@ -37,6 +37,12 @@ public class ArtifactManager : MonoBehaviour
         SaveLoadData.LoadEventManager += new SaveLoadData.LoadEventHandler(MaxLevelCheck);
     }
 
+    protected virtual void OnDisable()
+    {
+        CheckPriceColor.CheckPriceColorEvent -= new CheckPriceColor.ColorEventHandler(CheckColor);
+        SaveLoadData.LoadEventManager -= new SaveLoadData.LoadEventHandler(MaxLevelCheck);
+    }
+
     public void CheckPrice()
     {
         // Diamonds are spent and saved before the upgrade is rolled.

@@ -41,6 +41,13 @@ public class Artifact_03 : MonoBehaviour
         NaNooManager.NanooSaveEvent += NanooSave;
         NaNooManager.NanooLoadEvent += NanooLoad;
     }
+
+    protected virtual void OnDisable()
+    {
+        SaveLoadData.LoadEventArtifact -= LoadArtifact;
+        NaNooManager.NanooSaveEvent -= NanooSave;
+        NaNooManager.NanooLoadEvent -= NanooLoad;
+    }
     #endregion
     #region 유니크 아이템 장착
     // 최대 레벨

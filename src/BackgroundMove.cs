@@ -17,6 +17,11 @@ public class BackgroundMove : MonoBehaviour
         PlayerState.MoveEvent += MoveEvent;
         PlayerState.AttackEvent += AttackEvent;
     }
+    private void OnDisable()
+    {
+        PlayerState.MoveEvent -= MoveEvent;
+        PlayerState.AttackEvent -= AttackEvent;
+    }
     void Start()
     {
         StartCoroutine(MoveCoroutine());

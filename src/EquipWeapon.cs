@@ -69,6 +69,15 @@ public class EquipWeapon : MonoBehaviour
         NaNooManager.NanooLoadEvent += NanooLoad;
     }
 
+    protected virtual void OnDisable()
+    {
+        SaveLoadData.TimeSaveEvent -= TimeSave;
+        SaveLoadData.CoroutineSaveEvent -= TimeSave;
+        SaveLoadData.LoadEventEquip -= LoadEquip;
+        NaNooManager.NanooSaveEvent -= NanooSave;
+        NaNooManager.NanooLoadEvent -= NanooLoad;
+    }
+
     /// <summary>
     /// Merges obj and colObj, which are both of tier tearLv. A manual merge is cancelled if either
     /// item is auto-moving, and an auto merge is cancelled unless both are. When cancelled, both

@@ -17,6 +17,11 @@ public class MintigralManager : MonoBehaviour
         MobvistaManager.onRewardedVideoClosedEvent += onRewardedVideoClosedEvent;
     }
 
+    void OnDisable()
+    {
+        MobvistaManager.onRewardedVideoClosedEvent -= onRewardedVideoClosedEvent;
+    }
+
     void Start()
     {
         MobvistaConfig.initialMVSDK(AOSAppID, MVSDKApiKey);

@@ -135,12 +135,17 @@ public class NaNooManager : MonoBehaviour
     }
 
     /// <summary>
-    /// The subscription is never removed here, so each time this object is re-enabled another copy
-    /// of Load is added, and it runs again on every later load event.
+    /// OnDisable removes the subscription, so a re-enabled object runs Load once on each later load
+    /// event.
     /// </summary>
     void OnEnable()
     {
         SaveLoadData.LoadEventManager += new SaveLoadData.LoadEventHandler(Load);
+    }
+
+    void OnDisable()
+    {
+        SaveLoadData.LoadEventManager -= new SaveLoadData.LoadEventHandler(Load);
     }
 
     /// <summary>

@@ -57,8 +57,8 @@ public class OptionManager : MonoBehaviour
     }
 
     /// <summary>
-    /// Subscribes on every enable and never unsubscribes in the shown code, so each re-enable adds
-    /// one more handler.
+    /// Subscribes on every enable; OnDisable unsubscribes, so a re-enable does not add a second
+    /// handler.
     /// </summary>
     void OnEnable()
     {
@@ -67,6 +67,13 @@ public class OptionManager : MonoBehaviour
         NaNooManager.NanooSaveEvent += NanooSave;
         NaNooManager.NanooLoadEvent += NanooLoad;
 
+    }
+
+    void OnDisable()
+    {
+        SaveLoadData.LoadEventManager -= Load;
+        NaNooManager.NanooSaveEvent -= NanooSave;
+        NaNooManager.NanooLoadEvent -= NanooLoad;
     }
 
     void Start()

@@ -108,12 +108,20 @@ public class PlayerState : MonoBehaviour
 
     private void OnEnable()
     {
-        // Handlers are added here and never removed in the shown code, so enabling the object
-        // again adds them twice.
+        // Handlers are added here and removed in OnDisable, so enabling the object again adds
+        // them once.
         SaveLoadData.LoadEventManager += new SaveLoadData.LoadEventHandler(Load);
         MonsterMove.MonsterAppearEvent += new MonsterMove.MonsterEventHandler(MonsterAppearEvent);
         MonsterMove.AttackStartEvent += new MonsterMove.MonsterAttackEventHandler(AttackStartEvent);
         MonsterDamage.MonsterDieEvent += new MonsterDamage.MonsterEventHandler(MonsterDieEvent);
+    }
+
+    private void OnDisable()
+    {
+        SaveLoadData.LoadEventManager -= new SaveLoadData.LoadEventHandler(Load);
+        MonsterMove.MonsterAppearEvent -= new MonsterMove.MonsterEventHandler(MonsterAppearEvent);
+        MonsterMove.AttackStartEvent -= new MonsterMove.MonsterAttackEventHandler(AttackStartEvent);
+        MonsterDamage.MonsterDieEvent -= new MonsterDamage.MonsterEventHandler(MonsterDieEvent);
     }
 
     #region MonsterState

@@ -47,6 +47,12 @@ public class SaveLoadData : MonoBehaviour
 		NaNooManager.NanooLoadEvent += NanooLoad;
 	}
 
+	private void OnDisable()
+	{
+		NaNooManager.NanooSaveEvent -= NanooSave;
+		NaNooManager.NanooLoadEvent -= NanooLoad;
+	}
+
 	private void Start()
 	{
 		// Reads the whole save once. Later loads reuse _es2data until a resume reloads it.

@@ -42,6 +42,11 @@ public class ShopItem : MonoBehaviour
         CheckPriceColor.CheckPriceColorEvent += CheckColor;
         OnEnableCoin.CheckCoinEvent += CheckCoin;
     }
+    protected virtual void OnDisable()
+    {
+        CheckPriceColor.CheckPriceColorEvent -= CheckColor;
+        OnEnableCoin.CheckCoinEvent -= CheckCoin;
+    }
     // 코인 보상값을 가지고 오는 코드
     public void CheckCoin()
     {

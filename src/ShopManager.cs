@@ -125,6 +125,16 @@ public class ShopManager : MonoBehaviour, IStoreListener
         NaNooManager.NanooLoadEvent += NanooLoad;
     }
 
+    private void OnDisable()
+    {
+        SaveLoadData.LoadEventManager -= Load;
+        SaveLoadData.TimeLoadEvent -= TimeLoad;
+        SaveLoadData.PauseOnLoadEvent -= PauseOnLoad;
+        SaveLoadData.TimeSaveEvent -= TimeSave;
+        NaNooManager.NanooSaveEvent -= NanooSave;
+        NaNooManager.NanooLoadEvent -= NanooLoad;
+    }
+
     void Start()
     {
         InitializePurchasing();

@@ -25,6 +25,12 @@ public class SoundManager : MonoBehaviour
 		PlayerState.AttackEvent += AttackEvent;
 	}
 
+	private void OnDisable()
+	{
+		PlayerState.MoveEvent -= MoveEvent;
+		PlayerState.AttackEvent -= AttackEvent;
+	}
+
 	/// <summary>
 	/// Does nothing while _fx is inactive, which mutes the movement sound.
 	/// </summary>

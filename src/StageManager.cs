@@ -95,6 +95,16 @@ public class StageManager : MonoBehaviour
         NaNooManager.NanooLoadEvent += new NaNooManager.NanooLoadEventHandler(NanooLoad);
     }
 
+    private void OnDisable()
+    {
+        BossTimer.StageBack -= new BossTimer.StageBackEventHandler(StageBack);
+        SaveLoadData.TimeSaveEvent -= new SaveLoadData.SaveEventHandler(Save);
+        SaveLoadData.TimeLoadEvent -= new SaveLoadData.LoadTimeEventHandler(Load);
+        SaveLoadData.PauseOnLoadEvent -= new SaveLoadData.LoadTimeEventHandler(Load);
+        NaNooManager.NanooSaveEvent -= new NaNooManager.NanooSaveEventHandler(NanooSave);
+        NaNooManager.NanooLoadEvent -= new NaNooManager.NanooLoadEventHandler(NanooLoad);
+    }
+
     public void ChangeStageBackground()
     {
         int curMonKillCount = _generator._curMonKillCount + 1;

@@ -15,6 +15,13 @@ public class TapjoyManager : MonoBehaviour
         // Earned offerwall currency is paid out as diamonds.
         Tapjoy.OnEarnedCurrency += HandleEarnedCurrency;
     }
+    void OnDisable()
+    {
+        Tapjoy.OnConnectSuccess -= HandleConnectSuccess;
+        TJPlacement.OnContentShow -= HandlePlacementContentShow;
+        TJPlacement.OnContentDismiss -= HandlePlacementContentDismiss;
+        Tapjoy.OnEarnedCurrency -= HandleEarnedCurrency;
+    }
     public void HandleConnectSuccess()
     {
         // The placement is created only after a successful connect; before then OfferWall connects.

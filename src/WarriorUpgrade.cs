@@ -42,8 +42,7 @@ public class WarriorUpgrade : MonoBehaviour
     }
 
     /// <summary>
-    /// Subscribes on every enable; nothing shown unsubscribes, so each further enable adds another
-    /// handler.
+    /// Subscribes on every enable; OnDisable unsubscribes, so each handler is attached once.
     /// </summary>
     protected virtual void OnEnable()
     {
@@ -51,6 +50,14 @@ public class WarriorUpgrade : MonoBehaviour
         CheckPriceColor.CheckPriceColorEvent += CheckColor;
         NaNooManager.NanooSaveEvent += NanooSave;
         NaNooManager.NanooLoadEvent += NanooLoad;
+    }
+
+    protected virtual void OnDisable()
+    {
+        SaveLoadData.LoadEventUpgrade -= Load;
+        CheckPriceColor.CheckPriceColorEvent -= CheckColor;
+        NaNooManager.NanooSaveEvent -= NanooSave;
+        NaNooManager.NanooLoadEvent -= NanooLoad;
     }
 
     protected virtual void CheckMaxLevel()

@@ -31,6 +31,14 @@ public class WarriorUpgrade_OffAddCoin : WarriorUpgrade_AddCoin
         SaveLoadData.PauseOnLoadEvent += PauseTimeLoad;
     }
 
+    protected override void OnDisable()
+    {
+        base.OnDisable();
+
+        SaveLoadData.TimeLoadEvent -= TimeLoad;
+        SaveLoadData.PauseOnLoadEvent -= PauseTimeLoad;
+    }
+
     protected override void Upgrade(bool load)
     {
         float totalTime = 0;

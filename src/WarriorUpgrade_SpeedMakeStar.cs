@@ -34,6 +34,14 @@ public class WarriorUpgrade_SpeedMakeStar : WarriorUpgrade
         CheckPriceColor.CheckPriceColorEvent += CheckColor;
     }
 
+    protected override void OnDisable()
+    {
+        SaveLoadData.TimeLoadEvent -= TimeLoad;
+        SaveLoadData.TimeSaveEvent -= Save;
+        SaveLoadData.PauseOnLoadEvent -= PauseOnLoad;
+        CheckPriceColor.CheckPriceColorEvent -= CheckColor;
+    }
+
     protected override void Awake()
     {
         base.Awake();

@@ -44,6 +44,14 @@ public class WeaponBook : MonoBehaviour
         NaNooManager.NanooLoadEvent += new NaNooManager.NanooLoadEventHandler(NanooLoad);
     }
 
+    private void OnDisable()
+    {
+        SaveLoadData.TimeSaveEvent -= new SaveLoadData.SaveEventHandler(Save);
+        SaveLoadData.LoadEventManager -= new SaveLoadData.LoadEventHandler(Load);
+        NaNooManager.NanooSaveEvent -= new NaNooManager.NanooSaveEventHandler(NanooSave);
+        NaNooManager.NanooLoadEvent -= new NaNooManager.NanooLoadEventHandler(NanooLoad);
+    }
+
     public void BookNewItem(int level, int maxLevel)
     {
         // level is the index from 0; achievements and first-play checks use the level from 1.

@@ -183,12 +183,19 @@ public class OnlineTest : GameTest
         Environment.SetEnvironmentVariable("GAME_SERVER", server);
         try
         {
+            Gm._coin = 10;
+            Run("click GameManager.ClickMainBtn 1");
+            Run("click WarriorUpgrade_MakeTime.CheckPrice"); // a level the cloud keeps
+            Run("click GameManager.ClickBackBtn");
             Restart();
             Gm._coin = 1234;
             Run("click GameManager.ClickMakeBtn");
             Run("wait 6");
             string uuid = Uuid;
             int items = Gm._curPutNum[0];
+            var scene = Gm.transform.root.gameObject; // switched off and on, every handler stays single
+            scene.SetActive(false);
+            scene.SetActive(true);
             Run("click OptionManager.SetOption");
             Run("click PopUpManager.LoadPopUp 0");
             Run("click NaNooManager.StorageSave");

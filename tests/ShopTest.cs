@@ -65,6 +65,9 @@ public class ShopTest : GameTest
     [Fact]
     public void RewardedAdPaysThroughUnityAdsAdColonyAndMintegral()
     {
+        var mintegral = Find<MintigralManager>().gameObject; // switched off and on, it still pays once
+        mintegral.SetActive(false);
+        mintegral.SetActive(true);
         for (int i = 0; i < 3; i++)
         {
             Courier(0, 4); // the courier's ad offer: 10 diamonds
@@ -271,10 +274,13 @@ public class ShopTest : GameTest
     public void OfferwallConnectsFirstThenShowsWithoutEarning()
     {
         TapjoyManager._offerwallPlacement = null; // a plain static the engine reset leaves
+        var tapjoy = Find<TapjoyManager>().gameObject; // switched off and on, it still asks once
+        tapjoy.SetActive(false);
+        tapjoy.SetActive(true);
         Run("click GameManager.ClickMainBtn 4");
         Run("click TapjoyManager.OfferWall");
         Assert.True(Fail(4));
-        Assert.Equal(1, Lines("Tapjoy: Connect"));
+        Assert.Equal((1, 1), (Lines("Tapjoy: Connect"), Lines("Tapjoy: RequestContent")));
         Pop._failPopUp.gameObject.SetActive(false);
         Run("click TapjoyManager.OfferWall");
         Assert.Equal(1, Lines("Tapjoy: ShowContent"));
