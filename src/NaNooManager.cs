@@ -1219,8 +1219,12 @@ public class NaNooManager : MonoBehaviour
     public void StorageSave()
     {
         // The storage key is the platform social user id, read at the moment of saving. If no one
-        // is signed in, that id may not identify the player.
-        if (gameUUID != null && gameNickname != null)
+        // is signed in, that id does not identify the player, so nothing is saved.
+        if (!Social.localUser.authenticated)
+        {
+            _popUpManager.FailPopUp(5);
+        }
+        else if (gameUUID != null && gameNickname != null)
         {
             userID = Social.localUser.id;
             StorageSaveCheck();

@@ -184,6 +184,16 @@ public class OnlineTest : GameTest
         try
         {
             Restart();
+            // Signed out (the launch sign-in was refused): nothing is saved under the platform id.
+            typeof(UnityEngine.SocialPlatforms.Impl.LocalUser).GetProperty("authenticated").SetValue(Social.localUser, false);
+            Run("click OptionManager.SetOption");
+            Run("click PopUpManager.LoadPopUp 0");
+            Run("click NaNooManager.StorageSave");
+            Run("wait 0.1");
+            Assert.True(Fail(5));
+            Assert.False(GameServer.StorageLoad(Social.localUser.id)["status"].Equals(ResultType.SUCCESS));
+
+            Restart();
             Gm._coin = 1234;
             Run("click GameManager.ClickMakeBtn");
             Run("wait 6");
