@@ -154,6 +154,7 @@ public class Ad_MakeDouble : MonoBehaviour
                 {
                     if (_buffIcon._remainTime < 180)
                     {
+                        _shopBuff._lockBtn.SetActive(false);
                         _shopBuff._disCountBtn.SetActive(true);
                     }
                     else
