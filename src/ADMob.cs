@@ -46,7 +46,8 @@ public class ADMob : MonoBehaviour
     }
 
     /// <summary>
-    /// If no ad is ready, nothing shows. A new request is made for the next call instead.
+    /// If no ad is ready, nothing shows. The pending one is destroyed and a new request is made for
+    /// the next call instead.
     /// </summary>
     public void ShowInterstitialAd()
     {
@@ -56,6 +57,7 @@ public class ADMob : MonoBehaviour
         }
         else
         {
+            _interstitialAd.Destroy();
             RequestInterstitialAd();
         }
     }
