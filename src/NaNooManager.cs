@@ -301,10 +301,10 @@ public class NaNooManager : MonoBehaviour
         UnityWebRequest www = UnityWebRequestTexture.GetTexture(url);
         yield return www.SendWebRequest();
 
-        // Only network errors are treated as failure here. On success the loading icon is swapped
-        // for the image and the popup opens. ForumThread is then reached only through
-        // ClickCrossPromotion.
-        if (www.isNetworkError)
+        // Network errors and HTTP error answers are treated as failure here. On success the loading
+        // icon is swapped for the image and the popup opens. ForumThread is then reached only
+        // through ClickCrossPromotion.
+        if (www.isNetworkError || www.isHttpError)
         {
             ForumThread(false);
         }
@@ -318,6 +318,7 @@ public class NaNooManager : MonoBehaviour
             _popUpManager._crossProPopUp.gameObject.SetActive(true);
             _popUpManager._crossProPopUp.SetTrigger("Open");
         }
+        www.Dispose();
     }
 
     public void ClickCrossPromotion()
@@ -450,15 +451,16 @@ public class NaNooManager : MonoBehaviour
     {
         UnityWebRequest www = UnityWebRequestTexture.GetTexture(url);
         yield return www.Send();
-        if (!www.isNetworkError)
+        _imageLoading[1].SetActive(false);
+        if (!www.isNetworkError && !www.isHttpError)
         {
             Texture2D myTexture = ((DownloadHandlerTexture)www.downloadHandler).texture;
             Rect rect = new Rect(0, 0, myTexture.width, myTexture.height);
 
-            _imageLoading[1].SetActive(false);
             _eventImg.gameObject.SetActive(true);
             _eventImg.sprite = Sprite.Create(myTexture, rect, new Vector2(0, 0));
         }
+        www.Dispose();
     }
 
     void OnForumThread(Dictionary<string, object> dic)

@@ -50,6 +50,8 @@ namespace UnityEngine.Networking
         public string method { get; set; } = "GET";
         public DownloadHandler downloadHandler { get; set; }
         public bool isNetworkError { get; private set; }
+        // No HTTP server answers here, so never true.
+        public bool isHttpError { get; private set; }
 
         private void Complete()
         {
