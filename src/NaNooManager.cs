@@ -657,9 +657,8 @@ public class NaNooManager : MonoBehaviour
                 {
                     string itemCode = item["item_code"].ToString();
                     GameObject gameObj = null;
-                    // The item codes here must match those in Reward. A code with no row ends the
-                    // whole refresh at that point, so items after it are not shown, and the count,
-                    // the mark and the blank text are not updated.
+                    // The item codes here must match those in Reward. A code with no row shows the
+                    // failure popup and is skipped; the items after it are still listed.
                     switch (itemCode)
                     {
                         case "GOLD_X3":
@@ -730,7 +729,7 @@ public class NaNooManager : MonoBehaviour
                             break;
                         default:
                             _popUpManager.FailPopUp(4);
-                            return;
+                            continue;
                     }
 
                     gameObj.transform.SetParent(_mailTr);
