@@ -306,10 +306,10 @@ public class NaNooManager : MonoBehaviour
         UnityWebRequest www = UnityWebRequestTexture.GetTexture(url);
         yield return www.SendWebRequest();
 
-        // Only network errors are treated as failure here. On success the loading icon is swapped
-        // for the image and the popup opens. ForumThread is then reached only through
-        // ClickCrossPromotion.
-        if (www.isNetworkError)
+        // Network errors and HTTP error answers are treated as failure here. On success the loading
+        // icon is swapped for the image and the popup opens. ForumThread is then reached only
+        // through ClickCrossPromotion.
+        if (www.isNetworkError || www.isHttpError)
         {
             ForumThread(false);
         }
@@ -323,6 +323,7 @@ public class NaNooManager : MonoBehaviour
             _popUpManager._crossProPopUp.gameObject.SetActive(true);
             _popUpManager._crossProPopUp.SetTrigger("Open");
         }
+        www.Dispose();
     }
 
     public void ClickCrossPromotion()
@@ -455,15 +456,16 @@ public class NaNooManager : MonoBehaviour
     {
         UnityWebRequest www = UnityWebRequestTexture.GetTexture(url);
         yield return www.Send();
-        if (!www.isNetworkError)
+        _imageLoading[1].SetActive(false);
+        if (!www.isNetworkError && !www.isHttpError)
         {
             Texture2D myTexture = ((DownloadHandlerTexture)www.downloadHandler).texture;
             Rect rect = new Rect(0, 0, myTexture.width, myTexture.height);
 
-            _imageLoading[1].SetActive(false);
             _eventImg.gameObject.SetActive(true);
             _eventImg.sprite = Sprite.Create(myTexture, rect, new Vector2(0, 0));
         }
+        www.Dispose();
     }
 
     void OnForumThread(Dictionary<string, object> dic)
@@ -660,9 +662,8 @@ public class NaNooManager : MonoBehaviour
                 {
                     string itemCode = item["item_code"].ToString();
                     GameObject gameObj = null;
-                    // The item codes here must match those in Reward. A code with no row ends the
-                    // whole refresh at that point, so items after it are not shown, and the count,
-                    // the mark and the blank text are not updated.
+                    // The item codes here must match those in Reward. A code with no row shows the
+                    // failure popup and is skipped; the items after it are still listed.
                     switch (itemCode)
                     {
                         case "GOLD_X3":
@@ -733,7 +734,7 @@ public class NaNooManager : MonoBehaviour
                             break;
                         default:
                             _popUpManager.FailPopUp(4);
-                            return;
+                            continue;
                     }
 
                     gameObj.transform.SetParent(_mailTr);
@@ -1224,8 +1225,12 @@ public class NaNooManager : MonoBehaviour
     public void StorageSave()
     {
         // The storage key is the platform social user id, read at the moment of saving. If no one
-        // is signed in, that id may not identify the player.
-        if (gameUUID != null && gameNickname != null)
+        // is signed in, that id does not identify the player, so nothing is saved.
+        if (!Social.localUser.authenticated)
+        {
+            _popUpManager.FailPopUp(5);
+        }
+        else if (gameUUID != null && gameNickname != null)
         {
             userID = Social.localUser.id;
             StorageSaveCheck();
