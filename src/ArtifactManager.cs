@@ -39,6 +39,14 @@ public class ArtifactManager : MonoBehaviour
 
     public void CheckPrice()
     {
+        // Nothing is spent while every artifact the warrior level lets Check roll is maxed:
+        // the reroll in Upgrade would never end.
+        int first = _warriorUpgrade_Level._curLevel < 25 ? 3 : _warriorUpgrade_Level._curLevel < 75 ? 1 : 0;
+        while (first < _artifacts.Length && _artifacts[first]._curLevel >= _artifacts[first]._maxLevel)
+            first++;
+        if (first.Equals(_artifacts.Length))
+            return;
+
         // Diamonds are spent and saved before the upgrade is rolled.
         if (_gameManager._diamond >= _initPrice)
         {
@@ -76,7 +84,7 @@ public class ArtifactManager : MonoBehaviour
     private void Upgrade(int num)
     {
         // A maxed artifact causes a reroll through Check, which recurses until an unmaxed one is
-        // hit.
+        // hit; CheckPrice makes sure the pool holds one.
         if(_artifacts[num]._curLevel >= _artifacts[num]._maxLevel)
         {
             Check();

@@ -199,6 +199,13 @@ public class UpgradeTest : GameTest
         Assert.All(arts.Take(3), a => Assert.Equal(0, a._curLevel));
         Assert.Contains("popup: _artifactPopUp", Run("show"));
 
+        // Only the three closed ones are below their top: nothing is spent or levelled.
+        foreach (var a in arts.Skip(3)) a._curLevel = a._maxLevel;
+        Gm._diamond = 15;
+        Buy("ArtifactManager");
+        Assert.Equal(15, Gm._diamond);
+        Assert.All(arts.Take(3), a => Assert.Equal(0, a._curLevel));
+
         // Only the make-speed artifact is left below its top: it is the one levelled, to its top.
         foreach (var a in arts) a._curLevel = a._maxLevel - (a is Artifact_18 ? 1 : 0);
         Gm._diamond = 15;
