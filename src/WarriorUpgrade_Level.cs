@@ -262,7 +262,8 @@ public class WarriorUpgrade_Level : WarriorUpgrade_MakeMax
     }
 
     /// <summary>
-    /// Sets the level to 2000 and root 80 (2000/25) when the level is below 2000.
+    /// Sets the level to 2000 and root 80 (2000/25) when the level is below 2000, and opens all
+    /// four modes.
     /// </summary>
     public void ClickWar()
     {
@@ -286,12 +287,14 @@ public class WarriorUpgrade_Level : WarriorUpgrade_MakeMax
             
             for (int a = 0; a < _playerWp.Length; a++)
             {
+                _playerWp[a]._warriorBonus[_saveNum] = _curLevel;
                 _playerWp[a].RootValue();
                 _playerWp[a].TotalValue();
             }
 
             for (int b = 0; b < 4; b++)
             {
+                HideBtsCheck(b);
                 _stageManager.CheckMapLevel();
             }
             Save();

@@ -281,14 +281,17 @@ public class SystemTest : GameTest
         Run("click Artifact_03.UpgradePublic");
         Assert.False(art._cheatBtn.activeSelf);
 
-        // Warrior level 2000, root 80, kept.
+        // Warrior level 2000, root 80, kept; its power at once and every mode open.
         Run("click GameManager.ClickMainBtn 6");
         Run("click WarriorUpgrade_Level.ClickWar");
+        double power = Find<PlayerState>()._totalDamage;
+        Assert.All(cheat._modes, m => Assert.Equal(1, m._curLevel));
         Run("click OptionManager.SetOption");
         Run("click SkillCheat.ViewCheat");
         Assert.All(cheat._cheatBtns, b => Assert.False(b.activeSelf));
         Restart();
         Assert.Equal((2000, 80), (Level._curLevel, Level._curRoot));
+        Assert.Equal(power, Find<PlayerState>()._totalDamage);
         Assert.Equal(1, Find<ArtifactManager>()._artifacts[3]._curLevel);
     }
 }
