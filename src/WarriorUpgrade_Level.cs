@@ -244,6 +244,7 @@ public class WarriorUpgrade_Level : WarriorUpgrade_MakeMax
             
             for (int a = 0; a < _playerWp.Length; a++)
             {
+                _playerWp[a]._warriorBonus[_saveNum] = _curLevel;
                 _playerWp[a].RootValue();
                 _playerWp[a].TotalValue();
             }

@@ -220,6 +220,8 @@ public class ShopTest : GameTest
         Shop.GetDiamond(200, true);
         Shop.GetSpecial("tier10_pack_tier7");
         Shop.GetSpecial("starterpack_tier8");
+        Shop.GetSpecial("masterpack_tier15");
+        double power = Find<PlayerState>()._totalDamage;
         Run("wait 1");
         Assert.Equal(1200, Gm._diamond);
         Assert.Equal(3, Gm._tapForder.Take(3).Count(f => f.GetComponentsInChildren<MouseEventGobline>(true).Any(g => g._tearLevel == 10)));
@@ -227,6 +229,7 @@ public class ShopTest : GameTest
         Assert.True(Find<ClickBtnCount>()._pay && Ad._goblinSetBuy[0]);
         Assert.Equal(15, Find<PlayerState>()._starterSpeed);
         Assert.Equal(1200, Gm._diamond);
+        Assert.Equal(power, Find<PlayerState>()._totalDamage); // the master pack's level 1200 at once
     }
 
     [Fact]
