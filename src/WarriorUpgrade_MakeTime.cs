@@ -34,9 +34,8 @@ public class WarriorUpgrade_MakeTime : WarriorUpgrade
 
             if (_makeTime)
             {
-                // At max only the raw value is shown, without the speed bonus reduction used below
-                // it.
-                float nextData = (_initDataFloat + (_curLevel * _calculNumFloat));
+                // At max the value is shown with the speed bonus reduction, as below it.
+                float nextData = (_initDataFloat + (_curLevel * _calculNumFloat)) * (1- (0.01f * (_playerState._starterSpeed + _playerState._masterSpeed + _gameManager._artifactSpeed)));
                 _nextInfoText.text = string.Format("{0:0.###}", nextData);
             }
             else

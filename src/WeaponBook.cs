@@ -191,7 +191,7 @@ public class WeaponBook : MonoBehaviour
         }
         // Entries are copied by the saved count so the cloud gets the count and the same indexed
         // tags.
-        for (int i = 0; i < es2data.Load<int>(_countSaveName); i++)
+        for (int i = 0; es2data.TagExists(_countSaveName) && i < es2data.Load<int>(_countSaveName); i++)
         {
             if(es2data.TagExists(_saveName + i))
             {
@@ -206,7 +206,7 @@ public class WeaponBook : MonoBehaviour
         {
             ES2.Save(int.Parse(dic[_countSaveName].ToString()), _saveFileName + _countSaveName);
         }
-        for (int i = 0; i < int.Parse(dic[_countSaveName].ToString()); i++)
+        for (int i = 0; dic.ContainsKey(_countSaveName) && i < int.Parse(dic[_countSaveName].ToString()); i++)
         {
             if (dic.ContainsKey(_saveName + i))
             {
