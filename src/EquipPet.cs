@@ -123,8 +123,8 @@ public class EquipPet : EquipWeapon
             forCount = curPetList.Count;
         }
 
-        // Pets are compared pairwise with the sorted field items; when every slot matches, the
-        // rebuild is skipped.
+        // Pets are compared pairwise with the sorted field items; when every slot matches and no
+        // pet is left over, the rebuild is skipped.
         for (int i = 0; i < forCount; i++)
         {
             if (curPetList[i].GetComponent<Pet>()._tearLevel == petList[i].GetComponent<MouseEventEquip>()._tearLevel)
@@ -133,9 +133,9 @@ public class EquipPet : EquipWeapon
             }
         }
 
-        // A count mismatch also triggers the rebuild, because sameCount cannot reach petCount if
-        // there are fewer pets.
-        if (sameCount != petCount)
+        // A count mismatch also triggers the rebuild: with fewer pets sameCount cannot reach
+        // petCount, and surplus pets for removed items must go.
+        if (sameCount != petCount || petCount != curPetList.Count)
         {
             GameObject[] _pet = new GameObject[petCount];
 

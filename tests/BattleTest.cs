@@ -118,8 +118,14 @@ public class BattleTest : GameTest
         }
         Assert.True(hit);
 
-        // A new record: the two merge into tier 2, which replaces the pets once revealed.
+        // A new record: the two merge into tier 2, which replaces the pets once revealed. A pet
+        // slot bought before it lands finds no item, and no pet is left.
+        Gm._diamond = 500;
         Run($"drag {items[0][6]} {items[0][7]} {items[1][6]} {items[1][7]}");
+        Run("click GameManager.ClickMainBtn 6");
+        Run("click WarriorUpgrade_Pet.CheckPrice");
+        Assert.Empty(Pets());
+        Run("click GameManager.ClickBackBtn");
         Run("wait 3");
         Assert.Equal(2, pets._maxMakeTearLevel);
         Assert.Equal(new[] { "Pet2(Clone)" }, Pets());
