@@ -262,13 +262,15 @@ public class StageManager : MonoBehaviour
                 if (_specialRemainTime > 0f)
                 {
                     // Time outside the dungeon is taken off the saved remaining time. Example: 300
-                    // s left and 120 s away gives 180 s, so re-entry is still offered.
+                    // s left and 120 s away gives 180 s, so re-entry is still offered; the out time
+                    // moves to now, so the next look takes off only the time since this one.
                     TimeSpan rTime = UnbiasedTime.Instance.Now() - Convert.ToDateTime(_specialOutTime);
                     float t = (float)rTime.TotalSeconds;
                     float rt = _specialRemainTime - t;
                     if (rt > 0f)
                     {
                         _specialRemainTime = rt;
+                        _specialOutTime = UnbiasedTime.Instance.Now().ToString();
                         _popUpManager.SpecialStagePopUp(1, null);
                     }
                     else
@@ -285,11 +287,12 @@ public class StageManager : MonoBehaviour
 
     private void NoEnterDungen()
     {
-        // Shows how long until the daily entry resets, counting from the last paid-free entry.
-        // Example: entered 100 minutes ago gives 420 - 100 = 320, shown as "05:20 (Min)".
+        // Shows how long until the daily entry resets, six hours after the last paid-free entry
+        // (as Load resets it). Example: entered 100 minutes ago gives 360 - 100 = 260, shown as
+        // "04:20 (Min)".
         TimeSpan interTime = UnbiasedTime.Instance.Now() - DateTime.Parse(_specialEnterTime);
         float min = Mathf.Round((float)interTime.TotalMinutes);
-        float time = 420 - min;
+        float time = 360 - min;
         float hour = Mathf.Floor(time / 60);
         // This value is minutes left over after whole hours, despite the name.
         float second = time % 60;

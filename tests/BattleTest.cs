@@ -199,6 +199,18 @@ public class BattleTest : GameTest
         Assert.Contains("no button", Program.Run("click StageManager.PassCheck"));
         Assert.Equal(50, Gm._diamond);
         Assert.True(Gen._special);
+
+        // Left with time to spare and a minute away: each look at the dungeon takes off only the
+        // time since the last one.
+        Run("click StageManager.ClickChapterBtn 1");
+        Run("click StageManager.ClickStart");
+        Assert.False(Gen._special);
+        Engine.Quit();
+        ES2.Save(DateTime.Now.AddMinutes(-1).ToString(), "Save.txt?tag=SpOutT");
+        Start();
+        Find<EquipPet>()._maxMakeTearLevel = 5;
+        for (int i = 0; i < 3; i++) Run("click StageManager.ClickDungenBtn");
+        Assert.True(Box(1));
     }
 
     [Fact]
