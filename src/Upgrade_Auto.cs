@@ -76,8 +76,8 @@ public class Upgrade_Auto : WarriorUpgrade
         // Same offset formula as the display; at level 0 it gives _initData minus _calculNum.
         _autoMakeOnOff._delayTime = _initData + ((_curLevel - 1) * _calculNum);
         // Toggling the timer object off and on re-runs OnEnable, which restarts the countdown with
-        // the new, shorter delay.
-        if(_autoMakeOnOff._remainTime >= _autoMakeOnOff._delayTime)
+        // the new, shorter delay; a timer switched off stays off.
+        if(_on && _autoMakeOnOff._remainTime >= _autoMakeOnOff._delayTime)
         {
             _timerBtn.SetActive(false);
             _timerBtn.SetActive(true);

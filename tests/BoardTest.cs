@@ -289,6 +289,9 @@ public class BoardTest : GameTest
 
         Run("click Upgrade_Auto.ClickOnOffBtn");  // off
         Assert.False(autos[0]._timerBtn.activeInHierarchy);
+        Gm._diamond += 100;
+        Run("click Upgrade_Auto.CheckPrice");  // a shorter delay keeps the switch off
+        Assert.False(autos[0]._timerBtn.activeInHierarchy);
         Run("click Upgrade_Auto#1.CheckPrice");
         Run("wait 1.5");
         Assert.Equal(new[] { 2 }, Items(0).Select(m => m._tearLevel));
