@@ -500,7 +500,7 @@ public class EquipWeapon : MonoBehaviour
             dic.Add("CurPN" + _type, es2data.Load<int>("CurPN" + _type).ToString());
         }
 
-        var lc = es2data.Load<int>("LC" + _type);
+        var lc = es2data.TagExists("LC" + _type) ? es2data.Load<int>("LC" + _type) : 0;
         for (int i = 0; i < lc; i++)
         {
             if (es2data.TagExists(_type + "FLv" + i))
@@ -550,7 +550,7 @@ public class EquipWeapon : MonoBehaviour
             ES2.Save(int.Parse(dic["CurPN" + _type].ToString()), _saveFilename + "CurPN" + _type);
         }
 
-        var lc = int.Parse(dic["LC" + _type].ToString());
+        var lc = dic.ContainsKey("LC" + _type) ? int.Parse(dic["LC" + _type].ToString()) : 0;
         for (int i = 0; i < lc; i++)
         {
             if (dic.ContainsKey(_type + "FLv" + i))

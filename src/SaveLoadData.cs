@@ -90,11 +90,13 @@ public class SaveLoadData : MonoBehaviour
 
 	private IEnumerator CoroutineTimeSave()
 	{
-		// Saves every 5 minutes for as long as this component lives. CoroutineSaveEvent must have
-		// a subscriber, or the invoke throws.
+		// Saves every 5 minutes for as long as this component lives, until DeleteAll.
+		// CoroutineSaveEvent must have a subscriber, or the invoke throws.
 		while(true) //true로 무한히
 		{
 			yield return saveTime;
+			if(_del)
+				yield break;
 			SaveTime();
 			CoroutineSaveEvent();
 		}
@@ -213,8 +215,8 @@ public class SaveLoadData : MonoBehaviour
 
 	public void DeleteAll()
 	{
-		// Setting _del stops every later save, so the deleted file is not recreated on pause or
-		// quit.
+		// Setting _del stops every later save, so the deleted file is not recreated on pause, quit
+		// or autosave.
 		_del = true;
 		ES2.Delete(_saveName);
 	}

@@ -1,6 +1,8 @@
 using System;
+using System.Collections.Generic;
 using System.Linq;
 using Assets.SimpleAndroidNotifications;
+using JsonFx.Json;
 using UnityEngine;
 using Xunit;
 
@@ -102,6 +104,20 @@ public class SystemTest : GameTest
         Run("resume");
         Assert.True(PopUp._offLineRewardPopUp.gameObject.activeSelf);
         Assert.NotEqual("X 0", PopUp._offLineRewardText.text);
+
+        // A restore (the backup's or the cloud's) of a save without the pet board's item count: it
+        // replaces the save, saves to the cloud again, and no autosave overwrites it.
+        var nanoo = Find<NaNooManager>();
+        var old = JsonReader.Deserialize<Dictionary<string, string>>(nanoo.JsonSave());
+        old.Remove("LC3");
+        nanoo.JsonLoad(JsonWriter.Serialize(old));
+        Assert.False(Saved.TagExists("LC3"));
+        Run("click OptionManager.SetOption");
+        Run("click PopUpManager.LoadPopUp 0");
+        Run("click NaNooManager.StorageSave");
+        double coin = Saved.Load<double>("Coin");
+        Run("wait 300");
+        Assert.Equal(coin, Saved.Load<double>("Coin"));
     }
 
     [Theory]
