@@ -118,8 +118,14 @@ public class BattleTest : GameTest
         }
         Assert.True(hit);
 
-        // A new record: the two merge into tier 2, which replaces the pets once revealed.
+        // A new record: the two merge into tier 2, which replaces the pets once revealed. A pet
+        // slot bought before it lands finds no item, and no pet is left.
+        Gm._diamond = 500;
         Run($"drag {items[0][6]} {items[0][7]} {items[1][6]} {items[1][7]}");
+        Run("click GameManager.ClickMainBtn 6");
+        Run("click WarriorUpgrade_Pet.CheckPrice");
+        Assert.Empty(Pets());
+        Run("click GameManager.ClickBackBtn");
         Run("wait 3");
         Assert.Equal(2, pets._maxMakeTearLevel);
         Assert.Equal(new[] { "Pet2(Clone)" }, Pets());
@@ -193,6 +199,18 @@ public class BattleTest : GameTest
         Assert.Contains("no button", Program.Run("click StageManager.PassCheck"));
         Assert.Equal(50, Gm._diamond);
         Assert.True(Gen._special);
+
+        // Left with time to spare and a minute away: each look at the dungeon takes off only the
+        // time since the last one.
+        Run("click StageManager.ClickChapterBtn 1");
+        Run("click StageManager.ClickStart");
+        Assert.False(Gen._special);
+        Engine.Quit();
+        ES2.Save(DateTime.Now.AddMinutes(-1).ToString(), "Save.txt?tag=SpOutT");
+        Start();
+        Find<EquipPet>()._maxMakeTearLevel = 5;
+        for (int i = 0; i < 3; i++) Run("click StageManager.ClickDungenBtn");
+        Assert.True(Box(1));
     }
 
     [Fact]
