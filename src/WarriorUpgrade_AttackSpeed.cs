@@ -34,7 +34,7 @@ public class WarriorUpgrade_AttackSpeed : WarriorUpgrade_MakeFastRatePlus
     {
         // Price is 10·1.49^level; for example, level 0 costs 10, level 1 costs 15 and level 2
         // costs 22.
-        double calcul = Math.Pow(1.49, (double)_curLevel);
+        double calcul = Math.Pow(1.49, _curLevel);
 
         _price = Math.Round(10 * calcul);
     }

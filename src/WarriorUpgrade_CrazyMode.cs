@@ -36,7 +36,7 @@ public class WarriorUpgrade_CrazyMode : Upgrade_Auto
         {
             _totalBtn.SetActive(false);
             PriceCalculate();
-            _priceText.text = _bigNumber.ChangeBigNumber((double)_price);
+            _priceText.text = _bigNumber.ChangeBigNumber(_price);
         }
         else
         {
@@ -52,7 +52,7 @@ public class WarriorUpgrade_CrazyMode : Upgrade_Auto
             else
             {
                 PriceCalculate();
-                _priceText.text = _bigNumber.ChangeBigNumber((double)_price);
+                _priceText.text = _bigNumber.ChangeBigNumber(_price);
 
                 _curInfoText.text = string.Format("{0:0.#}", _initDataFloat + (_curLevel - 1) * _calculNumFloat);
                 _nextInfoText.text = string.Format("{0:0.#}", _initDataFloat + _curLevel * _calculNumFloat);
@@ -87,7 +87,7 @@ public class WarriorUpgrade_CrazyMode : Upgrade_Auto
     protected override void PriceCalculate()
     {
         // Price is 10·_priceFloat^level, so the growth base is set per instance.
-        double calcul = Math.Pow(_priceFloat, (double)_curLevel);
+        double calcul = Math.Pow(_priceFloat, _curLevel);
         _price = Math.Round(10 * calcul);
     }
 

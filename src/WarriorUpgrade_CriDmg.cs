@@ -9,7 +9,7 @@ public class WarriorUpgrade_CriDmg : WarriorUpgrade_MakeMax
     protected override void PriceCalculate()
     {
         // Price is 10·1.46^level.
-        double calcul = Math.Pow(1.46, (double)_curLevel);
+        double calcul = Math.Pow(1.46, _curLevel);
         _price = Math.Round(10 * calcul);
     }
 

@@ -29,7 +29,7 @@ public class WarriorUpgrade_CriRate : WarriorUpgrade_MakeTime
     protected override void PriceCalculate()
     {
         // Price is 10·1.455^level.
-        double calcul = Math.Pow(1.455, (double)_curLevel);
+        double calcul = Math.Pow(1.455, _curLevel);
         _price = Math.Round(10 * calcul);
     }
 

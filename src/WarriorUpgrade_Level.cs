@@ -85,7 +85,7 @@ public class WarriorUpgrade_Level : WarriorUpgrade_MakeMax
     {
 
         // Price is 10·1.07^level; for example, level 10 costs 20.
-        _price = Math.Round(10 * Math.Pow(1.07, (double)_curLevel));
+        _price = Math.Round(10 * Math.Pow(1.07, _curLevel));
     }
 
     /// <summary>
@@ -93,9 +93,7 @@ public class WarriorUpgrade_Level : WarriorUpgrade_MakeMax
     /// </summary>
     public virtual double EquipPowerCalculate(int lv, int root)
     {
-        double value = lv * Math.Pow(2, (double)root);
-
-        return value;
+        return lv * Math.Pow(2, root);
     }
 
     public virtual void ClickBonus()
@@ -230,7 +228,7 @@ public class WarriorUpgrade_Level : WarriorUpgrade_MakeMax
             _curRoot = 48;
             _curLevelText.text = _curLevel.ToString();
 
-            _price = Math.Round(10 * Math.Pow(1.07, (double)_curLevel));
+            _price = Math.Round(10 * Math.Pow(1.07, _curLevel));
             _priceText.text = _bigNumber.ChangeBigNumber(_price);
 
             _curInfoText.text = _bigNumber.ChangeBigNumber(EquipPowerCalculate(_curLevel, _curRoot));
@@ -274,7 +272,7 @@ public class WarriorUpgrade_Level : WarriorUpgrade_MakeMax
             _curRoot = 80;
             _curLevelText.text = _curLevel.ToString();
 
-            _price = Math.Round(10 * Math.Pow(1.07, (double)_curLevel));
+            _price = Math.Round(10 * Math.Pow(1.07, _curLevel));
             _priceText.text = _bigNumber.ChangeBigNumber(_price);
 
             _curInfoText.text = _bigNumber.ChangeBigNumber(EquipPowerCalculate(_curLevel, _curRoot));

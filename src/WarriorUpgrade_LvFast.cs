@@ -44,9 +44,7 @@ public class WarriorUpgrade_LvFast : WarriorUpgrade_Level
 
     public override double EquipPowerCalculate(int lv, int root)
     {
-        double value = 10 * lv * Math.Pow(2, (double)root);
-
-        return value;
+        return 10 * lv * Math.Pow(2, root);
     }
 
     protected override void PowerRootUpgrade(bool load)

@@ -9,7 +9,7 @@ public class WarriorUpgrade_Magic : WarriorUpgrade_MakeMax
     protected override void PriceCalculate()
     {
         // Price is 10·1.43^level.
-        double calcul = Math.Pow(1.43, (double)_curLevel);
+        double calcul = Math.Pow(1.43, _curLevel);
         _price = Math.Round(10 * calcul);
     }
 

@@ -10,7 +10,7 @@ public class WarriorUpgrade_MoveSpeed : WarriorUpgrade_AttackSpeed
     protected override void PriceCalculate()
     {
         // Price is 10·1.51^level.
-        double calcul = Math.Pow(1.51, (double)_curLevel);
+        double calcul = Math.Pow(1.51, _curLevel);
         _price = Math.Round(10 * calcul);
     }
 

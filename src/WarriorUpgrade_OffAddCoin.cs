@@ -10,7 +10,7 @@ public class WarriorUpgrade_OffAddCoin : WarriorUpgrade_AddCoin
     StageManager _stageManager;
 
     float _firstTime;
-    float _pasueTime;
+    float _pauseTime;
     double _totalCoin;
     bool _first = true;
 
@@ -50,7 +50,7 @@ public class WarriorUpgrade_OffAddCoin : WarriorUpgrade_AddCoin
         }
         else
         {
-            totalTime = _pasueTime;
+            totalTime = _pauseTime;
         }
 
         if (load)
@@ -73,7 +73,7 @@ public class WarriorUpgrade_OffAddCoin : WarriorUpgrade_AddCoin
                 }
                 int stage = 100 * chap + curChap * _generator._chapterMaxStage[(curChap - 1)];
 
-                double calcul = Math.Pow(1.048, (double)(stage - 1));
+                double calcul = Math.Pow(1.048, stage - 1);
 
                 double price = Math.Round(30 * calcul * curChap);
 
@@ -131,7 +131,7 @@ public class WarriorUpgrade_OffAddCoin : WarriorUpgrade_AddCoin
         // launch time.
         if(!_first)
         {
-            _pasueTime = time;
+            _pauseTime = time;
             Upgrade(true);
         }
     }

@@ -105,12 +105,11 @@ public class WarriorUpgrade_SpeedMakeStar : WarriorUpgrade
     {
         do
         {
-            // The two fields are minutes and seconds despite the names; for example, 3599 seconds
-            // shows as "59:59".
-            float hor = Mathf.Floor(_delayTime / 60);
-            float minu = _delayTime % 60;
+            // Minutes and seconds; for example, 3599 seconds shows as "59:59".
+            float min = Mathf.Floor(_delayTime / 60);
+            float sec = _delayTime % 60;
 
-            _timerText.text = string.Format("{0:D2}:{1:D2}", (int)hor, (int)minu);
+            _timerText.text = string.Format("{0:D2}:{1:D2}", (int)min, (int)sec);
 
             yield return timerTime;
             _delayTime--;
