@@ -9,10 +9,10 @@ internal class UpPetSort : IComparer<GameObject>
 {
     int IComparer<GameObject>.Compare(GameObject _objA, GameObject _objB)
     {
-        int objA = _objA.GetComponent<Pet>()._tearLevel;
-        int objB = _objB.GetComponent<Pet>()._tearLevel;
+        int tierA = _objA.GetComponent<Pet>()._tearLevel;
+        int tierB = _objB.GetComponent<Pet>()._tearLevel;
 
-        return -objA.CompareTo(objB);
+        return -tierA.CompareTo(tierB);
     }
 }
 /// <summary>
@@ -22,10 +22,10 @@ internal class FieldPetSort : IComparer<GameObject>
 {
     int IComparer<GameObject>.Compare(GameObject _objA, GameObject _objB)
     {
-        int objA = _objA.GetComponent<MouseEventEquip>()._tearLevel;
-        int objB = _objB.GetComponent<MouseEventEquip>()._tearLevel;
+        int tierA = _objA.GetComponent<MouseEventEquip>()._tearLevel;
+        int tierB = _objB.GetComponent<MouseEventEquip>()._tearLevel;
 
-        return -objA.CompareTo(objB);
+        return -tierA.CompareTo(tierB);
     }
 }
 

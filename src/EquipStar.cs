@@ -44,28 +44,30 @@ public class EquipStar : EquipWeapon
     {
         _gameManager.StartObjPool(_gameManager._boomPrefab, boomTr, _gameManager._tapForder[typeNum].transform);
 
-        // a is the highest tier made so far for this type; b is its lowest rollable tier.
-        int a = _equipWeapon[typeNum]._maxMakeTearLevel;
+        // maxTier is the highest tier made so far for this type; minTier is its lowest rollable
+        // tier.
+        int maxTier = _equipWeapon[typeNum]._maxMakeTearLevel;
 
-        int b = 1;
+        int minTier = 1;
 
-        // The roll window spans at most 24 tiers below a, but never below the default tier.
-        if (a > 24)
+        // The roll window spans at most 24 tiers below maxTier, but never below the default tier.
+        if (maxTier > 24)
         {
-            b = a - 24;
+            minTier = maxTier - 24;
         }
 
-        if(b < _equipWeapon[typeNum]._defaultTearLevel)
+        if(minTier < _equipWeapon[typeNum]._defaultTearLevel)
         {
-            b = _equipWeapon[typeNum]._defaultTearLevel;
+            minTier = _equipWeapon[typeNum]._defaultTearLevel;
         }
 
-        // With a 30 and default tier 1, b is 6, c is 24, and rows 0 through 24 are checked.
-        int c = a - b;
+        // With maxTier 30 and default tier 1, minTier is 6, tierRange is 24, and rows 0 through 24
+        // are checked.
+        int tierRange = maxTier - minTier;
         // The roll is drawn in the range 1 to 1,000,000 and checked against cumulative thresholds
-        // in column "Rank" + c.
+        // in column "Rank" + tierRange.
         int objRand = Random.Range(1, 1000001);
-        int[] starPercent = new int[c + 1];
+        int[] starPercent = new int[tierRange + 1];
 
         CObjectPool.current.PoolObject(obj);
         CObjectPool.current.PoolObject(colObj);
@@ -77,25 +79,25 @@ public class EquipStar : EquipWeapon
 
         for (int i = 0; i < starPercent.Length; i++)
         {
-            starPercent[i] = int.Parse(_starTable[i]["Rank" + c].ToString());
+            starPercent[i] = int.Parse(_starTable[i]["Rank" + tierRange].ToString());
 
             if (objRand <= starPercent[i])
             {
-                // Row i yields tier a minus i.
-                int ok = a - i;
+                // Row i yields tier maxTier minus i.
+                int tier = maxTier - i;
 
                 // The bonus chance is the sum of both _bonusStar slots out of 200, and applies
                 // only when the tier is at least 5 below the max tier.
-                if (Random.Range(0, 200) < _bonusStar[0] + _bonusStar[1] && ok < _equipWeapon[typeNum]._maxMakeTearLevel - 5)
+                if (Random.Range(0, 200) < _bonusStar[0] + _bonusStar[1] && tier < _equipWeapon[typeNum]._maxMakeTearLevel - 5)
                 {
-                    // _objects[ok] is one tier above ok, because the objects array is indexed by
+                    // _objects[tier] is one tier above tier, because the objects array is indexed by
                     // tier minus one.
-                    _equipWeapon[typeNum].StartWaitCheckCoroutine(typeNum, _equipWeapon[typeNum]._objects[ok], boomTr, _gameManager._curPocket);
+                    _equipWeapon[typeNum].StartWaitCheckCoroutine(typeNum, _equipWeapon[typeNum]._objects[tier], boomTr, _gameManager._curPocket);
                     _gameManager.StartObjPool(_gameManager._bonusStarPrefab, boomTr, _gameManager._tapForder[typeNum].transform);
                 }
                 else
                 {
-                    _equipWeapon[typeNum].StartWaitCheckCoroutine(typeNum, _equipWeapon[typeNum]._objects[ok - 1], boomTr, _gameManager._curPocket);
+                    _equipWeapon[typeNum].StartWaitCheckCoroutine(typeNum, _equipWeapon[typeNum]._objects[tier - 1], boomTr, _gameManager._curPocket);
                 }
 
                 // Setting i to the array length ends the loop after the first match.

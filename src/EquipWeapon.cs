@@ -89,7 +89,7 @@ public class EquipWeapon : MonoBehaviour
         var cMEquip = colObj.GetComponent<MouseEventEquip>();
         var mEquipAuto = mEquip._autoMoving;
         var cMEquipAuto = cMEquip._autoMoving;
-        int cMEquipTeal = cMEquip._pocketNum;
+        int cMEquipPocket = cMEquip._pocketNum;
         // Clamps the effect position into the item's vertical move range so the result spawns on
         // the board.
         if (boomTr.y > mEquip._moveYPosUp) { boomTr = new Vector2(boomTr.x, mEquip._moveYPosUp); }
@@ -146,23 +146,23 @@ public class EquipWeapon : MonoBehaviour
             var ran = Random.Range(0, 2000);
             if (tearLv < _maxMakeTearLevel - 5 && ran < _gameManager._makeFastRateArt[1])
             {
-                StartCoroutine(WaitCheckCoroutine(type, _objects[tearLv + 2], boomTr, cMEquipTeal));
+                StartCoroutine(WaitCheckCoroutine(type, _objects[tearLv + 2], boomTr, cMEquipPocket));
                 _gameManager.StartObjPool(_gameManager._makeFastPrefab[1], boomTr, _gameManager._tapForder[type].transform, null);
             }
             else if (tearLv < _maxMakeTearLevel - 5 && ran < _gameManager._makeFastRateUp + _gameManager._makeFastRateArt[0])
             {
-                StartCoroutine(WaitCheckCoroutine(type, _objects[tearLv + 1], boomTr, cMEquipTeal));
+                StartCoroutine(WaitCheckCoroutine(type, _objects[tearLv + 1], boomTr, cMEquipPocket));
                 _gameManager.StartObjPool(_gameManager._makeFastPrefab[0], boomTr, _gameManager._tapForder[type].transform, null);
             }
             else
             {
-                StartCoroutine(WaitCheckCoroutine(type, _objects[tearLv], boomTr, cMEquipTeal));
+                StartCoroutine(WaitCheckCoroutine(type, _objects[tearLv], boomTr, cMEquipPocket));
             }
         }
         else
         {
             // When obj was kept, the result is always the plain next tier.
-            StartCoroutine(WaitCheckCoroutine(type, _objects[tearLv], boomTr, cMEquipTeal));
+            StartCoroutine(WaitCheckCoroutine(type, _objects[tearLv], boomTr, cMEquipPocket));
         }
 
         // _combineStarRate is out of 1000. An auto merge only grants a star when _anvilSkill is
@@ -176,10 +176,10 @@ public class EquipWeapon : MonoBehaviour
         }
     }
 
-    public virtual void CreateDefultEquip(int _type, Vector2 tr, bool auto)
+    public virtual void CreateDefultEquip(int type, Vector2 tr, bool auto)
     {
-        _gameManager.StartObjPool(_gameManager._boomPrefab, tr, _gameManager._tapForder[_type].transform, null);
-        StartCoroutine(WaitCoroutine(_type, tr, auto));
+        _gameManager.StartObjPool(_gameManager._boomPrefab, tr, _gameManager._tapForder[type].transform, null);
+        StartCoroutine(WaitCoroutine(type, tr, auto));
     }
 
     /// <summary>
@@ -385,9 +385,9 @@ public class EquipWeapon : MonoBehaviour
         {
 
 
-            int list = es2data.Load<int>("LC" + _type);
+            int count = es2data.Load<int>("LC" + _type);
 
-            for (int i = 0; i < list; i++)
+            for (int i = 0; i < count; i++)
             {
                 // An item with no saved level defaults to tier 1.
                 int fLevel = 1;
@@ -586,13 +586,13 @@ public class EquipWeapon : MonoBehaviour
     /// Whole values print without decimals; others get two decimals with group separators. 3 gives
     /// "3" and 2.5 gives "2.50".
     /// </summary>
-    protected virtual string GetN2(float A)
+    protected virtual string GetN2(float value)
     {
-        string B = string.Empty;
-        if (A == (int)A)
-            B = A.ToString();
+        string text = string.Empty;
+        if (value == (int)value)
+            text = value.ToString();
         else
-            B = A.ToString("N2");
-        return B;
+            text = value.ToString("N2");
+        return text;
     }
 }

@@ -268,7 +268,7 @@ public class GameManager : MonoBehaviour
     {
         EquipWeapon equip = _parent._equips[tap];
         Dictionary<int, MouseEventEquip> single = new Dictionary<int, MouseEventEquip>();
-        MouseEventEquip a = null, b = null;
+        MouseEventEquip mover = null, target = null;
 
         foreach (Transform child in _tapForder[tap].transform)
         {
@@ -283,18 +283,18 @@ public class GameManager : MonoBehaviour
             MouseEventEquip other;
             if (single.TryGetValue(m._tearLevel, out other))
             {
-                if (a == null || m._tearLevel < a._tearLevel)
+                if (mover == null || m._tearLevel < mover._tearLevel)
                 {
-                    a = m;
-                    b = other;
+                    mover = m;
+                    target = other;
                 }
             }
             else
                 single.Add(m._tearLevel, m);
         }
 
-        if (a != null)
-            StartCoroutine(AutoCombineCoroutine(tap, a, b));
+        if (mover != null)
+            StartCoroutine(AutoCombineCoroutine(tap, mover, target));
 
         StartCoroutine(RestartTimer(_autoCombineTimer));
     }
@@ -302,31 +302,31 @@ public class GameManager : MonoBehaviour
     /// <summary>
     /// A manual merge that takes one of the two clears both flags, which stops this one.
     /// </summary>
-    private IEnumerator AutoCombineCoroutine(int tap, MouseEventEquip a, MouseEventEquip b)
+    private IEnumerator AutoCombineCoroutine(int tap, MouseEventEquip mover, MouseEventEquip target)
     {
-        a._autoMoving = b._autoMoving = true;
-        Vector2 from = a.transform.position;
+        mover._autoMoving = target._autoMoving = true;
+        Vector2 from = mover.transform.position;
 
         float t = 0f;
         while (t < 1f)
         {
             yield return null;
-            if (!a._autoMoving || !b._autoMoving || !a.gameObject.activeInHierarchy || !b.gameObject.activeInHierarchy)
+            if (!mover._autoMoving || !target._autoMoving || !mover.gameObject.activeInHierarchy || !target.gameObject.activeInHierarchy)
             {
-                a._autoMoving = b._autoMoving = false;
-                a._oriPos = a.transform.position;
-                a._movePos = new Vector2(a._oriPos.x - 15, a._oriPos.y);
+                mover._autoMoving = target._autoMoving = false;
+                mover._oriPos = mover.transform.position;
+                mover._movePos = new Vector2(mover._oriPos.x - 15, mover._oriPos.y);
                 yield break;
             }
 
             t += Time.deltaTime / _autoMoveTime;
             float k = t > 1f ? 1f : t;
-            Vector2 to = b.transform.position;
-            a.transform.position = new Vector2(from.x + (to.x - from.x) * k, from.y + (to.y - from.y) * k);
+            Vector2 to = target.transform.position;
+            mover.transform.position = new Vector2(from.x + (to.x - from.x) * k, from.y + (to.y - from.y) * k);
         }
 
-        _parent._equips[tap].DeleteObject(tap, a._tearLevel, a.gameObject, b.gameObject, b.transform.position, true);
-        a._autoMoving = b._autoMoving = false;
+        _parent._equips[tap].DeleteObject(tap, mover._tearLevel, mover.gameObject, target.gameObject, target.transform.position, true);
+        mover._autoMoving = target._autoMoving = false;
     }
 
     /// <summary>
@@ -479,13 +479,13 @@ public class GameManager : MonoBehaviour
     }
 
     /// <summary>
-    /// Writes value into text and pulses scaleAni ("Scale"): always for a balance (b), for a power
+    /// Writes value into text and pulses scaleAni ("Scale"): always for a balance, for a power
     /// only when it changed.
     /// </summary>
-    public void ShowPowertext(bool b, Text text, double value, Animator scaleAni)
+    public void ShowPowertext(bool balance, Text text, double value, Animator scaleAni)
     {
         string s = _bigNumber.ChangeBigNumber(value);
-        if ((b || text.text != s) && scaleAni != null)
+        if ((balance || text.text != s) && scaleAni != null)
             scaleAni.SetTrigger("Scale");
         text.text = s;
     }
@@ -551,12 +551,12 @@ public class GameManager : MonoBehaviour
     }
 
     /// <summary>
-    /// b: the limited warrior is still offered. After its purchase (false) the bought warriors are
-    /// counted again, and each one triples every power.
+    /// offered: the limited warrior is still offered. After its purchase (false) the bought warriors
+    /// are counted again, and each one triples every power.
     /// </summary>
-    public void SetLimitedWarrior(bool b)
+    public void SetLimitedWarrior(bool offered)
     {
-        _limitedWarrior.SetActive(b);
+        _limitedWarrior.SetActive(offered);
         CountWarrior();
     }
 
