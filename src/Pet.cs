@@ -18,7 +18,7 @@ public class Pet : MonoBehaviour
     public double _power;
     private bool _attacking;
 
-    private WaitForSeconds _attackSpeed;
+    private WaitForSeconds _attackWait;
 
     private void Awake()
     {
@@ -97,7 +97,7 @@ public class Pet : MonoBehaviour
         _petAniObject[1].SetActive(true);
         // Interval is delay divided by attack speed; 2.76 at speed 2 gives 1.38 s.
         _speedTime = _delayTime / _playerState._attackSpeedTotal;
-        _attackSpeed = new WaitForSeconds(_speedTime);
+        _attackWait = new WaitForSeconds(_speedTime);
     }
 
     private void PetPowerEvent(double artifactPower, double bonus)
@@ -109,13 +109,12 @@ public class Pet : MonoBehaviour
 
         if (_playerState._warriorBuyCount != 0)
         {
-            var cDmg = System.Math.Pow(3, _playerState._warriorBuyCount);
-            _petDmg = cDmg * _petDmg;
+            _petDmg = System.Math.Pow(3, _playerState._warriorBuyCount) * _petDmg;
         }
     }
 
     /// <summary>
-    /// Until AttackEvent sets _attackSpeed, the wait is null, and the loop just steps one frame at
+    /// Until AttackEvent sets _attackWait, the wait is null, and the loop just steps one frame at
     /// a time.
     /// </summary>
     IEnumerator AttackCoroutine()
@@ -126,7 +125,7 @@ public class Pet : MonoBehaviour
             {
                 _petAttack.SetActive(true);
             }
-            yield return _attackSpeed;
+            yield return _attackWait;
         }
     }
 

@@ -33,7 +33,7 @@ public class PlayerPtState : PlayerWpState
         if (_playerState._warriorBuyCount.Equals(0) && _equipPet._maxMakeTearLevel.Equals(1))
             return;
 
-        double artifactPower = 0f;
+        double artifactPower = 0;
         if (_artifactBonus[1] > 0)
         {
             _totalEquipPower = 0;

@@ -68,11 +68,11 @@ public class PlayerState : MonoBehaviour
     public float _attackSpeedTotal;
     public bool _attacking;
 
+    private Vector3 _boomPrefabPos = new Vector3(-0.6f, 3.5f, -1);
+    private Vector2 _hitPrefabPos = new Vector2(1f, 4f);
     /// <summary>
     /// Cached WaitForSeconds avoids allocating a new one on every hit of a multi-hit attack.
     /// </summary>
-    private Vector3 _boomPrefabPos = new Vector3(-0.6f, 3.5f, -1);
-    private Vector2 _hitPrefabPos = new Vector2(1f, 4f);
     private WaitForSeconds attackCoroutineTime = new WaitForSeconds(0.1f);
 
     // warrior
@@ -92,8 +92,8 @@ public class PlayerState : MonoBehaviour
 
     public GameObject _starBuffBox;
 
-    private Vector3 crazySacle = new Vector3(1.15f, 1.15f, -1f);
-    private Vector3 crazyEndSacle = new Vector3(1f, 1f, -1f);
+    private Vector3 crazyScale = new Vector3(1.15f, 1.15f, -1f);
+    private Vector3 crazyEndScale = new Vector3(1f, 1f, -1f);
 
     public GameObject _warriorUpgradeBoxTotal;
     public GameObject[] _warriorUpgradeBox;
@@ -349,8 +349,7 @@ public class PlayerState : MonoBehaviour
         {
             _soundManager._criHit.PlaySound();
             damage = _criTotalDamage;
-            // _cri is set here but never cleared in the shown code, so once a critical happens
-            // every later hit passes true.
+            // MonsterDamage.Damaged clears _cri once it has shown the critical hit.
             _cri = true;
         }
         else
@@ -375,7 +374,7 @@ public class PlayerState : MonoBehaviour
     {
         // CrazyMode takes the "normal" flag, so false turns rage on: rage body, black fire and the
         // larger scale.
-        CrazyMode(false, crazySacle, false);
+        CrazyMode(false, crazyScale, false);
         _soundManager._shouting[_warriorId].PlaySound();
 
         // Rage adds 100 to both speed sums, and both totals must be recalculated for it to take
@@ -424,7 +423,7 @@ public class PlayerState : MonoBehaviour
                 yield break;
         }
 
-        CrazyMode(true, crazyEndSacle, false);
+        CrazyMode(true, crazyEndScale, false);
         _soundManager._boom.PlaySound();
 
         _crazyModeSpeed = 0;
@@ -432,18 +431,18 @@ public class PlayerState : MonoBehaviour
         MoveSpeedCalculate();
     }
 
-    private void CrazyMode(bool True, Vector3 scale, bool change)
+    private void CrazyMode(bool normal, Vector3 scale, bool change)
     {
         // change=true only swaps bodies and scale when switching warriors, without a new explosion
         // or any change to the rage state.
         if (!change)
         {
             _gameManager.StartObjPool(_gameManager._boomPrefab, _boomPrefabPos);
-            _blackFire.SetActive(!True);
-            _crazyMode = !True;
+            _blackFire.SetActive(!normal);
+            _crazyMode = !normal;
         }
-        _normalBody[_warriorId].SetActive(True);
-        _crazyBody[_warriorId].SetActive(!True);
+        _normalBody[_warriorId].SetActive(normal);
+        _crazyBody[_warriorId].SetActive(!normal);
         _playerScale.localScale = scale;
     }
 
@@ -637,9 +636,9 @@ public class PlayerState : MonoBehaviour
                 SetMove();
 
             if (_crazyMode)
-                CrazyMode(false, crazySacle, true);
+                CrazyMode(false, crazyScale, true);
             else
-                CrazyMode(true, crazyEndSacle, true);
+                CrazyMode(true, crazyEndScale, true);
 
             // Reapplies each of the three equipment sprites to the new warrior's body;
             // _maxMakeTearLevel is 1-based.

@@ -275,8 +275,7 @@ public class StageManager : MonoBehaviour
                     // s left and 120 s away gives 180 s, so re-entry is still offered; the out time
                     // moves to now, so the next look takes off only the time since this one.
                     TimeSpan rTime = UnbiasedTime.Instance.Now() - Convert.ToDateTime(_specialOutTime);
-                    float t = (float)rTime.TotalSeconds;
-                    float rt = _specialRemainTime - t;
+                    float rt = _specialRemainTime - (float)rTime.TotalSeconds;
                     if (rt > 0f)
                     {
                         _specialRemainTime = rt;
@@ -304,9 +303,8 @@ public class StageManager : MonoBehaviour
         float min = Mathf.Round((float)interTime.TotalMinutes);
         float time = 360 - min;
         float hour = Mathf.Floor(time / 60);
-        // This value is minutes left over after whole hours, despite the name.
-        float second = time % 60;
-        string remainTime = string.Format("{0:D2}:{1:D2} (Min)", (int)hour, (int)second);
+        float minute = time % 60;
+        string remainTime = string.Format("{0:D2}:{1:D2} (Min)", (int)hour, (int)minute);
 
         _popUpManager.SpecialStagePopUp(2, remainTime);
     }
