@@ -23,9 +23,7 @@ public class ADMob : MonoBehaviour
     /// </summary>
     private void RequestInterstitialAd()
     {
-        string _adUnitId = string.Empty;
-
-        _adUnitId = _admob_android_interstitial_id;
+        string _adUnitId = _admob_android_interstitial_id;
 
         _interstitialAd = new InterstitialAd(_adUnitId);
 

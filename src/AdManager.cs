@@ -301,7 +301,7 @@ public class AdManager : MonoBehaviour
         // either way.
         if (!Social.localUser.authenticated)
             return;
-        GooglePlayGames.PlayGamesPlatform.Instance.ReportScore((long)_adViewCount, "YOUR_LEADERBOARD_ID", null);
+        GooglePlayGames.PlayGamesPlatform.Instance.ReportScore(_adViewCount, "YOUR_LEADERBOARD_ID", null);
     }
 
     #region 메소드
@@ -485,7 +485,7 @@ public class AdManager : MonoBehaviour
 
         // Picks one of the four equips. Under level 10 it offers equip money. Within 10 of max
         // tier it offers the item. Otherwise it offers money with the other flag.
-        int _equipRand = Random.Range(0, 4);
+        int _equipRand = Random.Range(0, _equipWeapon.Length);
         if (_equipWeapon[_equipRand]._maxMakeTearLevel < 10)
         {
             _goblineNum1[0].SetActive(true);
@@ -537,9 +537,9 @@ public class AdManager : MonoBehaviour
     /// </summary>
     private void StartAdReward()
     {
-        int fiveBoarRand = Random.Range(0, 200);
+        int rewardRand = Random.Range(0, 200);
 
-        if (fiveBoarRand < 30)
+        if (rewardRand < 30)
         {
             if (_ad_MakeDouble[0]._buffIcon.gameObject.activeInHierarchy || _shop_MakeDouble[0]._buffIcon.gameObject.activeInHierarchy)
             {
@@ -552,7 +552,7 @@ public class AdManager : MonoBehaviour
                 _popUpManager.AdPopUp(2, null);
             }
         }
-        else if (fiveBoarRand < 60)
+        else if (rewardRand < 60)
         {
             if (_ad_MakeDouble[1]._buffIcon.gameObject.activeInHierarchy || _shop_MakeDouble[1]._buffIcon.gameObject.activeInHierarchy)
             {
@@ -565,7 +565,7 @@ public class AdManager : MonoBehaviour
                 _popUpManager.AdPopUp(3, null);
             }
         }
-        else if (fiveBoarRand < 90)
+        else if (rewardRand < 90)
         {
             if (_ad_MakeDouble[2]._buffIcon.gameObject.activeInHierarchy || _shop_MakeDouble[2]._buffIcon.gameObject.activeInHierarchy)
             {
@@ -578,7 +578,7 @@ public class AdManager : MonoBehaviour
                 _popUpManager.AdPopUp(4, null);
             }
         }
-        else if (fiveBoarRand < 145)
+        else if (rewardRand < 145)
         {
             _curState = RewardState.AdCoin;
             if (_gameManager._vip)
@@ -625,18 +625,18 @@ public class AdManager : MonoBehaviour
     private double CoinCalcul(int multi)
     {
         int _allstage = 0;
-        int ___chapter = _stageManager._chapNum;
+        int _chapter = _stageManager._chapNum;
 
-        for (int i = 1; i < ___chapter; i++)
+        for (int i = 1; i < _chapter; i++)
             _allstage = _allstage + i;
 
-        int _totalstage = (100 * _allstage) + (___chapter * _generator._chapterMaxStage[___chapter - 1]);
+        int _totalstage = (100 * _allstage) + (_chapter * _generator._chapterMaxStage[_chapter - 1]);
 
         // The coin value grows 5% per counted stage, so large totals make this value grow very
         // quickly.
-        double _maxStageCoin = System.Math.Pow((double)1.05, (double)_totalstage);
+        double _maxStageCoin = System.Math.Pow(1.05, _totalstage);
         // 기본 코인(시작 30) * (클리어한 최대 스테이지의 코인 획득량) * 챕터 배수 + 코인 획득량 증가 퍼센트
-        return (double)System.Math.Round(System.Math.Round((double)30 * _maxStageCoin * (double)___chapter)
+        return System.Math.Round(System.Math.Round(30 * _maxStageCoin * _chapter)
                 * (1 + 0.01 * (_gameManager._getCoinRate[0] + _gameManager._getCoinRate[1]))) * multi;
     }
     #endregion

@@ -78,12 +78,12 @@ public class GoblineShop : MonoBehaviour
         }
     }
     // 상점에 보이는 템배치와 구매가격 처리
-    public void GoblineItems(bool diaItem, bool num1, int typeNum)
+    public void GoblineItems(bool diaItem, bool useTypeNum, int typeNum)
     {
-        // A random type from 0 to 3, because the int upper bound is exclusive. num1 overrides it
-        // with typeNum.
-        _typeNum = UnityEngine.Random.Range(0, 4);
-        if (num1)
+        // A random type from 0 to 3, because the int upper bound is exclusive. useTypeNum
+        // overrides it with typeNum.
+        _typeNum = UnityEngine.Random.Range(0, _equipWeapon.Length);
+        if (useTypeNum)
         {
             _typeNum = typeNum;
         }

@@ -109,7 +109,7 @@ public class Mail : MonoBehaviour
         _naNooManager.MailEventStart();
 
         // Only buff mail can route to the popup instead of claiming straight away.
-        if (_kindNum.Equals(2) == true)
+        if (_kindNum.Equals(2))
         {
             // When the buff icon is active, a popup is opened instead of using the postbox item.
             // The 2x flag decides which popup variant is passed.

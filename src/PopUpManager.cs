@@ -273,7 +273,7 @@ public class PopUpManager : MonoBehaviour
 
         _bookImage.sprite = sp;
         _bookTitleText.text = name;
-        _bookLvText.text = string.Concat("", level);
+        _bookLvText.text = level.ToString();
     }
 
     /// <summary>
@@ -655,7 +655,7 @@ public class PopUpManager : MonoBehaviour
 
         _goblineSet[num].SetActive(true);
 
-        if (num.Equals(0).Equals(false))
+        if (!num.Equals(0))
         {
             _goblineShop.Init(false, true);
         }

@@ -20,7 +20,6 @@ public class SKUInfo
 
     public string SaveToString()
     {
-        string serial = JsonUtility.ToJson(this);
-        return serial;
+        return JsonUtility.ToJson(this);
     }
 }

@@ -49,7 +49,6 @@ public class ShopBuff : ShopItem
     {
         // The discount path adds _delayTime to the running buff's remaining time. The normal path
         // starts a new timer of _delayTime.
-        float _adWatchTime = 0f;
         // 할인 스킵버튼을 누를 때
         if (_disCount)
         {
@@ -61,8 +60,7 @@ public class ShopBuff : ShopItem
         // 일반 광고로 보상을 받을 때 재생
         else
         {
-            _adWatchTime = _shopBuffIcon._delayTime;
-            _shop_MakeDouble.StartTimerCountCoroutine(_adWatchTime);
+            _shop_MakeDouble.StartTimerCountCoroutine(_shopBuffIcon._delayTime);
         }
         // Both paths lock the buy button until StartPopUp or Init changes it.
         _buyBtn.SetActive(false);
@@ -97,14 +95,14 @@ public class ShopBuff : ShopItem
     {
         // Mail time is given in minutes, so 30 becomes 1800 seconds. It extends the running buff
         // if the icon is active, otherwise it starts a new timer.
-        float _adWatchTime = (float)doubleTime * 60f;
+        float _mailTime = (float)doubleTime * 60f;
         if (_shopBuffIcon.gameObject.activeInHierarchy)
         {
-            _shopBuffIcon._remainTime = _adWatchTime + _shopBuffIcon._remainTime;
+            _shopBuffIcon._remainTime = _mailTime + _shopBuffIcon._remainTime;
         }
         else
         {
-            _shop_MakeDouble.StartTimerCountCoroutine(_adWatchTime);
+            _shop_MakeDouble.StartTimerCountCoroutine(_mailTime);
         }
         _buyBtn.SetActive(false);
         _lockBtn.SetActive(true);

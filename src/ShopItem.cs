@@ -51,20 +51,20 @@ public class ShopItem : MonoBehaviour
     public void CheckCoin()
     {
         // 물결무늬의 숫자
-        int _1234567 = 0;
-        int _stage = _stageManager._chapNum; // 챕터당 커질 수 있는 기준 숫자
+        int _chapterSum = 0;
+        int _chapter = _stageManager._chapNum; // 챕터당 커질 수 있는 기준 숫자
         // Sums 1 up to chapter - 1: chapter 4 gives 1 + 2 + 3 = 6.
-        for (int i = 1; i < _stage; i++)
+        for (int i = 1; i < _chapter; i++)
         {
-            _1234567 += i;
+            _chapterSum += i;
         }
         // 챕터별 출현 몬스터 번호 계산 - 물결무늬
-        int _stageNum = 100 * _1234567 + _stage * _generator._chapterMaxStage[_stage - 1];
+        int _stageNum = 100 * _chapterSum + _chapter * _generator._chapterMaxStage[_chapter - 1];
         // _stageNum is 100 * that sum + chapter * the chapter's max stage, indexed by chapter - 1,
         // so _chapNum must be at least 1. Chapter 1 with a max stage of 10 gives 10, so the reward
         // is 30 * 1.048^9 * 1.
         double _exponential = System.Math.Pow(1.048, _stageNum - 1);
-        _monCoin = System.Math.Round(30 * _exponential * _stage);
+        _monCoin = System.Math.Round(30 * _exponential * _chapter);
         // Both coin rate bonuses are percents: 10 and 5 multiply the reward by 1.15, then
         // _calculNum scales it.
         _monCoin = System.Math.Round(_monCoin * (1 + 0.01 * (_gameManager._getCoinRate[0] + _gameManager._getCoinRate[1])));

@@ -98,8 +98,8 @@ public class ShopManager : MonoBehaviour, IStoreListener
     /// s wait drives both the VIP and warrior-buff countdowns, which is why they subtract 60 per
     /// step.
     /// </summary>
-    private WaitForSeconds time = new WaitForSeconds(1f);
-    private WaitForSeconds storkTime = new WaitForSeconds(60f);
+    private WaitForSeconds secondTime = new WaitForSeconds(1f);
+    private WaitForSeconds minuteTime = new WaitForSeconds(60f);
 
     private void Awake()
     {
@@ -792,8 +792,7 @@ public class ShopManager : MonoBehaviour, IStoreListener
     /// </summary>
     public void MailStorkReward(double doubleTime)
     {
-        float floatTime = (float)doubleTime * 60;
-        _storkRemainTime += floatTime;
+        _storkRemainTime += (float)doubleTime * 60;
         StartCoroutine(StorkTimerCountCoroutine());
     }
 
@@ -806,11 +805,11 @@ public class ShopManager : MonoBehaviour, IStoreListener
     {
         do
         {
-            float _timerFloat = Mathf.Floor(_starterRemainTime / 3600);
+            float _hourTimerFloat = Mathf.Floor(_starterRemainTime / 3600);
             float _minTimerFloat = (_starterRemainTime % 3600) / 60;
             float _secTimerFloat = ((_starterRemainTime % 3600) % 60);
-            _starterTimerText.text = string.Format("{0:D2}:{1:D2}:{2:D2}", (int)_timerFloat, (int)_minTimerFloat, (int)_secTimerFloat);
-            yield return time;
+            _starterTimerText.text = string.Format("{0:D2}:{1:D2}:{2:D2}", (int)_hourTimerFloat, (int)_minTimerFloat, (int)_secTimerFloat);
+            yield return secondTime;
             _starterRemainTime -= 1;
         } 
         while (_starterRemainTime >= 1);
@@ -885,7 +884,7 @@ public class ShopManager : MonoBehaviour, IStoreListener
     {
         while (true)
         {
-            yield return storkTime;
+            yield return minuteTime;
             _warriorBuffRemainTime -= 60;
             if (_warriorBuffRemainTime <= 0)
             {
@@ -959,7 +958,7 @@ public class ShopManager : MonoBehaviour, IStoreListener
     {
         do
         {
-            yield return storkTime;
+            yield return minuteTime;
             _storkRemainTime -= 60;
         }
         while (_storkRemainTime >= 1);
@@ -1008,8 +1007,7 @@ public class ShopManager : MonoBehaviour, IStoreListener
             // culture. Otherwise this throws.
             DateTime date = Convert.ToDateTime(es2data.Load<string>("ET"));
             TimeSpan time = (UnbiasedTime.Instance.Now() - date);
-            float _endTime = (float)time.TotalSeconds;
-            _storkRemainTime -= _endTime;
+            _storkRemainTime -= (float)time.TotalSeconds;
 
             if (_storkRemainTime > _storkMaxTime)
             {

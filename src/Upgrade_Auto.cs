@@ -163,8 +163,7 @@ public class Upgrade_Auto : WarriorUpgrade
             var key = _saveName + _saveNum + "Auto";
             if(es2data.TagExists(key))
             {
-                bool data = es2data.Load<bool>(key);
-                if(data)
+                if(es2data.Load<bool>(key))
                 {
                     _timerBtn.SetActive(true);
                     _on = true; // 켜진거다.
