@@ -286,9 +286,7 @@ public class NaNooManager : MonoBehaviour
         }
         else
         {
-            Dictionary<string, string> dic = new Dictionary<string, string>();
-
-            dic = _nanooGames.GetCrossPromotion();
+            Dictionary<string, string> dic = _nanooGames.GetCrossPromotion();
             if (dic != null)
             {
                 _imageLoading[0].SetActive(true);
@@ -407,7 +405,7 @@ public class NaNooManager : MonoBehaviour
         
         if (gameUUID != null && gameNickname != null)
         {
-            string langNum;
+            string langCode;
             if (!click)
             {
                 ArrayList banner = _nanooGames.GetBanner();
@@ -430,20 +428,20 @@ public class NaNooManager : MonoBehaviour
                 _langNum = ES2.Load<int>(_saveFileName + "LangNum");
             }
 
-            langNum = "en_US";
+            langCode = "en_US";
             if (_langNum.Equals(1))
             {
-                langNum = "ko_KR";//1
+                langCode = "ko_KR";//1
             }
             else if (_langNum.Equals(6))
             {
-                langNum = "ja_JP";
+                langCode = "ja_JP";
             }
 
             _playNANOO.SetInfo(gameUUID, gameNickname, versionCode);
             _playNANOOHandler.OnForumDelegate = OnForumThread;
             // The request asks for 3 sticky threads, which matches the three news title slots.
-            _playNANOO.ForumThread( langNum, "sticky", 3);
+            _playNANOO.ForumThread( langCode, "sticky", 3);
         }
         else
         {
@@ -1303,8 +1301,7 @@ public class NaNooManager : MonoBehaviour
     /// </summary>
     void StorageLoadCheck(string data)
     {
-        Dictionary<string, string> tempData = new Dictionary<string, string>();
-        tempData = JsonReader.Deserialize<Dictionary<string, string>>(data);
+        Dictionary<string, string> tempData = JsonReader.Deserialize<Dictionary<string, string>>(data);
         _saveLoadData.DeleteAll();
         if (tempData.ContainsKey("UUID"))
         {

@@ -175,9 +175,8 @@ public class RankingManager : MonoBehaviour
 
 		for(int i = 0; i < orderCount; ++i)
 		{
-			string data =  string.Format("{0}", userData[i].ToString());
-			Dictionary<string, string> dic = new Dictionary<string, string>();
-			dic = JsonReader.Deserialize<Dictionary<string, string>> (data);
+			string data = userData[i].ToString();
+			Dictionary<string, string> dic = JsonReader.Deserialize<Dictionary<string, string>> (data);
 
 			_rankInfo[i]._nickNameText.text = rankNickName[i].ToString();
 			// Every value read from the server is clamped into the local array bounds, so
