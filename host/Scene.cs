@@ -1099,8 +1099,7 @@ public static class Scene
 
     static Animator Anim(GameObject go)
     {
-        var a = go.GetComponent<Animator>() ?? go.AddComponent<Animator>();
-        return a;
+        return go.GetComponent<Animator>() ?? go.AddComponent<Animator>();
     }
 
     static Animator Popup(GameObject go)

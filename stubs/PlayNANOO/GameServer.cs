@@ -98,18 +98,18 @@ namespace PlayNANOO
 
         public static Dictionary<string, object> Threads(int limit)
         {
-            JSONArray thread = new JSONArray();
+            JSONArray threads = new JSONArray();
             foreach (string raw in Lines(ThreadsFile))
             {
                 int comma = raw.LastIndexOf(',');
-                if (comma < 0 || thread.Count >= limit)
+                if (comma < 0 || threads.Count >= limit)
                     continue;
                 JSONObject node = new JSONObject();
                 node.Add("title", new JSONString(raw.Substring(0, comma).Trim()));
                 node.Add("url", new JSONString(raw.Substring(comma + 1).Trim()));
-                thread.Add(node);
+                threads.Add(node);
             }
-            return Reply(ResultType.SUCCESS, "thread", thread);
+            return Reply(ResultType.SUCCESS, "thread", threads);
         }
 
         /// <summary>A hand-written file's lines, less blank ones and "#" comments; none without the file.</summary>
@@ -140,11 +140,11 @@ namespace PlayNANOO
         public static Dictionary<string, object> PostboxList(string uuid)
         {
             ArrayList list = new ArrayList();
-            foreach (JsonNode i in Items(Read("postbox.json"), uuid))
+            foreach (JsonNode mail in Items(Read("postbox.json"), uuid))
                 list.Add(new Dictionary<string, object>
                 {
-                    ["uid"] = (string)i["uid"], ["item_code"] = (string)i["item_code"], ["item_count"] = (int)i["item_count"],
-                    ["message"] = (string)i["message"], ["expire_sec"] = (long)i["expire_at"] - Now,
+                    ["uid"] = (string)mail["uid"], ["item_code"] = (string)mail["item_code"], ["item_count"] = (int)mail["item_count"],
+                    ["message"] = (string)mail["message"], ["expire_sec"] = (long)mail["expire_at"] - Now,
                 });
             return Reply(ResultType.SUCCESS, "item", list);
         }

@@ -27,7 +27,7 @@ namespace UnityEngine.Events
             UnityEvent copy = (UnityEvent)Activator.CreateInstance(GetType(), true);
             foreach (UnityAction a in _listeners)
             {
-                bool remap = a.Target != null && map.TryGetValue(a.Target, out object target);
+                bool remap = a.Target != null && map.ContainsKey(a.Target);
                 copy._listeners.Add(remap ? (UnityAction)Delegate.CreateDelegate(typeof(UnityAction), map[a.Target], a.Method) : a);
             }
             return copy;

@@ -28,10 +28,9 @@ namespace UnityEngine
                     foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
                     {
                         if (f.GetCustomAttribute<SerializeField>() == null) continue;
-                        FieldInfo field = f;
                         JsonPropertyInfo p = info.CreateJsonPropertyInfo(f.FieldType, f.Name);
-                        p.Get = o => field.GetValue(o);
-                        p.Set = (o, v) => field.SetValue(o, v);
+                        p.Get = o => f.GetValue(o);
+                        p.Set = (o, v) => f.SetValue(o, v);
                         info.Properties.Add(p);
                     }
                 }
