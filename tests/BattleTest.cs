@@ -3,7 +3,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-/// <summary>Issue 6: fights and stages, pets, chapters, dungeon, first boss reward, warriors, skills.</summary>
+/// <summary>Fights and stages, pets, chapters, dungeon, first boss reward, warriors, skills.</summary>
 public class BattleTest : GameTest
 {
     Generator Gen => Find<Generator>();
@@ -23,7 +23,7 @@ public class BattleTest : GameTest
     }
 
     [Fact]
-    public void J07_MonstersDiePayCoinsAndBossesRaiseTheStage()
+    public void MonstersDiePayCoinsAndBossesRaiseTheStage()
     {
         Run("wait 12");
         Assert.True(Gen._curMonKillCount >= 1);
@@ -56,7 +56,7 @@ public class BattleTest : GameTest
     }
 
     [Fact]
-    public void J07_CriticalLightningAndDoubleAttackRates()
+    public void CriticalLightningAndDoubleAttackRates()
     {
         var p = Player;
         while (p._monsterDamage == null) Run("wait 0.1");
@@ -79,7 +79,7 @@ public class BattleTest : GameTest
     }
 
     [Fact]
-    public void J07_BossNotKilledInTimeSendsTheStageBack()
+    public void BossNotKilledInTimeSendsTheStageBack()
     {
         Find<ParentComponent>()._bossTimer._limitTime = 3;
         Gen._curStage = 3;
@@ -93,7 +93,7 @@ public class BattleTest : GameTest
     }
 
     [Fact]
-    public void J08_PetsFollowTheBestPetItemsAndHit()
+    public void PetsFollowTheBestPetItemsAndHit()
     {
         var pets = Find<EquipPet>();
         string[] Pets() => pets._petForder.Cast<Transform>().Where(t => t.gameObject.activeSelf).Select(t => t.name).ToArray();
@@ -132,7 +132,7 @@ public class BattleTest : GameTest
     }
 
     [Fact]
-    public void J09_ChaptersUnlockFromRecordsAndTravel()
+    public void ChaptersUnlockFromRecordsAndTravel()
     {
         Run("click StageManager.ClickChapterBtn 2");
         Assert.True(PopUp._unLock[0].activeSelf);
@@ -164,7 +164,7 @@ public class BattleTest : GameTest
     }
 
     [Fact]
-    public void J10_DungeonOpensByPetRecordRunsOutAndCostsDiamondsAgain()
+    public void DungeonOpensByPetRecordRunsOutAndCostsDiamondsAgain()
     {
         bool Box(int n) => PopUp._specialPopUp.gameObject.activeSelf && PopUp._specialBox[n].activeSelf;
         Run("click StageManager.ClickDungenBtn");
@@ -214,7 +214,7 @@ public class BattleTest : GameTest
     }
 
     [Fact]
-    public void J11_FirstBossKillRewardIsGrantedOnce()
+    public void FirstBossKillRewardIsGrantedOnce()
     {
         FightBoss();
         Assert.True(PopUp._firstRewardPopUp.gameObject.activeSelf);
@@ -228,7 +228,7 @@ public class BattleTest : GameTest
     }
 
     [Fact]
-    public void J16_WarriorsSwitchWrapAndKeepTheChoice()
+    public void WarriorsSwitchWrapAndKeepTheChoice()
     {
         var p = Player;
         Run("click PlayerState.OpenCharacterPannel");  // the warriors' button opens panel 5
@@ -254,7 +254,7 @@ public class BattleTest : GameTest
     }
 
     [Fact]
-    public void J17_RageAndLightningRunOnTheirCooldowns()
+    public void RageAndLightningRunOnTheirCooldowns()
     {
         var p = Player;
         var modes = Stage._warriorUpgrade._modes;
@@ -299,7 +299,7 @@ public class BattleTest : GameTest
     }
 
     [Fact]
-    public void J17_SkillCooldownUpgradeCostsCoins()
+    public void SkillCooldownUpgradeCostsCoins()
     {
         var mode = Find<WarriorUpgrade_CrazyMode>();
         Run("click GameManager.ClickMainBtn 6");
