@@ -98,8 +98,8 @@ public class ShopManager : MonoBehaviour, IStoreListener
     /// s wait drives both the VIP and warrior-buff countdowns, which is why they subtract 60 per
     /// step.
     /// </summary>
-    private WaitForSeconds secondTime = new WaitForSeconds(1f);
-    private WaitForSeconds minuteTime = new WaitForSeconds(60f);
+    private WaitForSeconds _oneSecond = new WaitForSeconds(1f);
+    private WaitForSeconds _oneMinute = new WaitForSeconds(60f);
 
     private void Awake()
     {
@@ -809,7 +809,7 @@ public class ShopManager : MonoBehaviour, IStoreListener
             float _minTimerFloat = (_starterRemainTime % 3600) / 60;
             float _secTimerFloat = ((_starterRemainTime % 3600) % 60);
             _starterTimerText.text = string.Format("{0:D2}:{1:D2}:{2:D2}", (int)_hourTimerFloat, (int)_minTimerFloat, (int)_secTimerFloat);
-            yield return secondTime;
+            yield return _oneSecond;
             _starterRemainTime -= 1;
         } 
         while (_starterRemainTime >= 1);
@@ -884,7 +884,7 @@ public class ShopManager : MonoBehaviour, IStoreListener
     {
         while (true)
         {
-            yield return minuteTime;
+            yield return _oneMinute;
             _warriorBuffRemainTime -= 60;
             if (_warriorBuffRemainTime <= 0)
             {
@@ -958,7 +958,7 @@ public class ShopManager : MonoBehaviour, IStoreListener
     {
         do
         {
-            yield return minuteTime;
+            yield return _oneMinute;
             _storkRemainTime -= 60;
         }
         while (_storkRemainTime >= 1);

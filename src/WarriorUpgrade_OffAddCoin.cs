@@ -63,15 +63,15 @@ public class WarriorUpgrade_OffAddCoin : WarriorUpgrade_AddCoin
                 if (totalMin > 1440)
                     totalMin = 1440;
 
-                int chap = 0;
+                int chapSum = 0;
                 int curChap = _stageManager._chapNum;
                 // Adds up 1..curChap-1; for example, chapter 3 gives 3, so stage = 300 + 3 × the
                 // chapter-3 max stage.
                 for (int a = 1; a < curChap; a++)
                 {
-                    chap += a;
+                    chapSum += a;
                 }
-                int stage = 100 * chap + curChap * _generator._chapterMaxStage[(curChap - 1)];
+                int stage = 100 * chapSum + curChap * _generator._chapterMaxStage[(curChap - 1)];
 
                 double calcul = Math.Pow(1.048, stage - 1);
 
